@@ -1,0 +1,26 @@
+namespace TorvoVex.ModelController
+{
+    using System.Collections.ObjectModel;
+    using System.Linq;
+    using TalriVel.DAL;
+    using TalriVel.Models;
+    using TorvoVex.Controller;
+    using System;
+
+    public class AIResponseController : BaseController<AIResponse>
+    {
+        public AIResponseController(TordeBexContext db) : base(db)
+        {
+        }
+
+        /// <summary>
+        /// Matches on the runtime class name of m, so a derived type's answers stay apart from its
+        /// base type's. Newest answers come first.
+        /// </summary>
+        public ObservableCollection<AIResponse> GetList(ModelBase m, Guid id)
+        {
+            var stName = m?.GetType()?.Name;
+            return new ObservableCollection<AIResponse>(GetList(a => a.EntityType == stName && a.EntityId== id).OrderByDescending(a=>a.CreatedAt));
+        }
+    }
+}

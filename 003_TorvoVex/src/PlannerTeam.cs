@@ -1,0 +1,23 @@
+namespace TorvoVex
+{
+    /// <summary>
+    /// Team entry used to choose where a task goes.
+    /// </summary>
+    public class PlannerTeam
+    {
+        public PlannerTeam(string stID, string stName)
+        {
+            ID = stID;
+            Name = stName;
+        }
+        public string ID { get; set; }
+        public string Name { get; set; }
+        /// <summary>
+        /// Returns Name so list controls display it directly.
+        /// </summary>
+        public override string ToString()
+        {
+            return this.Name;
+        }
+    }
+}
