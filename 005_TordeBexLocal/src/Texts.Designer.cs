@@ -8106,5 +8106,149 @@ namespace TordeBexLocal {
                 return ResourceManager.GetString("USERS_VALID", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Metric (mm).
+        /// </summary>
+        public static string LBL_LENGTHUNIT_METRIC {
+            get {
+                return ResourceManager.GetString("LBL_LENGTHUNIT_METRIC", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Imperial (in).
+        /// </summary>
+        public static string LBL_LENGTHUNIT_IMPERIAL {
+            get {
+                return ResourceManager.GetString("LBL_LENGTHUNIT_IMPERIAL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The user roles could not be read from the database.
+        /// </summary>
+        public static string MSG_EVIONESPS {
+            get {
+                return ResourceManager.GetString("MSG_EVIONESPS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Machine efficiency.
+        /// </summary>
+        public static string LBL_MACHINEEFFICIENCY {
+            get {
+                return ResourceManager.GetString("LBL_MACHINEEFFICIENCY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Length.
+        /// </summary>
+        public static string LBL_LENGTH {
+            get {
+                return ResourceManager.GetString("LBL_LENGTH", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Width.
+        /// </summary>
+        public static string LBL_WIDTH {
+            get {
+                return ResourceManager.GetString("LBL_WIDTH", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Height.
+        /// </summary>
+        public static string LBL_HEIGHT {
+            get {
+                return ResourceManager.GetString("LBL_HEIGHT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Diameter.
+        /// </summary>
+        public static string LBL_DIAMETER {
+            get {
+                return ResourceManager.GetString("LBL_DIAMETER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DFA file (*.dfax).
+        /// </summary>
+        public static string INF_DFAFILE {
+            get {
+                return ResourceManager.GetString("INF_DFAFILE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to All files.
+        /// </summary>
+        public static string LBL_ALLFILES {
+            get {
+                return ResourceManager.GetString("LBL_ALLFILES", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Default reports.
+        /// </summary>
+        public static string LBL_REPORTS_DEFAULT {
+            get {
+                return ResourceManager.GetString("LBL_REPORTS_DEFAULT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Own reports.
+        /// </summary>
+        public static string LBL_REPORTS_OWN {
+            get {
+                return ResourceManager.GetString("LBL_REPORTS_OWN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open report.
+        /// </summary>
+        public static string LBL_OPEN_REPORT {
+            get {
+                return ResourceManager.GetString("LBL_OPEN_REPORT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Which report should be opened?.
+        /// </summary>
+        public static string LBL_WHICH_REPORT {
+            get {
+                return ResourceManager.GetString("LBL_WHICH_REPORT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OpenAI.
+        /// </summary>
+        public static string LBL_OPENAI {
+            get {
+                return ResourceManager.GetString("LBL_OPENAI", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Other.
+        /// </summary>
+        public static string LBL_OTHER {
+            get {
+                return ResourceManager.GetString("LBL_OTHER", resourceCulture);
+            }
+        }
     }
 }
