@@ -324,7 +324,8 @@ namespace TorvoVex
         /// <returns></returns>
         public DateTime GetTaskDueDate(JObject task)
         {
-            return Convert.ToDateTime(task["fields"]["duedate"]);
+            // Jira answers null for an issue without a due date.
+            return (DateTime?)task["fields"]["duedate"] ?? DateTime.MinValue;
         }
 
         /// <summary>

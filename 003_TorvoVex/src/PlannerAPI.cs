@@ -27,6 +27,8 @@ public class PlannerAPI : TMSystem
 	private string _ClientSecret;
 	private ClientSecretCredential? _clientCredential;
 	private GraphServiceClient? _graphClient;
+	/// <summary>Graph service root the client is built for (set before the first call).</summary>
+	public string GraphBaseUrl { get; set; } = "https://graph.microsoft.com/v1.0";
 
 	public PlannerAPI(string stTenantID, string stApplicationID, string stClientSecret) : base()
 	{
@@ -97,7 +99,7 @@ public class PlannerAPI : TMSystem
 		{
 			_clientCredential = new ClientSecretCredential(_TenantID, _ApplicationID, _ClientSecret);
 			_graphClient = new GraphServiceClient(_clientCredential,
-			 ["https://graph.microsoft.com/.default"]);
+			 ["https://graph.microsoft.com/.default"], GraphBaseUrl);
 		}
 
 		return _graphClient;
@@ -272,14 +274,14 @@ public class PlannerAPI : TMSystem
 				.GetAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
 
 			cachedValue = user?.Id ?? string.Empty;
+
+			// Ergebnis in den Cache speichern (TTL: 1 Minute)
+			_cacheUser.Set(stEmail, cachedValue, TimeSpan.FromSeconds(60));
 		}
 		catch (Exception)
 		{
 			cachedValue = string.Empty;
 		}
-
-		// Ergebnis in den Cache speichern (TTL: 1 Minute)
-		_cacheUser.Set(stEmail, cachedValue, TimeSpan.FromSeconds(60));
 
 		return cachedValue;
 	}
@@ -291,7 +293,20 @@ public class PlannerAPI : TMSystem
 		var taskDetails = Task.Run(async () => await GetGraphClient().Planner.Tasks[stTaskID].Details
 			.GetAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
 
-		return string.Empty;
+		// Planner holds no files: the file goes into the document library of the group that owns
+		// the task's plan, and the task details get a reference keyed by its encoded URL.
+		var plTask = Task.Run(async () => await gClient.Planner.Tasks[stTaskID].GetAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
+		var plPlan = Task.Run(async () => await gClient.Planner.Plans[plTask!.PlanId].GetAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
+		var drive = Task.Run(async () => await gClient.Groups[plPlan!.Owner].Drive.GetAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
+		var file = Task.Run(async () => await gClient.Drives[drive!.Id].Items["root"].ItemWithPath(stTaskID + "/" + stFileName)
+			.Content.PutAsync(new MemoryStream(data)).ConfigureAwait(false)).GetAwaiter().GetResult();
+
+		var references = new PlannerExternalReferences { AdditionalData = new Dictionary<string, object>
+			{ { Uri.EscapeDataString(file!.WebUrl!).Replace(".", "%2E"), new PlannerExternalReference { Alias = stFileName, Type = "Other" } } } };
+		Task.Run(async () => await gClient.Planner.Tasks[stTaskID].Details.PatchAsync(new PlannerTaskDetails { References = references },
+			r => r.Headers.Add("If-Match", taskDetails!.AdditionalData["@odata.etag"].ToString()!)).ConfigureAwait(false)).GetAwaiter().GetResult();
+
+		return file.Id!;
 	}
 
 	public override (bool, Employee?) UpdateAction(Action action, ActionController ctrlAction, Project project)
@@ -370,7 +385,8 @@ public class PlannerAPI : TMSystem
 			var threads = Task.Run(async () => await GetGraphClient().Groups[plPlan?.Owner]
 				.Threads.GetAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
 
-			foreach (var thread in threads!.Value!)
+			// Only the task's own conversation thread holds its comments.
+			foreach (var thread in threads!.Value!.Where(t => t.Id == plTask.ConversationThreadId))
 			{
 				var posts = Task.Run(async () => await GetGraphClient().Groups[plPlan?.Owner]
 					.Threads[thread.Id].Posts.GetAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
@@ -402,7 +418,7 @@ public class PlannerAPI : TMSystem
 				// Store latest Info as Feedback-Attributes
 				if (item.CreatedDateTime != null)
 				{
-					if ((action.FeedbackDate != null) && (action.FeedbackDate < item.CreatedDateTime?.ToLocalTime().DateTime))
+					if ((action.FeedbackDate == null) || (action.FeedbackDate < item.CreatedDateTime?.ToLocalTime().DateTime))
 					{
 						action.FeedbackDate = item.CreatedDateTime?.ToLocalTime().DateTime;
 						action.FeedbackUser = item.From?.EmailAddress?.Name;
