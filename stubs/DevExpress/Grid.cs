@@ -20,7 +20,7 @@ public class TreeListControl : ContentControl
     public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
         nameof(SelectedItem), typeof(object), typeof(TreeListControl),
         new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
-            (d, e) => { if (((TreeListControl)d).View is { } view) view.SelectedItem = e.NewValue; }));
+            (d, e) => ((TreeListControl)d).View?.Select(e.NewValue)));
 
     private TreeListView view;
 
@@ -101,7 +101,7 @@ public class TreeListView : ListView
     private readonly Dictionary<object, int> levels = new(ReferenceEqualityComparer.Instance);
     private string keyFieldName;
     private string parentFieldName;
-    private bool showing;
+    private bool syncing;
 
     public TreeListView()
     {
@@ -156,10 +156,16 @@ public class TreeListView : ListView
             }
             Add(root, 0);
         }
-        showing = true;
-        ItemsSource = rows;
-        SelectedItem = DataControl?.SelectedItem;
-        showing = false;
+        Select(DataControl?.SelectedItem, rows);
+    }
+
+    /// <summary>Selects the control's item (in new rows if given) without handing it back to the control.</summary>
+    internal void Select(object item, List<object> rows = null)
+    {
+        syncing = true;
+        if (rows != null) ItemsSource = rows;
+        SelectedItem = item;
+        syncing = false;
     }
 
     private static object Field(object item, string name) => TypeDescriptor.GetProperties(item)[name]?.GetValue(item);
@@ -174,7 +180,7 @@ public class TreeListView : ListView
     protected override void OnSelectionChanged(SelectionChangedEventArgs e)
     {
         base.OnSelectionChanged(e);
-        if (!showing && DataControl != null)
+        if (!syncing && DataControl != null)
             DataControl.SelectedItem = SelectedItem;
     }
 }
