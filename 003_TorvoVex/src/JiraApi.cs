@@ -1,7 +1,7 @@
 using TalriVel.Models;
-using TalriVel.Tools;
 using TorvoVex.Controller;
 using TordeBexLocal;
+using Microsoft.Extensions.Caching.Memory;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Diagnostics;
@@ -67,7 +67,7 @@ namespace TorvoVex
 
             // The assignee is only checked when the settings require a responsible person. Each
             // check costs a user search, which may be answered from the cache.
-            if (ModelBase.UserToken.Settings.TMForceResponsible && action.Responsible != null)
+            if (UserToken.Settings.TMForceResponsible && action.Responsible != null)
             {
                 string stResponsibleID = GetUserAccountID(action.Responsible.Mail);
 
@@ -95,7 +95,7 @@ namespace TorvoVex
             idea = action.GetIdea();
             // Idea details are added to the description only when the setting allows it. The idea
             // object itself is kept for the sketch export below.
-            if (idea != null && ModelBase.UserToken.Settings.TMInclIdeaDetails)
+            if (idea != null && UserToken.Settings.TMInclIdeaDetails)
             {
                 idea = action.GetIdea();
                 stIdeaText = idea.GetNumberVersionName() + Environment.NewLine + Texts.LBL_PRECONDITION + ": " + idea.PreCondition + Environment.NewLine + Texts.LBL_POSTCONDITION + ": " + idea.PostCondition + Environment.NewLine;
@@ -112,7 +112,7 @@ namespace TorvoVex
             ctrlAction.Save();
 
             // Anlagen
-            if (ModelBase.UserToken.Settings.TMExportAttachments)
+            if (UserToken.Settings.TMExportAttachments)
             {
                 foreach (ActionFile af in action.Files)
                 {
@@ -125,7 +125,7 @@ namespace TorvoVex
             }
 
             // Skizzen
-            if (idea!= null && ModelBase.UserToken.Settings.TMInclIdeaSketches)
+            if (idea!= null && UserToken.Settings.TMInclIdeaSketches)
             {
                 // Sketches are loaded on demand in the same way. A sketch that is missing, or that
                 // has no data, is skipped.
@@ -536,7 +536,7 @@ namespace TorvoVex
         /// <param name="ctrlAction"></param>
         /// <param name="project"></param>
         /// <returns></returns>
-        public override (bool bIsUpdated, Employee resposible) UpdateAction(TalriVel.Models.Action action, ActionController ctrlAction, Project project)
+        public override (bool hasChanges, Employee? jiraUser) UpdateAction(TalriVel.Models.Action action, ActionController ctrlAction, Project project)
         {
             TalriVel.DAL.TordeBexContext dbContext = ctrlAction.GetDBContext;
 
@@ -601,7 +601,7 @@ namespace TorvoVex
             }
 
             // Comments
-            if (ModelBase.UserToken.Settings.TMImportComments) //Comments
+            if (UserToken.Settings.TMImportComments) //Comments
             {
                 List<JiraComment> lstComments = GetTaskComments(jTask);
                 if (lstComments.Count > 0)
@@ -622,7 +622,7 @@ namespace TorvoVex
             }
 
             // Abfrage nach Anhängen
-            if (ModelBase.UserToken.Settings.TMImportAttachments)
+            if (UserToken.Settings.TMImportAttachments)
             {
                 foreach (JiraAttachment jfile in GetTaskAttachments(jTask))
                 {

@@ -15,6 +15,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Azure.Identity;
 using Action = TalriVel.Models.Action;
+using Process = System.Diagnostics.Process;
 
 namespace TorvoVex;
 

@@ -3,6 +3,7 @@ using TalriVel.DAL;
 using TalriVel.Models;
 using TorvoVex.Controller;
 using TordeBexLocal;
+using Action = TalriVel.Models.Action;
 
 namespace TorvoVex
 {

@@ -67,7 +67,7 @@ namespace TorvoVex
         public static DefaultValues Defaults { get; set; } = new DefaultValues();
         /// <summary>
         /// Any administrator role grants everything. An object or activity ID of 1 matches any
-        /// value. A ChangeActivate role also grants Display. Null or empty UserRoles gives false.
+        /// value. An Edit role also grants Display. Null or empty UserRoles gives false.
         /// </summary>
         public static bool CheckAuth(enAuthObject aObj, enAuthActivity aAct)
         {
@@ -85,7 +85,7 @@ namespace TorvoVex
                         {
                             return true;
                         }
-                        else if (aAct == enAuthActivity.Display && role.AuthRole.AuthActivityID == (int)enAuthActivity.ChangeActivate)
+                        else if (aAct == enAuthActivity.Display && role.AuthRole.AuthActivityID == (int)enAuthActivity.Edit)
                         {
                             return true;
                         }
@@ -138,6 +138,10 @@ namespace TorvoVex
 
     public class DefaultValues
     {
+        /// <summary>
+        /// default due date for measure list entries: in days from today
+        /// </summary>
+        public int Action_DueDate_Days = 21;
         public int Action_Status_ID = 1;
         public int Action_Priority_ID = 2;
         public int Idea_Status_ID = 1;

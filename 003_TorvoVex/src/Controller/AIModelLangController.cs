@@ -1,4 +1,3 @@
-using TordeBex;
 using TorvoVex.Controller;
 using TalriVel.Models;
 using TalriVel.DAL;
@@ -17,10 +16,9 @@ namespace TorvoVex.Controller
         public new bool Save()
         {
             // The cast reaches the inherited GetList instead of the provider-filtered override, so
-            // that override's Description merge does not run. First() throws when the list is
-            // empty.
+            // that override's Description merge does not run.
             List<AIModel> d = ((BaseController<AIModel>)new AIModelController(_db)).GetList(null);
-            return base.Save(d, d.First().GetType());
+            return base.Save(d, typeof(AIModel));
         }
 
 

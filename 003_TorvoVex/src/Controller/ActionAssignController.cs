@@ -1,5 +1,4 @@
 using TalriVel.DAL;
-using EiOUtils;
 
 namespace TorvoVex.Controller
 {

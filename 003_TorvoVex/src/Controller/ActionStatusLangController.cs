@@ -15,9 +15,7 @@ public class ActionStatusLangController(TordeBexContext db) : MasterDataLangCont
     {
         var listBase = new ActionStatusController(_db).GetList();
 
-        // Needs at least one base entry: First throws on an empty list, and the first entry's
-        // runtime type selects the base type.
-        return Save(listBase, listBase.First().GetType());
+        return Save(listBase, typeof(ActionStatus));
     }
 
     public bool IsUsed(ActionStatusLang entry)

@@ -11,9 +11,7 @@ public class AgendaTemplateLangController(TordeBexContext db) : MasterDataLangCo
     {
         var listBase = new AgendaTemplateController(_db).GetList();
 
-        // Needs at least one base entry: First throws on an empty list, and its runtime type
-        // selects the base type.
-        return Save(listBase, listBase.First().GetType());
+        return Save(listBase, typeof(AgendaTemplate));
     }
 
     public bool IsUsed(AgendaTemplateLang entry)

@@ -1,4 +1,3 @@
-using EiOUtils;
 using TalriVel;
 using TalriVel.DAL;
 using TalriVel.Models;

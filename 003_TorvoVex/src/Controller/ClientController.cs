@@ -1,4 +1,3 @@
-using TorvoVex.Managers;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Win32;
 using Newtonsoft.Json;

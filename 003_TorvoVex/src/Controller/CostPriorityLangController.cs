@@ -1,4 +1,3 @@
-using TordeBex;
 using TorvoVex.Controller;
 using TalriVel.Models;
 using TalriVel.DAL;
@@ -17,9 +16,7 @@ namespace TorvoVex.Controller
         public new bool Save()
         {
             List<CostPriority> d = new CostPriorityController(_db).GetList();
-            // First() throws InvalidOperationException when there are no cost priorities, so the
-            // save cannot run on an empty table.
-            return base.Save(d, d.First().GetType());
+            return base.Save(d, typeof(CostPriority));
         }
 
 

@@ -1,4 +1,3 @@
-using TorvoVex.Managers;
 using TordeBexLocal;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;

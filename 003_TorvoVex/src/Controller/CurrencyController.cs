@@ -1,4 +1,3 @@
-using TorvoVex.Managers;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using System.Data;
@@ -7,7 +6,6 @@ using System.Linq.Expressions;
 using System.Xml.Serialization;
 using TalriVel.DAL;
 using TalriVel.Models;
-using TorvoVex.Misc;
 
 namespace TorvoVex.Controller
 {

@@ -62,7 +62,7 @@ namespace TorvoVex.Controller
         public List<ProjectMeeting> GetAssignedMeetings(TalriVel.Models.Employee emp, bool bFutureDates = true)
         {
             if (bFutureDates)
-                return _db.MeetingParticipant.Where(m => m.Employee == emp).Select(m => m.ProjectMeeting).ToList();
+                return _db.MeetingParticipant.Where(m => m.Employee == emp).Where(m => m.ProjectMeeting.Date >= DateTime.Today).Select(m => m.ProjectMeeting).ToList();
             return _db.MeetingParticipant.Where(m => m.Employee == emp).Select(m => m.ProjectMeeting).ToList();
         }
 

@@ -11,9 +11,7 @@ public class FulfillmentLangController(TordeBexContext db) : MasterDataLangContr
     {
         var listBase = new FulfillmentController(_db).GetList();
 
-        // Needs at least one base entry: First throws on an empty list, and its runtime type
-        // selects the base type.
-        return Save(listBase, listBase.First().GetType());
+        return Save(listBase, typeof(Fulfillment));
     }
 
     public bool IsUsed(FulfillmentLang entry)

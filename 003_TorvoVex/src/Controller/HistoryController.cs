@@ -1,4 +1,3 @@
-using TorvoVex.Managers;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using System;

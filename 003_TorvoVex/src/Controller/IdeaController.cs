@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using TorvoVex.Helper;
 using TordeBexLocal;
 using System.Collections.ObjectModel;
 

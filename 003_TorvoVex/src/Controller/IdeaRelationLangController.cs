@@ -11,9 +11,7 @@ public class IdeaRelationLangController(TordeBexContext db) : MasterDataLangCont
     {
         var listBase = new IdeaRelationController(_db).GetList();
 
-        // Needs at least one base entry: First throws on an empty list, and its runtime type
-        // selects the base type.
-        return Save(listBase, listBase.First().GetType());
+        return Save(listBase, typeof(IdeaRelation));
     }
 
     public bool IsUsed(IdeaRelationLang entry)

@@ -11,9 +11,7 @@ public class IdeaRiskLangController(TordeBexContext db) : MasterDataLangControll
     {
         var listBase = new IdeaRiskController(_db).GetList();
 
-        // First throws on an empty base list; the first entry's runtime type selects the base
-        // type.
-        return Save(listBase, listBase.First().GetType());
+        return Save(listBase, typeof(IdeaRisk));
     }
 
     public bool IsUsed(IdeaRiskLang entry)
@@ -25,7 +23,7 @@ public class IdeaRiskLangController(TordeBexContext db) : MasterDataLangControll
                                 || i.RiskRepair.ID == entry.ID 
                                 || i.RiskTime.ID == entry.ID 
                                 || i.RiskWeight.ID == entry.ID)
-                   .Select(i => i.Status).FirstOrDefault() is null)
+                   .FirstOrDefault() is null)
         {
             return false;
         }

@@ -33,7 +33,7 @@ namespace TorvoVex.Controller
             // language. The first hit returns true, so later tables are queried only while nothing
             // has matched.
             if (_db.ActionPriorityLang.Where(l => l.LanguageID == entry.ID).Select(l => l.Language).FirstOrDefault() != null) return true;
-            if (_db.ActionPriorityLang.Where(l => l.LanguageID == entry.ID).Select(l => l.Language).FirstOrDefault() != null) return true;
+            if (_db.Set<AIModelLang>().Where(l => l.LanguageID == entry.ID).Select(l => l.Language).FirstOrDefault() != null) return true;
             if (_db.ActionStatusLang.Where(l => l.LanguageID == entry.ID).Select(l => l.Language).FirstOrDefault() != null) return true;
             if (_db.AgendaTemplateLang.Where(l => l.LanguageID == entry.ID).Select(l => l.Language).FirstOrDefault() != null) return true;
             // Clients reference the language through DefaultLanguageID rather than LanguageID, so

@@ -1,4 +1,3 @@
-using TordeBex;
 using TorvoVex.Controller;
 using TalriVel.Models;
 using TalriVel.DAL;
@@ -17,9 +16,8 @@ namespace TorvoVex.Controller
         public new bool Save()
         {
             List<ProcurementType> d = new ProcurementTypeController(_db).GetList();
-            // Hands the merged base list and its runtime type to the shared save. First() throws
-            // InvalidOperationException when there are no procurement types.
-            return base.Save(d, d.First().GetType());
+            // Hands the merged base list and the base type to the shared save.
+            return base.Save(d, typeof(ProcurementType));
         }
 
 

@@ -144,6 +144,46 @@ public class ProductController : HistoryController<Product>
     }
 
     /// <summary>
+    /// Gets the IDs of the project's products that an idea changes (same rule as GetLinkedIdeas)
+    /// </summary>
+    /// <param name="projectID"></param>
+    /// <returns></returns>
+    public List<Guid> GetLinkedElements(Guid projectID)
+    {
+        return _db.IdeaItemPre.IgnoreAutoIncludes()
+            .Join(_db.IdeaItemPost.IgnoreAutoIncludes(), pre => pre.ID, post => post.SourceItemID, (pre, post) => new { pre, post })
+            .Where(h => h.pre.Product.ProjectID == projectID)
+            .Where(h => h.pre.LaborCost != h.post.LaborCost || h.pre.PartCost != h.post.PartCost
+            || h.pre.ManuInvest != h.post.ManuInvest || h.pre.Comment != h.post.Comment || h.pre.AssemblyInvest != h.post.AssemblyInvest
+            || h.pre.NumberOfParts != h.post.NumberOfParts || h.pre.PartWeight != h.post.PartWeight)
+            .Select(h => h.pre.ProductID.Value).Distinct().ToList();
+    }
+
+    /// <summary>
+    /// Marks the ideas that change a product element another idea of the project changes too:
+    /// ProductElementConflict lists the numbers of those other ideas
+    /// </summary>
+    /// <param name="projectID"></param>
+    /// <param name="ideas"></param>
+    public void GetConflictIdeas(Guid projectID, IEnumerable<Idea> ideas)
+    {
+        var changes = _db.IdeaItemPre.IgnoreAutoIncludes()
+            .Join(_db.IdeaItemPost.IgnoreAutoIncludes(), pre => pre.ID, post => post.SourceItemID, (pre, post) => new { pre, post })
+            .Where(h => h.pre.Product.ProjectID == projectID)
+            .Where(h => h.pre.LaborCost != h.post.LaborCost || h.pre.PartCost != h.post.PartCost
+            || h.pre.ManuInvest != h.post.ManuInvest || h.pre.Comment != h.post.Comment || h.pre.AssemblyInvest != h.post.AssemblyInvest
+            || h.pre.NumberOfParts != h.post.NumberOfParts || h.pre.PartWeight != h.post.PartWeight)
+            .Select(h => new { h.post.IdeaID, h.pre.ProductID, h.post.Idea.Number }).Distinct().ToList();
+
+        foreach (Idea idea in ideas)
+        {
+            var lstProducts = changes.Where(c => c.IdeaID == idea.ID).Select(c => c.ProductID).ToList();
+            idea.ProductElementConflict = string.Join(", ", changes.Where(c => c.IdeaID != idea.ID && lstProducts.Contains(c.ProductID))
+                .Select(c => c.Number).Distinct().OrderBy(n => n));
+        }
+    }
+
+    /// <summary>
     /// Adds a product with all of its children to the system (also imports master data as required)
     /// </summary>
     /// <param name="xnComponent"></param>

@@ -7,10 +7,7 @@ using System.Globalization;
 using System.Linq;
 using System.Xml;
 using TordeBexLocal;
-using TorvoVex.ControllView;
 using System.Windows;
-using TorvoVex.ControllView.ProductManuControl;
-using TorvoVex.Warning;
 
 namespace TorvoVex.Controller
 {

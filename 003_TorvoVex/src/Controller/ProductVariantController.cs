@@ -17,7 +17,8 @@ namespace TorvoVex.Controller
         public List<ProductVariant> GetList(Project project, bool tracking = true)
         {
             var lstProd = _db.ProductVariant
-                .Where(v => v.ProjectID == project.ID);
+                .Where(v => v.ProjectID == project.ID)
+                .OrderBy(v => v.VariantName);
 
             if (!tracking)
             {

@@ -1,4 +1,3 @@
-using TordeBex;
 using TorvoVex.Controller;
 using TalriVel.Models;
 using TalriVel.DAL;

@@ -185,14 +185,14 @@ namespace TorvoVex.ModelController
             // The caller's key is appended last, so the same stKey must be given to
             // LoadEncryptedXML to read the file back.
             string _stCombinedKey = _keyTRIZ1 + "<encryption-key-part-2>" + stKey;
-            stContent = TorvoVex.Controller.InnoController.EncryptString(_stCombinedKey, stContent);
+            stContent = InnoController.EncryptString(_stCombinedKey, stContent);
             System.IO.File.WriteAllText(stFileName, stContent);
         }
         public XmlDocument LoadEncryptedXML(string stFileName, string stKey)
         {
             var fileContent = System.IO.File.ReadAllText(stFileName);
             string _stCombinedKey = _keyTRIZ1 + "<encryption-key-part-2>" + stKey;
-            fileContent = TorvoVex.Controller.InnoController.DecryptString(_stCombinedKey, fileContent);
+            fileContent = InnoController.DecryptString(_stCombinedKey, fileContent);
             XmlDocument _doc = new XmlDocument();
             // LoadXml throws if the decrypted text is not well-formed XML, for example when a
             // wrong key was used.
