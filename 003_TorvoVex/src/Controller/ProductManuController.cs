@@ -23,7 +23,7 @@ namespace TorvoVex.Controller
         /// Recursive: returns this entry followed by all its descendants in depth-first order, and
         /// also links each child into its parent's SubItems.
         /// </summary>
-        public List<ProductManu> AddProductManu(XmlNode xnEntry, int iIndent, int iLifeVolume, float fPartWeight, string stWeightUnit, int iProcessDataBatchSize, Product prod, ProductManu parent)
+        public List<ProductManu> AddProductManu(XmlNode xnEntry, int iIndent, int iLifeVolume, float fPartWeight, string stWeightUnit, int iProcessDataBatchSize, Product prod, ProductManu parent = null)
         {
             List<ProductManu> list = new List<ProductManu>();
             ProductManu pm = new ProductManu();
