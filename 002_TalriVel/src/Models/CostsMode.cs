@@ -17,6 +17,15 @@ namespace TalriVel.Models
         Pre = 1,
 
         [Display(Name = "Post")]
-        Post = 2
+        Post = 2,
+
+        /// <summary>
+        /// The whole idea over the product life: its total investment plus the direct cost
+        /// difference per unit. Combined and All name the same curve.
+        /// </summary>
+        [Display(Name = "Life")]
+        Life = 3,
+        Combined = Life,
+        All = Life
     }
 }

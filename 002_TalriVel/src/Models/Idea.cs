@@ -1,4 +1,3 @@
-using TalriVel.Interface;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -1012,15 +1011,15 @@ namespace TalriVel.Models
 
         public enum RiskMode 
         {
-            NoUncertainty,
+            NoUncertainties,
             Conservative,
             Pessimistic
         }
 
         public enum TimePeriod 
         { 
-            Amort,
-            LifeCylce
+            Amortization,
+            Lifecycle
         }
 
         private static double FactorF(double val, int risk, RiskMode mode)
@@ -1030,7 +1029,7 @@ namespace TalriVel.Models
             // raising them.
             double r = 0.5 * (risk - 1);
 
-            if (mode == RiskMode.NoUncertainty || risk == 1)
+            if (mode == RiskMode.NoUncertainties || risk == 1)
                 return 1;
 
             if (mode == RiskMode.Conservative)
@@ -1058,7 +1057,7 @@ namespace TalriVel.Models
         {
             double r = 0.5 * (risk - 1);
 
-            if (mode == RiskMode.NoUncertainty || risk == 1)
+            if (mode == RiskMode.NoUncertainties || risk == 1)
                 return 1;
 
             if (mode == RiskMode.Conservative)
@@ -1098,7 +1097,7 @@ namespace TalriVel.Models
             // K 
             int K = Project.AmortManuQuant;
 
-            if (time == TimePeriod.LifeCylce)
+            if (time == TimePeriod.Lifecycle)
                 K = Project.LifeCycleManuQuant;
 
             // Risk IDs are used directly as risk levels. A missing risk defaults to 3, the middle
@@ -1138,7 +1137,7 @@ namespace TalriVel.Models
             // K 
             int K = Project.AmortManuQuant;
 
-            if (time == TimePeriod.LifeCylce)
+            if (time == TimePeriod.Lifecycle)
                 K = Project.LifeCycleManuQuant;
 
             double G = FactorG(this.RiskTime?.ID ?? 3, mode);

@@ -112,18 +112,15 @@ public class IndustrySolutionAttachment : ModelHistory
 }
 
 /// <summary>
-/// The composite key ID plus LanguageID allows one description row per language for the same ID.
+/// The composite key ID plus LanguageID (set in TordeBexContext) allows one description row per
+/// language for the same ID.
 /// </summary>
 public class IndustrySolutionAttachmentLang : ModelHistory
 {
-    [Key, Column(Order = 0)]
-    public Guid ID { get; set; } = Guid.NewGuid();
-
     /// <summary>
     /// Defaults to the two-letter code of the current thread's UI culture, so the creating thread
     /// decides the language.
     /// </summary>
-    [Key, Column(Order = 1)]
     [StringLength(2)]
     [ForeignKey("Language")]
     public string LanguageID { get; set; } = System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;

@@ -1,4 +1,3 @@
-using TalriVel.Common;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -292,6 +292,12 @@ namespace TalriVel.Models
         public string ProjectWeightUnit { get; set; }
 
         /// <summary>
+        /// Unit of the product dimensions ("mm" or "in")
+        /// </summary>
+        [StringLength(3)]
+        public string ProjectLengthUnit { get; set; }
+
+        /// <summary>
         /// Reference to JIRA Project Key
         /// </summary>
         [StringLength(50)]

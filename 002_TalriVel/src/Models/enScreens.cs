@@ -55,7 +55,7 @@ namespace TalriVel.Models
         [Display(Name = "Import InfoViewer")]
         ImportXML,
         [Display(Name = "DorbeTia")]
-        DorbeTia,
+        LansavexInno,
         [Display(Name = "Innovation Principle")]
         InnovationPrinciple,
         [Display(Name = "Industry Solution")]

@@ -10,7 +10,7 @@ public enum enTaskSystem
     [Display(Name = "None")]
     None = 0,
     [Display(Name = "Jira")]
-    JIRA = 1,
+    Jira = 1,
     [Display(Name = "Microsoft Planner")]
     Planner = 2
 }
