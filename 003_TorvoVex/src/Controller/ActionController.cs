@@ -161,7 +161,7 @@ namespace TorvoVex.Controller
             {
                 SetJiraTaskLabel(action);
             }
-            else if (UserToken.Settings.TaskSystem == enTaskSystem.MsPlanner)
+            else if (UserToken.Settings.TaskSystem == enTaskSystem.Planner)
             {
                 SetPlannerTeamPlan(action);
             }

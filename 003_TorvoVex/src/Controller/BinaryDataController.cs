@@ -1,6 +1,7 @@
 using TalriVel.DAL;
 using TalriVel.Models;
 using System.Linq;
+using BinaryData = TalriVel.Models.BinaryData;
 
 namespace TorvoVex.Controller
 {

@@ -3,6 +3,7 @@ using TalriVel.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Lock = TalriVel.Models.Lock;
 
 namespace TorvoVex.Controller
 {

@@ -12,6 +12,7 @@ using TorvoVex.ModelController;
 using TordeBexLocal;
 using System.Linq;
 using System;
+using BinaryData = TalriVel.Models.BinaryData;
 
 namespace TorvoVex.Controller
 {
