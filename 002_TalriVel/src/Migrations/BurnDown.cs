@@ -12,7 +12,8 @@ namespace TalriVel.Migrations
     /// <inheritdoc />
     [DbContext(typeof(TordeBexContext))]
     [Migration("20221029060315_BurnDown")]
-    public partial class BurnDown : Migration
+    // internal: the entity TalriVel.Models.BurnDown has the same name; other assemblies see only the entity.
+    internal partial class BurnDown : Migration
     {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)

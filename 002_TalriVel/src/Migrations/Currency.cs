@@ -10,7 +10,8 @@ namespace TalriVel.Migrations
     /// <inheritdoc />
     [DbContext(typeof(TordeBexContext))]
     [Migration("20240506155853_Currency")]
-    public partial class Currency : Migration
+    // internal: the entity TalriVel.Models.Currency has the same name; other assemblies see only the entity.
+    internal partial class Currency : Migration
     {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)

@@ -8,8 +8,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace TalriVel.Migrations;
 /// <inheritdoc />
-[DbContext(typeof(TordeBexContext))]
-[Migration("20250212132258_DFMA_FunctionGroup")]
 public partial class DFMA_FunctionGroup : Migration
 {
     /// <inheritdoc />
@@ -24,6 +22,6 @@ public partial class DFMA_FunctionGroup : Migration
     protected override void Down(MigrationBuilder migrationBuilder)
     {
         // Rolling back drops the column along with any values stored in it.
-        migrationBuilder.DropColumn(name: "Product", table: "FunctionGroup", schema: "dbo");
+        migrationBuilder.DropColumn(name: "FunctionGroup", table: "Product", schema: "dbo");
     }
 }

@@ -10,7 +10,8 @@ namespace TalriVel.Migrations
     /// <inheritdoc />
     [DbContext(typeof(TordeBexContext))]
     [Migration("20240723122801_Lock")]
-    public partial class Lock : Migration
+    // internal: the entity TalriVel.Models.Lock has the same name; other assemblies see only the entity.
+    internal partial class Lock : Migration
     {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)

@@ -5,7 +5,7 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace TalriVel.Migrations
 {
     /// <inheritdoc />
-    public partial class ProductManu : Migration
+    internal partial class ProductManu : Migration
     {
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)

@@ -12,7 +12,8 @@ namespace TalriVel.Migrations
     /// <inheritdoc />
     [DbContext(typeof(TordeBexContext))]
     [Migration("20250819090950_ProductManu")]
-    public partial class ProductManu : Migration
+    // internal: the entity TalriVel.Models.ProductManu has the same name; other assemblies see only the entity.
+    internal partial class ProductManu : Migration
     {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)

@@ -5,7 +5,8 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace TalriVel.Migrations
 {
     /// <inheritdoc />
-    public partial class UserGridColumnSettings : Migration
+    // internal: the entity TalriVel.Models.UserGridColumnSettings has the same name; other assemblies see only the entity.
+    internal partial class UserGridColumnSettings : Migration
     {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
