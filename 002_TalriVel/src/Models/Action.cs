@@ -62,6 +62,50 @@ public class Action : ModelHistory
     public virtual List<ActionFile> Files { get; set; } = new();
 
     /// <summary>
+    /// Not yet done (status 3 is done).
+    /// </summary>
+    [NotMapped, XmlIgnore]
+    public bool IsOpen => Status == null || Status.ID != 3;
+
+    /// <summary>
+    /// Priority A.
+    /// </summary>
+    [NotMapped, XmlIgnore]
+    public bool IsPrioHigh => Priority != null && Priority.Short == "A";
+
+    /// <summary>
+    /// Windows user of the responsible employee, null without one.
+    /// </summary>
+    [NotMapped, XmlIgnore]
+    public string ResponsibleUser => Responsible?.WindowsUser;
+
+    /// <summary>
+    /// The description cut to 50 characters for lists and trees.
+    /// </summary>
+    [NotMapped, XmlIgnore]
+    public string DescriptionShort => Description == null || Description.Length <= 50 ? Description : Description[..50] + "...";
+
+    /// <summary>
+    /// "Red" for an open task past its due date, else empty.
+    /// </summary>
+    [NotMapped, XmlIgnore]
+    public string DueDate_Foreground => IsOpen && DueDate != null && DueDate.Value.Date < DateTime.Today ? "Red" : string.Empty;
+
+    /// <summary>
+    /// Mail address of the responsible employee, null without one.
+    /// </summary>
+    [NotMapped, XmlIgnore]
+    public string ResponsibleMail => Responsible?.Mail;
+
+    /// <summary>
+    /// The idea the task is assigned to (the first assignment), or null.
+    /// </summary>
+    public Idea GetIdea()
+    {
+        return ActionAssignments.FirstOrDefault()?.Idea;
+    }
+
+    /// <summary>
     /// Task-system targets taken from the project when the task is sent (ActionController.SetTMFields).
     /// </summary>
     [NotMapped, XmlIgnore]

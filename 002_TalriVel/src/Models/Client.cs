@@ -83,9 +83,15 @@ public class Currency
 public class CurrencyRate : ModelBase
 {
     [Required, StringLength(3)]
+    [ForeignKey("CurrencyFrom")]
     public string CurrencyIDFrom { get; set; }
+    [ForeignKey("CurrencyIDFrom")]
+    public virtual Currency CurrencyFrom { get; set; }
     [Required, StringLength(3)]
+    [ForeignKey("CurrencyTo")]
     public string CurrencyIDTo { get; set; }
+    [ForeignKey("CurrencyIDTo")]
+    public virtual Currency CurrencyTo { get; set; }
     [Required]
     [Column(TypeName = "decimal(10,4)")]
     public decimal Rate { get; set; }

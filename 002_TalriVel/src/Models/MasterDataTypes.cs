@@ -20,6 +20,8 @@ public class ActionPriorityLang : MasterDataLangBase
 {
     [Required, StringLength(50)]
     public string Name { get; set; }
+    [NotMapped]
+    public string Short { get; set; } = string.Empty;
 }
 
 public class ActionStatus : MasterDataBase
