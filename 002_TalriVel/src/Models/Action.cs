@@ -57,6 +57,7 @@ public class Action : ModelHistory
     [XmlIgnore]
     public virtual ProjectMeeting Meeting { get; set; }
 
+    [XmlIgnore]
     public virtual List<ActionAssign> ActionAssignments { get; set; } = new();
 
     public virtual List<ActionFile> Files { get; set; } = new();
@@ -124,7 +125,6 @@ public class ActionAssign : ModelHistory
     public Guid ActionID { get; set; }
     [Required]
     [ForeignKey("ActionID")]
-    [XmlIgnore]
     public virtual Action Action { get; set; }
 
     [ForeignKey("Idea")]

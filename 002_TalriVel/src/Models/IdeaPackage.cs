@@ -103,5 +103,6 @@ public class IdeaPackageIdea : ModelHistory
     [ForeignKey("Idea")]
     public Guid IdeaID { get; set; }
     [ForeignKey("IdeaID")]
+    [XmlIgnore]
     public virtual Idea Idea { get; set; }
 }

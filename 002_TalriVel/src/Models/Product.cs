@@ -134,6 +134,7 @@ namespace TalriVel.Models
         /// parent chain. Example: root 2, child 3 and grandchild 4 give the grandchild 2 × 3 × 4 =
         /// 24.
         /// </summary>
+        [XmlIgnore]
         public int PartsProduct
         {
             get
@@ -191,6 +192,7 @@ namespace TalriVel.Models
 
 		#region Berechnete Eigenschaften
 
+		[XmlIgnore]
 		public decimal ProcessTimePart
         {
             // This is the per-part share of the step time. A PartsRequired of 0 yields 0 instead
@@ -200,6 +202,7 @@ namespace TalriVel.Models
         }
 
         [NotMapped]
+        [XmlIgnore]
         public decimal ProcessTimeAssyStep
         {
             // Only the machine time is shared across the batch, and manual time counts in full.
@@ -208,6 +211,7 @@ namespace TalriVel.Models
             private set { }
         }
 
+        [XmlIgnore]
         public decimal ProcessTimeProduct
         {
             // The per-part time is scaled to the total quantity in one top-level product. Example:
@@ -217,6 +221,7 @@ namespace TalriVel.Models
         }
 
         [DataType(DataType.Currency)]
+        [XmlIgnore]
         public decimal ProcessCostPart
         {
             get { return (PartsRequired != 0) ? (ProcessCostAssyStep / PartsRequired) : 0; }
@@ -224,6 +229,7 @@ namespace TalriVel.Models
         }
 
         [DataType(DataType.Currency)]
+        [XmlIgnore]
         public decimal ProcessCostAssyStep
         {
             get
@@ -238,6 +244,7 @@ namespace TalriVel.Models
         }
 
         [DataType(DataType.Currency)]
+        [XmlIgnore]
         public decimal ProcessCostProd
         {
             get { return (PartsRequired != 0) ? ((ProcessCostAssyStep / PartsRequired) * PartsProduct) : 0; }
@@ -245,6 +252,7 @@ namespace TalriVel.Models
         }
 
         [DataType(DataType.Currency)]
+        [XmlIgnore]
         public decimal TotalCostsWithMfgTool
         {
             // Tool investment is spread over the project's lifecycle quantity and charged per unit
@@ -256,6 +264,7 @@ namespace TalriVel.Models
         }
 
         [DataType(DataType.Currency)]
+        [XmlIgnore]
         public decimal TotalCostsWithAssyTool
         {
             // This follows the same rule as TotalCostsWithMfgTool, with AssemblyToolCosts
@@ -265,6 +274,7 @@ namespace TalriVel.Models
         }
 
         [DataType(DataType.Currency)]
+        [XmlIgnore]
         public decimal TotalCostsWithToolsTotal
         {
             // This follows the same rule, with both tool investments summed before they are spread
