@@ -58,7 +58,7 @@ public sealed class StructuredLlmService
         EvaluationResults results = schema.Evaluate(doc.RootElement, new EvaluationOptions { OutputFormat = OutputFormat.List });
         if (results.IsValid) return null;
         var errors = (results.Details ?? []).Where(d => d.Errors != null)
-            .SelectMany(d => d.Errors!.Select(e => $"{d.InstanceLocation}: {e.Value}"));
+            .SelectMany(d => d.Errors!.Select(e => $"#{d.InstanceLocation}: {e.Value}"));
         return string.Join("; ", errors.DefaultIfEmpty("does not match the schema"));
     }
 }
