@@ -1,0 +1,65 @@
+using LlmStub;
+using TalriVel.Models;
+using TorvoVex;
+using TorvoVex.AI02;
+using Xunit;
+
+namespace BackEnd.Tests;
+
+/// <summary>The idea window's AI analysis (winIdea.cmdRunAI_Click) against the LLM stand-in.</summary>
+public class AiAnalysisTests
+{
+    private static LlmSettings Settings(LlmStubServer stub, string path, ApiFlavor flavor) => new()
+    {
+        Endpoint = stub.BaseUrl + path, Model = "model", ApiKey = "key",
+        ReasoningEffort = ReasoningEffort.Medium, Verbosity = Verbosity.Low, MaxOutputTokens = 8000,
+        ApiFlavor = flavor, SchemaMode = SchemaMode.JsonSchemaStrict, ProxyMode = ProxyMode.None,
+    };
+
+    private static Task<StructuredResult> Analyse(LlmSettings s, string json)
+    {
+        var llm = new StructuredLlmService(LlmClientFactory.Create(new LlmHttpClientFactory().Create(s), s), s);
+        return llm.CompleteJsonAsync(File.ReadAllText("PatentAnalyse.txt"), "IDEE:" + json,
+            File.ReadAllText("AnalyseSchema.json"), "AnalyseResponse", null, CancellationToken.None);
+    }
+
+    [Fact]
+    public async Task Idea_sent_with_the_schema_comes_back_as_structured_result()
+    {
+        using var stub = new LlmStubServer();
+        var idea = new Idea { Number = "I-17", Description = "Clip instead of screw", Function = "hold cover" };
+
+        StructuredResult r = await Analyse(Settings(stub, "v1/responses", ApiFlavor.ResponsesStyle), idea.ToAgentJson());
+
+        Assert.Equal(1, r.Attempts);
+        Assert.Contains("Clip instead of screw", stub.LastRequest);
+        Assert.Contains("\"reasoning\":{\"effort\":\"medium\"}", stub.LastRequest);
+        var patent = new IdeaAIPatent(new AIResponse { Content = r.PrettyJson });
+        Assert.Equal(5, patent.SystemAbstraction.Count);
+        Assert.Equal("0 — begruendung", patent.InnovationHeight[0].Value);
+    }
+
+    [Fact]
+    public async Task Invalid_answer_is_asked_again()
+    {
+        using var stub = new LlmStubServer { InvalidAnswers = 1 };
+
+        StructuredResult r = await Analyse(Settings(stub, "v1/chat/completions", ApiFlavor.ChatCompletions), "{}");
+
+        Assert.Equal(2, r.Attempts);
+        Assert.Contains("Your answer is invalid", stub.LastRequest);
+    }
+
+    [Fact]
+    public async Task Error_answer_and_lasting_invalid_answer_end_in_LlmException()
+    {
+        using var stub = new LlmStubServer { InvalidAnswers = 1 };
+        var ex = await Assert.ThrowsAsync<LlmException>(() => Analyse(Settings(stub, "v1/nothing", ApiFlavor.ResponsesStyle), "{}"));
+        Assert.Contains("404", ex.Message);
+
+        var s = Settings(stub, "v1/responses", ApiFlavor.ResponsesStyle);
+        s.MaxRepairAttempts = 0;
+        ex = await Assert.ThrowsAsync<LlmException>(() => Analyse(s, "{}"));
+        Assert.Contains("\"output\"", ex.ResponseBody);
+    }
+}
