@@ -7,7 +7,6 @@ using Microsoft.Win32;
 using TalriVel.DAL;
 using TalriVel.Models;
 using TorvoVex;
-using TorvoVex.Reports;
 using TorvoVex.Controller;
 using TordeBexLocal;
 using QualeMex.Shared;
@@ -49,7 +48,7 @@ namespace QualeMex
             Mouse.OverrideCursor = null;
         }
 
-        public static OpenFileDialog SelectFile(string stFilter, int iFilterIndex)
+        public static OpenFileDialog SelectFile(string stFilter, int iFilterIndex = 1)
         {
             OpenFileDialog dlg = new OpenFileDialog();
             dlg.FilterIndex = iFilterIndex;
@@ -209,7 +208,7 @@ namespace QualeMex
         public static string ReadIfExists(string path, string fallback = "")
         => File.Exists(path) ? File.ReadAllText(path) : fallback;
 
-        public static void ShowException(Exception dbEx, Dispatcher dispatcher, bool bShow = true, bool bSaveLog = true)
+        public static void ShowException(this Exception dbEx, Dispatcher dispatcher = null, bool bShow = true, bool bSaveLog = true)
         {
             string stFileVersion = string.Empty;
 
@@ -226,7 +225,7 @@ namespace QualeMex
                 stFileVersion = UserToken.FileVersionInfo.FileVersion;
             }
 
-            string stStackTrace = string.Empty;
+            string stStackTrace = dbEx.StackTrace;
             // Logging runs before the display is attempted and outside the try block below.
             if (bSaveLog)
             {
@@ -321,7 +320,7 @@ namespace QualeMex
             System.Diagnostics.Process.Start("explorer.exe", url);
         }
 
-        public static void PrintGrid(object sender, RoutedEventArgs e)
+        public static void PrintGrid(object sender, RoutedEventArgs e = null)
         {
             // Assuming your Window contains the Grid you want to print
             var grid = (Grid)((Window)sender).FindName("grMain");
@@ -587,6 +586,25 @@ namespace QualeMex
             }
 
             return stLabel;
+        }
+
+        /// <summary>
+        /// True when the path lies inside the folder or one of its subfolders. The trailing
+        /// separator keeps a sibling such as C:\tmp\abc2 from matching C:\tmp\abc.
+        /// </summary>
+        public static bool IsUnder(this string path, string folder)
+        {
+            string baseFolder = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return Path.GetFullPath(path).StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// Adds the items one at a time, so each raises its own collection change.
+        /// </summary>
+        public static void AddRange<T>(this System.Collections.ObjectModel.ObservableCollection<T> list, IEnumerable<T> items)
+        {
+            foreach (var item in items)
+                list.Add(item);
         }
 
         public static ImageSource GetIcon(string fileName)

@@ -8,7 +8,7 @@ namespace QualeMex
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
-    using static TorvoVex.Common;
+    using static QualeMex.Common;
 
     /// <summary>
     /// Finds .repx templates in the standard and custom folders, caches what their layouts contain,
@@ -66,11 +66,12 @@ namespace QualeMex
         /// </summary>
         public static List<ReportFileInfo> GetReportNames(string folder, ReportParam param)
         {
-            CursorWait();
             List<ReportFileInfo> list = new();
 
             if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder))
                 return list;        // leer – kein Ordner
+
+            CursorWait();
 
             if (!ParamAliases.TryGetValue(param, out var aliases))
                 throw new ArgumentOutOfRangeException(nameof(param),

@@ -2,7 +2,7 @@ namespace QualeMex
 {
     using System.Collections.ObjectModel;
     using System.Windows;
-    using static TorvoVex.Common;
+    using static QualeMex.Common;
     using TalriVel.DAL;
     using TorvoVex;
     using TordeBexLocal;
@@ -26,6 +26,8 @@ namespace QualeMex
             // The view model ends the dialog through this event. Setting DialogResult only works
             // when the window was opened with ShowDialog.
             _viewModel.RequestClose += RequestClose;
+            // Closing by the title bar goes through the view model, which then clears the selection.
+            Closing += (s, e) => _viewModel.WindowClosingCommand.Execute(this);
             this.DataContext = _viewModel;
         }
 

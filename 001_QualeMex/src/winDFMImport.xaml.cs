@@ -2,7 +2,7 @@ namespace QualeMex
 {
     using System.Collections.ObjectModel;
     using System.Windows;
-    using static TorvoVex.Common;
+    using static QualeMex.Common;
     using TalriVel.DAL;
     using TorvoVex;
     using TordeBexLocal;
@@ -27,6 +27,8 @@ namespace QualeMex
             // Closing goes through this event. DialogResult can only be set on a window shown with
             // ShowDialog.
             _viewModel.RequestClose += RequestClose;
+            // Closing by the title bar goes through the view model, which then clears the selection.
+            Closing += (s, e) => _viewModel.WindowClosingCommand.Execute(this);
             this.DataContext = _viewModel;
         }
 

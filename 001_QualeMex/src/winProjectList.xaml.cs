@@ -30,6 +30,8 @@ namespace QualeMex
             // The view model ends the dialog here. DialogResult only works when the window was
             // opened with ShowDialog.
             _viewModel.RequestClose += RequestClose;
+            // Closing by the title bar goes through the view model, which then clears the selection.
+            Closing += (s, e) => _viewModel.WindowClosingCommand.Execute(this);
             this.DataContext = _viewModel;
         }
 

@@ -11,7 +11,7 @@ namespace QualeMex
     using System.IO;
     using System.Windows;
     using System.Windows.Input;
-    using static TorvoVex.Common;
+    using static QualeMex.Common;
 
     /// <summary>
     /// Interaction logic for winReportDesigner.xaml

@@ -149,6 +149,9 @@ public class LicenseTerms
 		Fn_W	= 'W',				
 		Fn_X	= 'X',				
 		Fn_Y	= 'Y',				
-		Fn_Z	= 'Z'
+		Fn_Z	= 'Z',
+		Product	= 'u',
+		ProductSimple	= 'v',
+		IdeaandProductManagement	= 'w'
 	}			
 }

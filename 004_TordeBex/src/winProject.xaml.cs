@@ -407,6 +407,11 @@ namespace TordeBex
 
             InitializeComponent();
 
+            // The controls work on this window's view models, context and edit state.
+            ctrProductTree.DataContext = vmProductTree;
+            ctrIdeaPackage.DataContext = vmIdeaPackage;
+            ctrProductManu.DataContext = vmProductManu;
+
             // The grids exist only after InitializeComponent, so the layout trackers must be
             // attached below it.
             QualeMex.Shared.DataGridLayoutTracker.Attach(dgIdeas, async g => await QualeMex.Common.SaveGridColumnsLayout(g));

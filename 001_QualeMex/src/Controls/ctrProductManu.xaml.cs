@@ -14,13 +14,15 @@ using QualeMex.ViewModel;
 public partial class ctrProductManu
 {
     private bool _layoutTrackerAttached;
-    private readonly vmProductManu? _viewModel;
+    /// <summary>
+    /// The owning window hands its view model in as DataContext, so it is read on every access.
+    /// </summary>
+    private vmProductManu? _viewModel => this.DataContext as vmProductManu;
 
     /// <summary>Initializes a new instance of the <see cref="ctrProductManu"/> class.</summary>
     public ctrProductManu()
     {
         InitializeComponent();
-        this._viewModel = this.DataContext as vmProductManu;
     }
 
     private async void dgProductManu_LoadedAsync(object sender, RoutedEventArgs e)

@@ -6,7 +6,10 @@ using QualeMex.ViewModel;
 /// <summary>Interaktionslogik für ctrIdeaPackage.xaml.</summary>
 public partial class ctrIdeaPackage : UserControl
 {
-    private readonly vmIdeaPackage? _viewModel;
+    /// <summary>
+    /// The owning window hands its view model in as DataContext, so it is read on every access.
+    /// </summary>
+    private vmIdeaPackage? _viewModel => this.DataContext as vmIdeaPackage;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="ctrIdeaPackage"/> class.
@@ -14,8 +17,5 @@ public partial class ctrIdeaPackage : UserControl
     public ctrIdeaPackage()
     {
         InitializeComponent();
-
-        // Read only after InitializeComponent, which creates the view model declared in the XAML.
-        this._viewModel = this.DataContext as vmIdeaPackage;
     }
 }

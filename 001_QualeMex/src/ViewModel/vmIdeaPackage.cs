@@ -310,10 +310,8 @@ namespace QualeMex.ViewModel
 			var stNumber = TordeBexLocal.Texts.LBL_NUMBER;
 			var stEmpty = TordeBexLocal.Texts.LBL_EMPTY;
 
-			// The cursor is set to wait before the early return, so a call that returns here does
-			// not restore it.
-			Common.CursorWait();
 			if (_isLoading || Project == null) { return; }
+			Common.CursorWait();
 
 			#region Fill Category list + no Variants
 
@@ -437,7 +435,7 @@ namespace QualeMex.ViewModel
 			#endregion
 
 			Common.CursorDefault();
-			OnPropertyChanged(nameof(Product));
+			OnPropertyChanged(nameof(Project));
 		}
 
 		private bool CanCreatePackage()
@@ -617,7 +615,7 @@ namespace QualeMex.ViewModel
 		private void OnGeneratePackage()
 		{
 			// The dialog gets only the ideas that pass the current filter.
-			var w = new UI.winIdeaPackageGen(Project!, ItemList.ToList()) { Owner = myOwner };
+			var w = new winIdeaPackageGen(Project!, ItemList.ToList()) { Owner = myOwner };
 			_ = w.ShowDialog();
 			var pck = w.CreatedPackage;
 			if (pck != null)

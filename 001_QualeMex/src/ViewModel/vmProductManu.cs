@@ -18,11 +18,9 @@ using System.Drawing.Imaging;
 using DevExpress.Xpf.CodeView;
 using System.IO.Compression;
 using System.Xml;
-using static TorvoVex.ProjectSetup;
 using System.Globalization;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
-using TalriVel.Migrations;
 
 namespace QualeMex.ViewModel
 {
@@ -71,6 +69,8 @@ namespace QualeMex.ViewModel
         public vmProductManu(TordeBexContext db, EditState editState) : base(db, editState)
         {
             _cntrProductManu = new ProductManuController(db);
+            // Steps are added in the grid's new row and deleted with DeleteCommand.
+            CanAddRows = CanDeleteRows = true;
 
             ImportCommand = new RelayCommand<Window>
             (
@@ -392,7 +392,7 @@ namespace QualeMex.ViewModel
                 // The weight is converted from the file's unit into the project's unit before the
                 // steps are built.
                 fWeight = (float)WeightConverter.Dynamic(fWeight, weightUnit, Product.Project.ProjectWeightUnit);
-                ItemList.AddRange(_cntrProductManu.AddProductManu(topLevelEntry, 0, dfmLifeVolume, fWeight, weightUnit, iBatchSize, Product));
+                ItemList.AddRange(_cntrProductManu.AddProductManu(topLevelEntry, 0, dfmLifeVolume, fWeight, weightUnit, iBatchSize, Product, null));
 
                 #region Picture
                 string pictureFile = XMLController.GetNodeTextOrDefault(topLevelEntry.SelectSingleNode("Picture"), "FileName", "");

@@ -872,8 +872,8 @@ namespace QualeMex.ViewModel
 
                             var analysis = dfaImportWindow.SelectedItem.xmlAnalysis;
 
-                            var dAnalysisHourlyRate = (decimal)Convert.ToDouble(XMLController.GetNodeTextOrDefault(analysis, "LaborRate", "0"));
-                            var dAnalysisEfficiency = (float)Convert.ToDouble(XMLController.GetNodeTextOrDefault(analysis, "OverallPlantEfficiency", "0"));
+                            var dAnalysisHourlyRate = (decimal)Convert.ToDouble(XMLController.GetNodeTextOrDefault(analysis, "LaborRate", "0"), System.Globalization.CultureInfo.InvariantCulture);
+                            var dAnalysisEfficiency = (float)Convert.ToDouble(XMLController.GetNodeTextOrDefault(analysis, "OverallPlantEfficiency", "0"), System.Globalization.CultureInfo.InvariantCulture);
                             var iAnalysisLifeVolume = Convert.ToInt32(XMLController.GetNodeTextOrDefault(analysis, "LifeVolume", "0"));
                             // Abweichende Losgröße melden
                             if (Project.LifeCycleManuQuant != iAnalysisLifeVolume)
