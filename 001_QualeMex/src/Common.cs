@@ -19,7 +19,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Data;
 using System.Windows.Media;
-using DevExpress.Data.Helpers;
 using DevExpress.Xpf.Grid;
 
 namespace QualeMex

@@ -9,7 +9,6 @@ using System.Windows.Media;
 
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.TreeList;
 
 using TalriVel.Models;
 

@@ -8,9 +8,9 @@ using DevExpress.Xpf.Grid;
 namespace QualeMex.Shared
 {
     /// <summary>
-    /// Keeps a "layout changed" flag on a grid. The user reordering or resizing columns sets it,
-    /// restoring a saved layout clears it, and with a save delegate the layout is saved when the
-    /// grid unloads while the flag is set.
+    /// Keeps a "layout changed" flag on a grid. The user resizing (or, in a DataGrid, reordering)
+    /// columns sets it, restoring a saved layout clears it, and with a save delegate the layout is
+    /// saved when the grid unloads while the flag is set.
     /// </summary>
     public static class DataGridLayoutTracker
     {
@@ -24,23 +24,20 @@ namespace QualeMex.Shared
         public static void Attach(DataGrid grid, Func<DataGrid, Task> save = null)
         {
             grid.ColumnReordered += (s, e) => SetDirty(grid, true);
-            // The header grip handles its own drag, so handled events are listened to as well.
-            grid.AddHandler(Thumb.DragCompletedEvent, new DragCompletedEventHandler((s, e) =>
+            Track(grid, save);
+        }
+
+        public static void Attach(TreeListView view, Func<TreeListView, Task> save = null) => Track(view, save);
+
+        private static void Track<T>(T element, Func<T, Task> save) where T : FrameworkElement
+        {
+            // A column header's grip handles its own drag, so handled events are listened to too.
+            element.AddHandler(Thumb.DragCompletedEvent, new DragCompletedEventHandler((s, e) =>
             {
-                if ((e.OriginalSource as FrameworkElement)?.TemplatedParent is DataGridColumnHeader)
-                    SetDirty(grid, true);
+                if ((e.OriginalSource as FrameworkElement)?.TemplatedParent is DataGridColumnHeader or GridViewColumnHeader)
+                    SetDirty(element, true);
             }), true);
-            SaveOnUnload(grid, save);
-        }
 
-        public static void Attach(TreeListView view, Func<TreeListView, Task> save = null)
-        {
-            view.ColumnsLayoutChanged += (s, e) => SetDirty(view, true);
-            SaveOnUnload(view, save);
-        }
-
-        private static void SaveOnUnload<T>(T element, Func<T, Task> save) where T : FrameworkElement
-        {
             if (save == null)
                 return;
 

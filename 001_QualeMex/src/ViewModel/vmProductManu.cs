@@ -15,7 +15,6 @@ using TordeBexLocal;
 using TorvoVex.Controller;
 using TorvoVex;
 using System.Drawing.Imaging;
-using DevExpress.Xpf.CodeView;
 using System.IO.Compression;
 using System.Xml;
 using System.Globalization;
