@@ -12,7 +12,6 @@ using DevExpress.Xpf.Grid;
 
 using TalriVel.Models;
 
-using TorvoVex.Classes;
 
 using QualeMex.ViewModel;
 
