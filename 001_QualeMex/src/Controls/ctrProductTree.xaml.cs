@@ -12,7 +12,6 @@ using DevExpress.Xpf.Grid;
 
 using TalriVel.Models;
 
-
 using QualeMex.ViewModel;
 
 /// <summary>Interaktionslogik für ctrProductTree.xaml.</summary>
