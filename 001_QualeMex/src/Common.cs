@@ -6,6 +6,8 @@ using System.Windows.Input;
 using Microsoft.Win32;
 using TalriVel.DAL;
 using TalriVel.Models;
+using BinaryData = TalriVel.Models.BinaryData;
+using Action = System.Action;
 using TorvoVex;
 using TorvoVex.Controller;
 using TordeBexLocal;
@@ -207,7 +209,7 @@ namespace QualeMex
         public static string ReadIfExists(string path, string fallback = "")
         => File.Exists(path) ? File.ReadAllText(path) : fallback;
 
-        public static void ShowException(this Exception dbEx, Dispatcher dispatcher = null, bool bShow = true, bool bSaveLog = true)
+        public static void ShowException(Exception dbEx, Dispatcher dispatcher = null, bool bShow = true, bool bSaveLog = true)
         {
             string stFileVersion = string.Empty;
 
@@ -617,5 +619,14 @@ namespace QualeMex
             }
             return src;
         }
+    }
+
+    /// <summary>
+    /// ex.ShowException(dispatcher) for Common.ShowException.
+    /// </summary>
+    public static class ExceptionExtensions
+    {
+        public static void ShowException(this Exception ex, Dispatcher dispatcher, bool bShow = true, bool bSaveLog = true)
+            => Common.ShowException(ex, dispatcher, bShow, bSaveLog);
     }
 }

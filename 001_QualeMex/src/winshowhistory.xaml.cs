@@ -9,6 +9,7 @@ using System.Collections;
 using QualeMex.ViewModel;
 using System.Xml.Serialization;
 using TalriVel.Models;
+using BinaryData = TalriVel.Models.BinaryData;
 
 namespace QualeMex
 {
