@@ -55,7 +55,13 @@ public partial class ctrProductTree : UserControl
 
             _ = Common.RestoreGridLayoutAsync(view);
 
-            QualeMex.Shared.DataGridLayoutTracker.Attach(view, async v => await Common.SaveGridColumnsLayout(v));
+            // Loaded fires again whenever the control re-enters the visual tree, so the tracker is
+            // attached only once.
+            if (!this._layoutTrackerAttached)
+            {
+                QualeMex.Shared.DataGridLayoutTracker.Attach(view, async v => await Common.SaveGridColumnsLayout(v));
+                this._layoutTrackerAttached = true;
+            }
         }
         catch (Exception ex)
         {
