@@ -8,5 +8,11 @@ public enum enAuthActivity
 {
     All=1,
     Display=2,
-    Edit=3
+    Edit=3,
+    Warning=4,
+    Read=Display,
+    ReadOnly=Display,
+    Anzeigen=Display,
+    Write=Edit,
+    Modify=Edit
 }

@@ -11,5 +11,13 @@ public enum enAuthObject
     Idea=3,
     Task=4,
     Organization=5,
-    Report=6
+    Report=6,
+    Produkt=7,
+    EffectRule=8,
+    Meeting=9,
+    UserRoles=10,
+    Action=Task,
+    Ideas=Idea,
+    Projects=Project,
+    Reports=Report
 }

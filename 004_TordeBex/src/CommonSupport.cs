@@ -4,10 +4,10 @@ using System.Linq;
 using Microsoft.EntityFrameworkCore;
 using System.Globalization;
 using TalriVel.Models;
-using TordeBex.Properties;
 
 namespace TordeBex
 {
+#if REPEATS // MyCulture, CommonExport and PredicateBuilder are built from MyCulture.cs, CommonExport.cs and PredicateBuilder.cs.
     // Localization without recompile
     public class MyCulture
     {
@@ -117,6 +117,7 @@ namespace TordeBex
         }
 
     }
+#endif
     /// <summary>
     /// Converter für Enum-Radiobuttons
     /// </summary>
@@ -143,6 +144,7 @@ namespace TordeBex
         }
     }
 
+#if REPEATS
     /// <summary>
     /// Erstellt dynamische Sql-Expressions zum Durchsuchen von DataSets
     /// </summary>
@@ -176,6 +178,8 @@ namespace TordeBex
             return System.Linq.Expressions.Expression.Lambda<Func<T, bool>>(System.Linq.Expressions.Expression.AndAlso(expr1.Body, invokedExpr), expr1.Parameters);
         }
     }
+
+#endif
 
     /// <summary>
     /// Verwaltung von SQL Agent Job
@@ -374,5 +378,11 @@ namespace TordeBex
             // are not exact inverses, so converting back and forth drifts slightly.
             return pounds * 0.45359237;
         }
+    }
+
+    public class LengthUnit
+    {
+        public string ID { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -241,14 +241,21 @@ namespace TordeBex
 					}
 					else if (sName == this.lvItemMasterData.Name)
 					{ // Master data list
-						Common.CursorWait();
-						winMasterData win = new winMasterData
+						if (UserToken.LicenseTerms.IsModuleActive(LicenseTerms.enModules.MasterData))
 						{
-							Owner = this
-						};
-						win.WindowState = UserToken.Settings.Fullscreen_MasterData ? WindowState.Maximized : WindowState.Normal;
-						Common.CursorDefault();
-						bRefresh = win.ShowDialog();
+							Common.CursorWait();
+							winMasterData win = new winMasterData
+							{
+								Owner = this
+							};
+							win.WindowState = UserToken.Settings.Fullscreen_MasterData ? WindowState.Maximized : WindowState.Normal;
+							Common.CursorDefault();
+							bRefresh = win.ShowDialog();
+						}
+						else
+						{
+							CommonMsg.LicenseMissing();
+						}
 					}
 					else if (sName == this.lvItemSettings.Name)
 					{ // Settings

@@ -1125,6 +1125,7 @@ namespace TordeBex
             {
                 //Alle löschen, damit sie neu vollständig eingelesen werden
                 this.vProjects.Clear();
+                this.ReLoadFromDB();
                 this._allProjects = null;
                 this._allActions = null;
                 this.LoadProjects();
@@ -1132,6 +1133,32 @@ namespace TordeBex
             catch (Exception ex)
             {
                 Common.ShowException(ex, this.Dispatcher);
+            }
+        }
+
+        private void ReLoadFromDB()
+        {
+            _allProjects = _ctrlProject.GetReleased();
+            foreach (Project p in _allProjects)
+            {
+                _db.Entry(p).Reload();
+                // Clearing IsLoaded makes Load query the collection again instead of returning the
+                // cached one. Reload overwrites the entity's values with the database values,
+                // dropping unsaved edits on it.
+                _db.Entry(p).Collection(p => p.Ideas).IsLoaded = false;
+                _db.Entry(p).Collection(p => p.Ideas).Load();
+                _db.Entry(p).Collection(p => p.ProjectEmployees).IsLoaded = false;
+                _db.Entry(p).Collection(p => p.ProjectEmployees).Load();
+                foreach (Idea i in p.Ideas)
+                {
+                    _db.Entry(i).Reload();
+                    _db.Entry(i).Collection(i => i.ActionAssignments).IsLoaded = false;
+                    _db.Entry(i).Collection(i => i.ActionAssignments).Load();
+                    foreach (ActionAssign a in i.ActionAssignments)
+                    {
+                        _db.Entry(a.Action).Reload();
+                    }
+                }
             }
         }
 
@@ -1597,7 +1624,7 @@ namespace TordeBex
 
         private void cmdPrint_Click(object sender, RoutedEventArgs e)
         {
-            Reports.ShowPrintMenu(this.cmdPrint, Reports.ReportParam.tmpActionID, this.PrintFormMenuItem_Click);
+            Reports.ShowPrintMenu(this.cmdPrint, Reports.ReportParam.TaskID, this.PrintFormMenuItem_Click);
         }
 
         private void PrintFormMenuItem_Click(object sender, RoutedEventArgs e)
@@ -1609,7 +1636,7 @@ namespace TordeBex
                 if (rf != null)
                 {
                     //set parameters for report viewer
-                    Reports.SetParameterValue(rf, Reports.ReportParam.tmpActionID, this.Action.ID.ToString());
+                    Reports.SetParameterValue(rf, Reports.ReportParam.TaskID, this.Action.ID.ToString());
 
                     //display report
                     Window w = new winReportViewer(rf) { Owner = this };

@@ -2809,7 +2809,7 @@ namespace TordeBex
 
         private void cmdPrint_Click(object sender, RoutedEventArgs e)
         {
-            Reports.ShowPrintMenu(cmdPrint, Reports.ReportParam.Idea, PrintFormMenuItem_Click);
+            Reports.ShowPrintMenu(cmdPrint, Reports.ReportParam.IdeaID, PrintFormMenuItem_Click);
         }
 
         private void PrintFormMenuItem_Click(object sender, RoutedEventArgs e)
@@ -2818,7 +2818,7 @@ namespace TordeBex
             if (sender is MenuItem item && item.Tag is ReportFileInfo report)
             {
                 // Parameter setzen
-                Reports.SetParameterValue(report, Reports.ReportParam.Idea, Idea.ID.ToString());
+                Reports.SetParameterValue(report, Reports.ReportParam.IdeaID, Idea.ID.ToString());
                 // Bericht drucken
                 Window f = new winReportViewer(report)
                 {

@@ -219,7 +219,7 @@ namespace TordeBex
                     return;
                 }
 
-                if (!UserToken.CheckAuth(enAuthObject.Projects, enAuthActivity.write))
+                if (!UserToken.CheckAuth(enAuthObject.Projects, enAuthActivity.Write))
                 {
                     CommonMsg.NoPermission();
                     return;                

@@ -1,6 +1,8 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Controls.DataVisualization.Charting;
 
 namespace TordeBex
@@ -217,6 +219,30 @@ namespace TordeBex
         }
 
         /// <summary>
+        /// A check box per item, bound to the item's IsChecked and showing its text; checking or
+        /// unchecking it calls the filter handler.
+        /// </summary>
+        private static DataTemplate CheckBoxTemplate(string textPath, RoutedEventHandler handler)
+        {
+            FrameworkElementFactory chk = new FrameworkElementFactory(typeof(CheckBox));
+            chk.SetBinding(ToggleButton.IsCheckedProperty, new Binding(nameof(CategoryItem.IsChecked)));
+            chk.SetBinding(ContentControl.ContentProperty, new Binding(textPath));
+            chk.AddHandler(ToggleButton.CheckedEvent, handler);
+            chk.AddHandler(ToggleButton.UncheckedEvent, handler);
+            return new DataTemplate { VisualTree = chk };
+        }
+
+        /// <summary>
+        /// The editing combo box of a grid column, with its selection handler.
+        /// </summary>
+        private static Style ComboBoxStyle(SelectionChangedEventHandler handler)
+        {
+            Style style = new Style(typeof(ComboBox));
+            style.Setters.Add(new EventSetter(Selector.SelectionChangedEvent, handler));
+            return style;
+        }
+
+        /// <summary>
         /// SourceUpdated only fires for bindings that set NotifyOnSourceUpdated. These boxes are
         /// not kept in fields, so the handler can only reach them through its sender.
         /// </summary>
@@ -252,6 +278,9 @@ namespace TordeBex
             grMain.RowDefinitions.Add(new RowDefinition());
             grMain.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             Content = grMain;
+            // Common.PrintGrid finds grMain by name, so the code-built grid is registered.
+            NameScope.SetNameScope(this, new NameScope());
+            RegisterName(nameof(grMain), grMain);
 
             // header
             txtHints = new TextBlock();
@@ -369,6 +398,8 @@ namespace TordeBex
             dgEmployees.RowEditEnding += DataGrid_RowEditEnding;
             cboEmployee = new DataGridComboBoxColumn();
             cboProjectRole = new DataGridComboBoxColumn();
+            cboEmployee.EditingElementStyle = ComboBoxStyle(Team_ComboBox_SelectionChanged);
+            cboProjectRole.EditingElementStyle = ComboBoxStyle(Team_ComboBox_SelectionChanged);
             dgEmployees.Columns.Add(cboEmployee);
             dgEmployees.Columns.Add(cboProjectRole);
             dgMeetings = new DataGrid();
@@ -435,12 +466,12 @@ namespace TordeBex
             cmdStateAll.Click += cmdStateAll_Click;
             cmdStateNone = new Button();
             cmdStateNone.Click += cmdStateNone_Click;
-            lvStateFilter = new ListBox();
+            lvStateFilter = new ListBox { ItemTemplate = CheckBoxTemplate(nameof(IdeaStateItem.IdeaState), chkStateFilter_Checked) };
             cmdCategoryAll = new Button();
             cmdCategoryAll.Click += cmdCategoryAll_Click;
             cmdCategoryNone = new Button();
             cmdCategoryNone.Click += cmdCategoryNone_Click;
-            lvCategory = new ListBox();
+            lvCategory = new ListBox { ItemTemplate = CheckBoxTemplate(nameof(CategoryItem.Category), chkCategory_Checked) };
 
             txtIdeasTotal = new TextBox();
             txtIdeasRated = new TextBox();
@@ -519,7 +550,12 @@ namespace TordeBex
             cmdNext = new Button();
             cmdNext.Click += cmdNext_Click;
 
-            tvProduct = new TreeView();
+            tvProduct = new TreeView { AllowDrop = true };
+            tvProduct.AddHandler(TreeViewItem.ExpandedEvent, new RoutedEventHandler(tvProduct_Expanded));
+            tvProduct.DragOver += tvProduct_DragOver;
+            tvProduct.Drop += tvProduct_Drop;
+            tvProduct.MouseMove += tvProduct_MouseMove;
+            tvProduct.PreviewMouseDown += tvProduct_PreviewMouseDown;
             tvProduct.ContextMenuOpening += tvProduct_ContextMenuOpening;
             tvProduct.SelectedItemChanged += tvProduct_SelectedItemChanged;
             cmuInsertPart = new MenuItem();

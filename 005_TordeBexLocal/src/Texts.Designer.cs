@@ -8250,5 +8250,14 @@ namespace TordeBexLocal {
                 return ResourceManager.GetString("LBL_OTHER", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Timeline.
+        /// </summary>
+        public static string LBL_TIMELINE {
+            get {
+                return ResourceManager.GetString("LBL_TIMELINE", resourceCulture);
+            }
+        }
     }
 }
