@@ -200,7 +200,7 @@ public static class Common
 
     #region File Actions
 
-    public static OpenFileDialog SelectFile(string stFilter, int iFilterIndex)
+    public static OpenFileDialog SelectFile(string stFilter, int iFilterIndex = 1)
     {
         return QualeMex.Common.SelectFile(stFilter, iFilterIndex);
     }

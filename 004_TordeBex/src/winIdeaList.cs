@@ -26,10 +26,10 @@ namespace TordeBex
         private IdeaController _ctrlIdea;
         private InnoPrincipleController _ctrlInnoPrinciple;
         private IdeaPackageController _ctrlPackage;
-        private List<vIdea> _allVIdeas;
+        private List<TorvoVex.vIdea> _allVIdeas;
         // Eigenschaften--------------------------------------------
-        private List<vIdea> _vIdeas;
-        public List<vIdea> vIdeas
+        private List<TorvoVex.vIdea> _vIdeas;
+        public List<TorvoVex.vIdea> vIdeas
         {
             get => _vIdeas;
             set
@@ -52,7 +52,7 @@ namespace TordeBex
             DataGridLayoutTracker.Attach(dgIdea, async (g) =>
             {
                 // ConfigureAwait(true) resumes on the UI thread, where the grid is used.
-                await Common
+                await QualeMex.Common
                     .SaveGridColumnsLayout(g)
                     .ConfigureAwait(true);
             });
@@ -105,7 +105,7 @@ namespace TordeBex
                     };
                     wdw.WindowState = UserToken.Settings.Fullscreen_IdeaDetails ? WindowState.Maximized : WindowState.Normal;
 
-                    vIdea videa = (vIdea)dgIdea.SelectedItem;
+                    TorvoVex.vIdea videa = (TorvoVex.vIdea)dgIdea.SelectedItem;
                     wdw.Idea = _ctrlIdea.Get(videa.ID);
 
                     // The cursor is restored before the modal dialog opens, so the dialog is not
@@ -184,7 +184,7 @@ namespace TordeBex
                 if (_allVIdeas == null)
                     _allVIdeas = _ctrlIdea.GetSimpleList(true, false);
 
-                List<vIdea> lst = _allVIdeas;
+                List<TorvoVex.vIdea> lst = _allVIdeas;
                 // Filter
                 if (txtIdea.Text != string.Empty)
                 {
@@ -212,7 +212,7 @@ namespace TordeBex
                         // The expanded search can add the same idea up to four times, once per
                         // matching source. Grouping by ID keeps the first copy, so Description
                         // matches stay ahead of PreCondition, PostCondition and item matches.
-                        lst = lst.GroupBy(i => i.ID).Select(grp => grp.First()).ToList<vIdea>();
+                        lst = lst.GroupBy(i => i.ID).Select(grp => grp.First()).ToList<TorvoVex.vIdea>();
                     }
                 }
                 // The remaining filters are combined with AND, and each one applies only when its
@@ -318,7 +318,7 @@ namespace TordeBex
                     // header LBL_SKETCH.
                     if (dep_cell.Column.Header.ToString() == TordeBexLocal.Texts.LBL_SKETCH)
                     {
-                        vIdea videa = (vIdea)((DataGridCell)dep).DataContext;
+                        TorvoVex.vIdea videa = (TorvoVex.vIdea)((DataGridCell)dep).DataContext;
                         // Get the idea
                         TalriVel.Models.Idea idea = _ctrlIdea.Get(videa.ID);
                         // Sketch_Post is loaded explicitly when the tracked idea does not already
@@ -346,7 +346,7 @@ namespace TordeBex
             try
             {
                 // The continuation stays on the UI thread because it touches the DataGrid.
-                await Common
+                await QualeMex.Common
                     .RestoreGridLayoutAsync(sender as DataGrid, CancellationToken.None)
                     .ConfigureAwait(true);
             }

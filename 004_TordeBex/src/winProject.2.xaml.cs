@@ -39,17 +39,17 @@ namespace TordeBex
             // header carries no unit yet. A second call would find no column and fail on the next
             // line.
             DataGridTextColumn column = dgIdeas.Columns.Where(c => c.Header.ToString() == Texts.LBL_WEIGHT).FirstOrDefault() as DataGridTextColumn;
-            column.Header = Common.AddUnit2Label(column.Header.ToString(), _project.ProjectWeightUnit); 
+            column.Header = QualeMex.Common.AddUnit2Label(column.Header.ToString(), _project.ProjectWeightUnit); 
 
-            lblFrameEfficiency.Text = Common.AddUnit2Label(lblFrameEfficiency.Text, "%");
-            lblManualWorkTime.Text = Common.AddUnit2Label(lblManualWorkTime.Text, Texts.LBL_SECONDS);
-            lblProcessTimePart.Text = Common.AddUnit2Label(lblProcessTimePart.Text, Texts.LBL_SECONDS);
-            lblProcessTimeProduct.Text = Common.AddUnit2Label(lblProcessTimeProduct.Text, Texts.LBL_SECONDS);
-            lblEfficiency.Text = Common.AddUnit2Label(lblEfficiency.Text, "%");
-            lblWeightPart.Text = Common.AddUnit2Label(lblWeightPart.Text, _project.ProjectWeightUnit);
+            lblFrameEfficiency.Text = QualeMex.Common.AddUnit2Label(lblFrameEfficiency.Text, "%");
+            lblManualWorkTime.Text = QualeMex.Common.AddUnit2Label(lblManualWorkTime.Text, Texts.LBL_SECONDS);
+            lblProcessTimePart.Text = QualeMex.Common.AddUnit2Label(lblProcessTimePart.Text, Texts.LBL_SECONDS);
+            lblProcessTimeProduct.Text = QualeMex.Common.AddUnit2Label(lblProcessTimeProduct.Text, Texts.LBL_SECONDS);
+            lblEfficiency.Text = QualeMex.Common.AddUnit2Label(lblEfficiency.Text, "%");
+            lblWeightPart.Text = QualeMex.Common.AddUnit2Label(lblWeightPart.Text, _project.ProjectWeightUnit);
             // CO2 figures are labelled with the project's weight unit.
-            lblItemCO2.Text = Common.AddUnit2Label(lblItemCO2.Text, _project.ProjectWeightUnit);
-            lblProcessCO2.Text = Common.AddUnit2Label(lblProcessCO2.Text, _project.ProjectWeightUnit);
+            lblItemCO2.Text = QualeMex.Common.AddUnit2Label(lblItemCO2.Text, _project.ProjectWeightUnit);
+            lblProcessCO2.Text = QualeMex.Common.AddUnit2Label(lblProcessCO2.Text, _project.ProjectWeightUnit);
         }
 
         private void HandleShowIdea(Idea idea)
