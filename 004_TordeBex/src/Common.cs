@@ -1,7 +1,4 @@
-using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.LayoutControl;
 using TorvoVex.Controller;
-using TorvoVex.Models;
 using Microsoft.Data.SqlClient;
 using Microsoft.Win32;
 using System;

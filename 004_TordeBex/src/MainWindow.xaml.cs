@@ -17,7 +17,6 @@ using System.Data;
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls.DataVisualization.Charting;
-using DevExpress.Xpf.Core.Native;
 using System.Threading.Tasks;
 using QualeMex.Shared;
 

@@ -17,7 +17,6 @@ namespace TordeBex
     using System.Windows.Media;
     using System.Windows.Media.Imaging;
 
-    using DevExpress.Xpf.CodeView;
 
     using TalriVel.DAL;
     using TalriVel.Models;

@@ -1,9 +1,6 @@
-using TalriVel.Common;
 using TalriVel.DAL;
 using TalriVel.Models;
-using TorvoVex.Common;
 using TorvoVex.Controller;
-using TorvoVex.Reports;
 using TordeBexLocal;
 using QualeMex;
 using Microsoft.Win32;

@@ -1,15 +1,10 @@
-using DevExpress.Data;
-using TordeBex.WPF_App.Helper;
 using TalriVel;
-using TalriVel.Controller;
-using TalriVel.Helpers;
 using TalriVel.Models;
 using TorvoVex;
 using TorvoVex.Controller;
 using TordeBexLocal;
 using QualeMex;
 using QualeMex.ViewModel;
-using QualeMex.ViewModel.Table;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.ObjectModel;

@@ -1,4 +1,3 @@
-using DevExpress.Xpf.CodeView;
 using TalriVel.Models;
 using TorvoVex;
 using TorvoVex.Controller;

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using DevExpress.Data;
 using TalriVel.Models;
 using TorvoVex.Controller;
 using TordeBexLocal;
