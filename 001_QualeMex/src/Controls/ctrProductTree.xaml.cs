@@ -9,11 +9,8 @@ using System.Windows.Media;
 
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.TreeList;
 
 using TalriVel.Models;
-
-using TorvoVex.Classes;
 
 using QualeMex.ViewModel;
 
