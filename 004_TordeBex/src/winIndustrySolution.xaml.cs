@@ -19,7 +19,8 @@ namespace TordeBex
     /// <summary>
     /// One industry solution: its texts in the current language, its innovation principles and
     /// its attachments. The solution is read again into this window's own context; the result is
-    /// true once something was saved. Like master data, only an administrator edits it.
+    /// true once something was saved. Reading needs no permission, as in the export window that
+    /// opens it; like master data, only an administrator edits it.
     /// </summary>
     public partial class winIndustrySolution : Window, INotifyPropertyChanged
     {
@@ -94,11 +95,6 @@ namespace TordeBex
         private void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
-
-        private void Window_Loaded(object sender, RoutedEventArgs e)
-        {
-            // Reading needs no permission, as in the export window that opens this one.
         }
 
         private void Window_Closing(object sender, CancelEventArgs e)
