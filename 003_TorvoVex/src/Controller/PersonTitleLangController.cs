@@ -24,5 +24,11 @@ namespace TorvoVex.Controller
 
             return Save( lstBase, typeof( PersonTitle ) );
         }
+
+        public bool IsUsed( PersonTitleLang entry )
+        {
+            // True as soon as any employee has this title.
+            return _db.Employee.Where( e => e.PersonTitleID == entry.ID ).FirstOrDefault() != null;
+        }
     }
 }

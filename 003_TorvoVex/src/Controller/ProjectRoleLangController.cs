@@ -75,5 +75,11 @@ namespace TorvoVex.Controller
 
             return base.Save();
         }
+
+        public bool IsUsed( ProjectRoleLang entry )
+        {
+            // True as soon as any project member has this role.
+            return _db.ProjectEmployee.Where( pe => pe.ProjectRole.ID == entry.ID ).FirstOrDefault() != null;
+        }
     }
 }

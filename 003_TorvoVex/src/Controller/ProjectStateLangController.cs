@@ -71,5 +71,12 @@ namespace TorvoVex.Controller
 
             return base.Save();
         }
+
+        public bool IsUsed( ProjectStateLang entry )
+        {
+            // True as soon as a project is in this state or an idea refers to it.
+            if( _db.Project.Where( p => p.ProjectState.ID == entry.ID ).FirstOrDefault() != null ) return true;
+            return _db.Idea.Where( i => i.ProjectStateAtCreation.ID == entry.ID || i.ProjectStateCompleteUntil.ID == entry.ID ).FirstOrDefault() != null;
+        }
     }
 }
