@@ -50,7 +50,7 @@ namespace TorvoVex.Controller
             // not in it and the removal pass never deletes them.
             List<ActionPriority> t = _ctrlActionPriority.GetList(false);
 
-            foreach (var e in _db.ChangeTracker.Entries())
+            foreach (var e in _db.ChangeTracker.Entries().ToList())
             {
                 if (e.Entity is ActionPriorityLang)
                 {

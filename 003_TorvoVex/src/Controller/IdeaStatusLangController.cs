@@ -49,7 +49,7 @@ public class IdeaStatusLangController : MasterDataLangController<IdeaStatusLang>
         // from their own fields before saving.
         List<IdeaStatus> baseStatus = _ctrlIdeaStatus.GetList();
 
-        foreach(EntityEntry _entry in _db.ChangeTracker.Entries())
+        foreach(EntityEntry _entry in _db.ChangeTracker.Entries().ToList())
         {
             if (_entry.Entity is IdeaStatusLang)
             {

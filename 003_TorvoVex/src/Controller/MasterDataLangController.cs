@@ -83,7 +83,7 @@ namespace TorvoVex.Controller
         /// </summary>
         public bool Save( IEnumerable< MasterDataBase > lstEntities, Type tModel )
         {
-            foreach( var entLang in _db.ChangeTracker.Entries() ) {
+            foreach( var entLang in _db.ChangeTracker.Entries().ToList() ) {
                 if( entLang.Entity is TEntity ) {                    
                     TEntity entityLang = (TEntity)entLang.Entity;
                     var entityBase = lstEntities.FirstOrDefault( t => t.ID == entityLang.ID );

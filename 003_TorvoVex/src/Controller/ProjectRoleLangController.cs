@@ -46,7 +46,7 @@ namespace TorvoVex.Controller
             // below.
             var lstBase = _ctrlProjectRole.GetList();        
 
-            foreach( var entL in _db.ChangeTracker.Entries() ) {
+            foreach( var entL in _db.ChangeTracker.Entries().ToList() ) {
                 if( entL.Entity is ProjectRoleLang ) {
                 
                     ProjectRoleLang typeL = (ProjectRoleLang)entL.Entity;

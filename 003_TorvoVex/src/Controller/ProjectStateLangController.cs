@@ -44,7 +44,7 @@ namespace TorvoVex.Controller
             // This list is built before the save, so it doesn't include base rows created below.
             var lstBase = _ctrlProjectState.GetList();        
 
-            foreach( var entL in _db.ChangeTracker.Entries() ) {
+            foreach( var entL in _db.ChangeTracker.Entries().ToList() ) {
                 if( entL.Entity is ProjectStateLang ) {
                 
                     ProjectStateLang typeL = (ProjectStateLang)entL.Entity;

@@ -53,7 +53,7 @@ public class ShiftModelLangController : MasterDataLangController<ShiftModelLang>
         // built from its own shift figures before saving.
         List<ShiftModel> baseShifts = _ctrlShiftModel.GetList();
 
-        foreach(EntityEntry _entry in _db.ChangeTracker.Entries())
+        foreach(EntityEntry _entry in _db.ChangeTracker.Entries().ToList())
         {
             if (_entry.Entity is ShiftModelLang)
             {

@@ -53,7 +53,7 @@ namespace TorvoVex.Controller
             // sees records that already existed.
             List<TimeType> t = _ctrlTimeType.GetList(false);
 
-            foreach (var e in _db.ChangeTracker.Entries())
+            foreach (var e in _db.ChangeTracker.Entries().ToList())
             {
                 if (e.Entity is TimeTypeLang)
                 {
