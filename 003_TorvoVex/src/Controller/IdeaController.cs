@@ -193,7 +193,7 @@ namespace TorvoVex.Controller
         /// Returns false if any assigned action has no responsible person. If several lack one, the
         /// out values describe the last of them.
         /// </summary>
-        public bool CheckTaskResponsible(Idea i, out string stIdea, out string stAction)
+        public bool CheckTaskResponsible(Idea i, ref string stIdea, ref string stAction)
         {
             bool bReturn = true;
             stIdea = string.Empty;
