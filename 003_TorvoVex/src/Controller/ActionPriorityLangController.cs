@@ -1,4 +1,3 @@
-using TordeBex;
 using TorvoVex.Controller;
 using TalriVel.Models;
 using TalriVel.DAL;
@@ -51,7 +50,7 @@ namespace TorvoVex.Controller
             // not in it and the removal pass never deletes them.
             List<ActionPriority> t = _ctrlActionPriority.GetList(false);
 
-            foreach (var e in _db.ChangeTracker.Entries())
+            foreach (var e in _db.ChangeTracker.Entries().ToList())
             {
                 if (e.Entity is ActionPriorityLang)
                 {

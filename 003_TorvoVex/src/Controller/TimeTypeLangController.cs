@@ -1,4 +1,3 @@
-using TordeBex;
 using TorvoVex.Controller;
 using TalriVel.Models;
 using TalriVel.DAL;
@@ -54,7 +53,7 @@ namespace TorvoVex.Controller
             // sees records that already existed.
             List<TimeType> t = _ctrlTimeType.GetList(false);
 
-            foreach (var e in _db.ChangeTracker.Entries())
+            foreach (var e in _db.ChangeTracker.Entries().ToList())
             {
                 if (e.Entity is TimeTypeLang)
                 {
