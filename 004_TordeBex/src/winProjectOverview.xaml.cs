@@ -207,6 +207,7 @@ namespace TordeBex
                 project.CreationDate = project.SOP = DateTime.Today;
                 project.ProjectCurrency = project.HourlyRateCur = project.HourlyRateDevCur = UserToken.Client.DefaultCurrencyID;
                 project.ProjectWeightUnit = UserToken.Client.DefaultWeightUnit;
+                project.ProjectLengthUnit = UserToken.Client.DefaultLengthUnit;
                 project.ProjectState = (cboProjectState.ItemsSource as List<ProjectState>)?.OrderBy(s => s.ID).FirstOrDefault();
                 // Add also ties the project to the current client.
                 _ctrlProject.Add(project);
