@@ -46,7 +46,7 @@ namespace TorvoVex.Controller
             // below.
             var lstBase = _ctrlProjectRole.GetList();        
 
-            foreach( var entL in _db.ChangeTracker.Entries() ) {
+            foreach( var entL in _db.ChangeTracker.Entries().ToList() ) {
                 if( entL.Entity is ProjectRoleLang ) {
                 
                     ProjectRoleLang typeL = (ProjectRoleLang)entL.Entity;
@@ -74,6 +74,12 @@ namespace TorvoVex.Controller
             }
 
             return base.Save();
+        }
+
+        public bool IsUsed( ProjectRoleLang entry )
+        {
+            // True as soon as any project member has this role.
+            return _db.ProjectEmployee.Where( pe => pe.ProjectRole.ID == entry.ID ).FirstOrDefault() != null;
         }
     }
 }
