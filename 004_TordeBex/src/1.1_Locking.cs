@@ -1,5 +1,6 @@
 using TalriVel.DAL;
 using TalriVel.Models;
+using Lock = TalriVel.Models.Lock;
 using TorvoVex;
 using TorvoVex.Controller;
 using QualeMex;

@@ -22,6 +22,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Action = TalriVel.Models.Action;
+using BinaryData = TalriVel.Models.BinaryData;
 
 namespace TordeBex
 {

@@ -276,7 +276,7 @@ namespace TordeBex
         {
             try
             {
-                if (!UserToken.CheckAuth(_AUTH_OBJECT))
+                if (!UserToken.CheckAuth(_AUTH_OBJECT, enAuthActivity.Read))
                 {
                     // The window is hidden first so the list does not show behind the permission
                     // message. It is then closed.

@@ -542,7 +542,7 @@ namespace TordeBex
                     {
                         // The message is queued on the dispatcher so that it is shown after row
                         // generation finishes, not in the middle of it.
-                        Dispatcher.BeginInvoke(new Action(() => CommonMsg.DemoClientIdeaLimit()));
+                        Dispatcher.BeginInvoke(new System.Action(() => CommonMsg.DemoClientIdeaLimit()));
                     }
                     else
                     {

@@ -9,6 +9,7 @@ using System.Windows.Threading;
 
 using TalriVel.DAL;
 using TalriVel.Models;
+using Lock = TalriVel.Models.Lock;
 
 using TorvoVex;
 using TorvoVex.Controller;
