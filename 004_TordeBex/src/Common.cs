@@ -1,7 +1,4 @@
-using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.LayoutControl;
 using TorvoVex.Controller;
-using TorvoVex.Models;
 using Microsoft.Data.SqlClient;
 using Microsoft.Win32;
 using System;
@@ -200,7 +197,7 @@ public static class Common
 
     #region File Actions
 
-    public static OpenFileDialog SelectFile(string stFilter, int iFilterIndex)
+    public static OpenFileDialog SelectFile(string stFilter, int iFilterIndex = 1)
     {
         return QualeMex.Common.SelectFile(stFilter, iFilterIndex);
     }

@@ -17,7 +17,6 @@ using System.Data;
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls.DataVisualization.Charting;
-using DevExpress.Xpf.Core.Native;
 using System.Threading.Tasks;
 using QualeMex.Shared;
 
@@ -241,14 +240,21 @@ namespace TordeBex
 					}
 					else if (sName == this.lvItemMasterData.Name)
 					{ // Master data list
-						Common.CursorWait();
-						winMasterData win = new winMasterData
+						if (UserToken.LicenseTerms.IsModuleActive(LicenseTerms.enModules.MasterData))
 						{
-							Owner = this
-						};
-						win.WindowState = UserToken.Settings.Fullscreen_MasterData ? WindowState.Maximized : WindowState.Normal;
-						Common.CursorDefault();
-						bRefresh = win.ShowDialog();
+							Common.CursorWait();
+							winMasterData win = new winMasterData
+							{
+								Owner = this
+							};
+							win.WindowState = UserToken.Settings.Fullscreen_MasterData ? WindowState.Maximized : WindowState.Normal;
+							Common.CursorDefault();
+							bRefresh = win.ShowDialog();
+						}
+						else
+						{
+							CommonMsg.LicenseMissing();
+						}
 					}
 					else if (sName == this.lvItemSettings.Name)
 					{ // Settings

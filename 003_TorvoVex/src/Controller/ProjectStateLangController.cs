@@ -44,7 +44,7 @@ namespace TorvoVex.Controller
             // This list is built before the save, so it doesn't include base rows created below.
             var lstBase = _ctrlProjectState.GetList();        
 
-            foreach( var entL in _db.ChangeTracker.Entries() ) {
+            foreach( var entL in _db.ChangeTracker.Entries().ToList() ) {
                 if( entL.Entity is ProjectStateLang ) {
                 
                     ProjectStateLang typeL = (ProjectStateLang)entL.Entity;
@@ -70,6 +70,13 @@ namespace TorvoVex.Controller
             }
 
             return base.Save();
+        }
+
+        public bool IsUsed( ProjectStateLang entry )
+        {
+            // True as soon as a project is in this state or an idea refers to it.
+            if( _db.Project.Where( p => p.ProjectState.ID == entry.ID ).FirstOrDefault() != null ) return true;
+            return _db.Idea.Where( i => i.ProjectStateAtCreation.ID == entry.ID || i.ProjectStateCompleteUntil.ID == entry.ID ).FirstOrDefault() != null;
         }
     }
 }
