@@ -138,6 +138,8 @@ namespace TorvoVex.Controller
 
         public string SerializeModel(ModelBase model)
         {
+            // Entities read through lazy-loading proxies are written as their own types
+            model = (ModelBase)WithoutProxies(model, new Dictionary<object, object>());
             using (StringWriter textWriter = new StringWriter())
             {
                 using (XmlWriter xmlWriter = XmlWriter.Create(textWriter, GetXmlWriterSettings()))
@@ -151,6 +153,35 @@ namespace TorvoVex.Controller
                     return textWriter.ToString();
                 }
             }
+        }
+
+        /// <summary>
+        /// XmlSerializer can't write a lazy-loading proxy (nor expects one below a property of the
+        /// entity type), so the entity objects reached through the serialized properties are copied
+        /// into instances of the entity types themselves. Other values are taken as they are.
+        /// </summary>
+        private static object WithoutProxies(object o, Dictionary<object, object> copies)
+        {
+            Type t = o?.GetType();
+            if (t != null && t.Namespace == "Castle.Proxies") t = t.BaseType;
+            if (t == null || t.IsValueType || t.Namespace != typeof(ModelBase).Namespace) return o;
+            if (copies.TryGetValue(o, out object copy)) return copy;
+
+            copy = Activator.CreateInstance(t);
+            copies.Add(o, copy);
+            foreach (var prop in t.GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && !p.IsDefined(typeof(XmlIgnoreAttribute), true)))
+            {
+                object value = prop.GetValue(o);
+                if (value is System.Collections.IList list && value is not Array)
+                {
+                    Type tList = prop.PropertyType.IsInterface ? typeof(List<>).MakeGenericType(prop.PropertyType.GetGenericArguments()) : prop.PropertyType;
+                    var newList = (System.Collections.IList)Activator.CreateInstance(tList);
+                    foreach (object item in list) newList.Add(WithoutProxies(item, copies));
+                    value = newList;
+                }
+                prop.SetValue(copy, WithoutProxies(value, copies));
+            }
+            return copy;
         }
 
         public XmlDocumentFragment CreateDocFragment(ModelBase model)
