@@ -422,7 +422,7 @@ namespace TalriVel.Models
         [Required(AllowEmptyStrings = true)]
         [StringLength(100)]
         [XmlIgnore]
-        public string BD_MeetingTitle { get; set; }
+        public string BD_MeetingTitle { get; set; } = string.Empty;
 
         /// <summary>
         /// Stored in UTC. Set it through BD_TimeLocal to get the conversion.
@@ -431,7 +431,7 @@ namespace TalriVel.Models
         [DataType(DataType.Time)]
         [DisplayFormat(ApplyFormatInEditMode = true, DataFormatString = "{0:HH:mm}")]
         [XmlIgnore]
-        public DateTime? BD_Time { get; set; }
+        public DateTime? BD_Time { get; set; } = DateTime.MinValue;
 
         /// <summary>
         /// Local-time view of BD_Time for editing. It is not stored.
