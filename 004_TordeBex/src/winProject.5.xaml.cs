@@ -380,8 +380,8 @@ namespace TordeBex
                                 CommonMsg.ImportDFMACurrencyDifferent(Project.ProjectCurrency, curDFM.ID);
 
                             var xn = wnd.SelectedItem.xmlAnalysis;
-                            var dHr = (decimal)Convert.ToDouble(XMLController.GetNodeTextOrDefault(xn, "LaborRate", "0"));
-                            var fEff = (float)Convert.ToDouble(XMLController.GetNodeTextOrDefault(xn, "OverallPlantEfficiency", "0"));
+                            var dHr = (decimal)Convert.ToDouble(XMLController.GetNodeTextOrDefault(xn, "LaborRate", "0"), System.Globalization.CultureInfo.InvariantCulture);
+                            var fEff = (float)Convert.ToDouble(XMLController.GetNodeTextOrDefault(xn, "OverallPlantEfficiency", "0"), System.Globalization.CultureInfo.InvariantCulture);
                             var stOMode = XMLController.GetNodeTextOrDefault(xn, "OperatingMode");
                             var iLife = Convert.ToInt32(XMLController.GetNodeTextOrDefault(xn, "LifeVolume", "0"));
                             // A life volume mismatch is only reported; the project value is not
