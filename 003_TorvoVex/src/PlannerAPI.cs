@@ -402,6 +402,7 @@ public class PlannerAPI : TMSystem
 			foreach (var item in allPosts.OrderByDescending(p => p.CreatedDateTime?.ToLocalTime().DateTime))
 			{
 				string stComment = item.Body?.Content ?? string.Empty;
+				stFeedbackText = string.Empty;
 				if (stComment != string.Empty)
 				{
 					HtmlAgilityPack.HtmlDocument htmlDoc = new HtmlAgilityPack.HtmlDocument();
