@@ -1,12 +1,8 @@
 using System.ComponentModel;
-using System.IO;
 using System.Runtime.CompilerServices;
-using System.Threading;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Microsoft.Win32;
 using TalriVel.DAL;
 using TalriVel.Models;
 using TordeBexLocal;
@@ -17,8 +13,7 @@ using QualeMex;
 namespace TordeBex
 {
     /// <summary>
-    /// One industry solution: its texts in the current language, its innovation principles and
-    /// its attachments. The solution is read again into this window's own context; the result is
+    /// One industry solution: its own fields and its texts in the current language. The solution is read again into this window's own context; the result is
     /// true once something was saved. Reading needs no permission, as in the export window that
     /// opens it; like master data, only an administrator edits it.
     /// </summary>
@@ -26,9 +21,6 @@ namespace TordeBex
     {
         private TordeBexContext _db;
         private IndustrySolutionController _ctrlIndustrySolution;
-        private IndustrySolutionAttachmentController _ctrlAttachment;
-        private IndustrySolutionAttachmentLangController _ctrlAttachmentLang;
-        private InnoPrincipleIndustrySolutionController _ctrlPrinciple;
         private bool _saved;
 
         private IndustrySolution _industrySolution;
@@ -40,10 +32,6 @@ namespace TordeBex
                 // Get also reads the texts in the UI language (or its fallbacks).
                 _industrySolution = _ctrlIndustrySolution.Get(value.ID);
                 _ctrlIndustrySolution.LoadAllReferences(_industrySolution);
-                foreach (IndustrySolutionAttachment attachment in _industrySolution.Files)
-                {
-                    attachment.Current_Lang = _ctrlAttachmentLang.Get(attachment, Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName);
-                }
                 OnPropertyChanged();
             }
         }
@@ -79,15 +67,9 @@ namespace TordeBex
 
             _db = new TordeBexContext(UserToken.ConnectionString);
             _ctrlIndustrySolution = new IndustrySolutionController(_db);
-            _ctrlAttachment = new IndustrySolutionAttachmentController(_db);
-            _ctrlAttachmentLang = new IndustrySolutionAttachmentLangController(_db);
-            _ctrlPrinciple = new InnoPrincipleIndustrySolutionController(_db);
-
-            cboInnoPrinciple.ItemsSource = new InnoPrincipleController(_db).GetList();
 
             CommandBindings.Add(Common.NewCommandBinding(Key.E, ModifierKeys.Control, cmdEditMode_Click));
             CommandBindings.Add(Common.NewCommandBinding(Key.S, ModifierKeys.Control, cmdSave_Click));
-            CommandBindings.Add(Common.NewCommandBinding(Key.P, ModifierKeys.Control, Common.PrintGrid));
             CommandBindings.Add(Common.NewCommandBinding(Key.F1, ModifierKeys.None, cmdManual_Click));
         }
 
@@ -186,127 +168,6 @@ namespace TordeBex
             catch (Exception ex)
             {
                 Common.ShowException(ex, Dispatcher);
-            }
-        }
-
-        private void dgPrinciples_LoadingRow(object sender, DataGridRowEventArgs e)
-        {
-            try
-            {
-                // A row from the grid's new line is in the solution's list but not yet linked.
-                if (e.Row.Item is InnoPrincipleIndustrySolution link && link.IndustrySolution == null)
-                {
-                    _ctrlPrinciple.Add(link);
-                }
-            }
-            catch (Exception ex)
-            {
-                Common.ShowException(ex, Dispatcher);
-            }
-        }
-
-        private void Grid_GotFocus(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                SaveButton = _db.ChangeTracker.HasChanges() ? Brushes.Red : Brushes.Black;
-            }
-            catch (Exception ex)
-            {
-                Common.ShowException(ex, Dispatcher);
-            }
-        }
-
-        private void Grid_PreviewKeyDown(object sender, KeyEventArgs e)
-        {
-            try
-            {
-                DataGrid dataGrid = sender as DataGrid;
-                if (EditMode && dataGrid != null && dataGrid.SelectedIndex >= 0)
-                {
-                    DataGridRow dgr = (DataGridRow)dataGrid.ItemContainerGenerator.ContainerFromIndex(dataGrid.SelectedIndex);
-                    if (e.Key == Key.Delete && dgr.IsEditing == false && Common.IsNewItemPlaceholder(dgr) == false)
-                    {
-                        if (CommonMsg.DeleteQuery() == MessageBoxResult.Yes)
-                        {
-                            // Unhandled, the key lets the grid drop the row as well.
-                            e.Handled = false;
-                            if (dgr.Item is InnoPrincipleIndustrySolution link)
-                            {
-                                _ctrlPrinciple.Delete(link);
-                            }
-                            else if (dgr.Item is IndustrySolutionAttachment attachment)
-                            {
-                                _ctrlAttachment.Delete(attachment);
-                            }
-                        }
-                        else
-                        {
-                            e.Handled = true;
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                Common.ShowException(ex, Dispatcher);
-            }
-        }
-
-        /// <summary>
-        /// Attaches a file, described by its name in the current language.
-        /// </summary>
-        private void cmdAddFile_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                OpenFileDialog dlg = Common.SelectFile(Texts.LBL_ALLFILES + "|*.*", 1);
-                if (dlg.ShowDialog() != true)
-                {
-                    return;
-                }
-                byte[] data = Common.ReadFile(dlg.OpenFile() as FileStream);
-                IndustrySolutionAttachment attachment = new IndustrySolutionAttachment()
-                {
-                    OriginalFilename = Path.GetFileName(dlg.FileName),
-                    AttachedFile = Common.GetBinaryData(_db, data)
-                };
-                IndustrySolution.Files.Add(attachment);
-                _ctrlAttachment.Add(attachment);
-
-                attachment.Current_Lang = new IndustrySolutionAttachmentLang() { Description = attachment.OriginalFilename };
-                attachment.IndustrySolutionAttachments_Lang.Add(attachment.Current_Lang);
-                _ctrlAttachmentLang.Add(attachment.Current_Lang);
-
-                dgFiles.Items.Refresh();
-                SaveButton = Brushes.Red;
-            }
-            catch (Exception ex)
-            {
-                Common.ShowException(ex, Dispatcher);
-            }
-        }
-
-        private void cmdShowFile_Click(object sender, RoutedEventArgs e)
-        {
-            string file = string.Empty;
-            try
-            {
-                if (dgFiles.SelectedItem is IndustrySolutionAttachment attachment && attachment.AttachedFile?.Data != null)
-                {
-                    // The GUID keeps files of the same name apart.
-                    file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + attachment.OriginalFilename);
-                    File.WriteAllBytes(file, attachment.AttachedFile.Data);
-                    System.Diagnostics.Process.Start("explorer.exe", file);
-                }
-            }
-            catch (Exception ex)
-            {
-                Common.ShowException(ex, Dispatcher);
-            }
-            finally
-            {
-                Common.AddFile2Delete(file);
             }
         }
     }

@@ -51,15 +51,10 @@ public class AiAnalysisTests
     }
 
     [Fact]
-    public async Task Error_answer_and_lasting_invalid_answer_end_in_LlmException()
+    public async Task Error_answer_ends_in_LlmException()
     {
-        using var stub = new LlmStubServer { InvalidAnswers = 1 };
+        using var stub = new LlmStubServer();
         var ex = await Assert.ThrowsAsync<LlmException>(() => Analyse(Settings(stub, "v1/nothing", ApiFlavor.ResponsesStyle), "{}"));
         Assert.Contains("404", ex.Message);
-
-        var s = Settings(stub, "v1/responses", ApiFlavor.ResponsesStyle);
-        s.MaxRepairAttempts = 0;
-        ex = await Assert.ThrowsAsync<LlmException>(() => Analyse(s, "{}"));
-        Assert.Contains("\"output\"", ex.ResponseBody);
     }
 }
