@@ -208,7 +208,7 @@ namespace QualeMex
                 stFileVersion = UserToken.FileVersionInfo.FileVersion;
             }
 
-            string stStackTrace = dbEx.StackTrace;
+            string stStackTrace = string.Empty;
             // Logging runs before the display is attempted and outside the try block below.
             if (bSaveLog)
             {

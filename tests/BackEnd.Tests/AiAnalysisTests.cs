@@ -2,6 +2,8 @@ using LlmStub;
 using TalriVel.Models;
 using TorvoVex;
 using TorvoVex.AI02;
+using TorvoVex.Controller;
+using TorvoVex.ModelController;
 using Xunit;
 
 namespace BackEnd.Tests;
@@ -37,6 +39,18 @@ public class AiAnalysisTests
         var patent = new IdeaAIPatent(new AIResponse { Content = r.PrettyJson });
         Assert.Equal(5, patent.SystemAbstraction.Count);
         Assert.Equal("0 — begruendung", patent.InnovationHeight[0].Value);
+
+        // stored as winIdea stores it, and found again when the idea is opened from the database
+        using var t = new TestDb();
+        Login.As(t.Db);
+        idea.Project = Login.NewProject("P");
+        new ProjectController(t.Db).Add(idea.Project);
+        new IdeaController(t.Db).Add(idea);
+        var ctrl = new AIResponseController(t.Db);
+        ctrl.Add(new AIResponse { EntityType = "Idea", EntityId = idea.ID, Model = "model", CreatedAt = DateTime.UtcNow, Content = r.PrettyJson });
+        ctrl.Save();
+        var read = new IdeaController(t.NewContext()).Get(idea.ID);
+        Assert.Equal(r.PrettyJson, Assert.Single(new AIResponseController(t.NewContext()).GetList(read, read.ID)).Content);
     }
 
     [Fact]

@@ -75,6 +75,8 @@ public class IdeaProjectTests
         Assert.Equal(new[] { -200m, -1000m }, life.Select(r => r.TotalCosts));
         Assert.Equal((idea.ID, 2026), (life[1].IdeaID, life[1].Year));
 
+        // as the project window deletes it: out of the project's list, then through the controller
+        read.Project.Ideas.Remove(read);
         ctrl.Delete(read);
         ctrl.Save();
         db = t.NewContext();
@@ -281,5 +283,17 @@ public class IdeaProjectTests
         Assert.Empty(ctrl.GetList());
         var deleted = Assert.Single(ctrl.GetDeleted());
         Assert.Equal(("New", "second"), (deleted.Lastname, deleted.DeleteUser));
+
+        // a value held only in a shadow key (the idea's status) is kept in the copy, and the copy
+        // stays out of the project's loaded list
+        var project = AddProject(t, "P");
+        AddIdea(t, project, "1", new IdeaStatus { ID = 1, Short = "A" });
+        var db = t.NewContext();
+        var ideas = new IdeaController(db);
+        var idea = Assert.Single(ideas.GetByProject(project.ID, "u"));
+        idea.Status = db.IdeaStatus.Add(new IdeaStatus { ID = 2, Short = "B" }).Entity;
+        ideas.Save();
+        Assert.Single(idea.Project.Ideas);
+        Assert.Equal("A", Assert.Single(new IdeaController(t.NewContext()).GetHistory(idea.ID)).Status.Short);
     }
 }

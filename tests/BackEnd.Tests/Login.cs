@@ -41,14 +41,21 @@ static class Login
     public static void SetCulture(string name) =>
         Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
 
-    /// <summary>A project whose texts are empty rather than null, as the project window leaves them.</summary>
+    /// <summary>
+    /// A project as the project overview's new line leaves it (winProjectOverview.dgProject_LoadingRow),
+    /// with the name and the start of production typed in.
+    /// </summary>
     public static Project NewProject(string name)
     {
-        var p = new Project { Name = name, ClientID = UserToken.Client.ID, SOP = new DateTime(2025, 1, 1), HourlyRateCur = "EUR", ProjectCurrency = "EUR", ProjectWeightUnit = "kg" };
-        // required columns the test leaves unset: "" or the type's default
-        foreach (var prop in typeof(Project).GetProperties().Where(x => x.CanWrite && (x.PropertyType == typeof(string) || Nullable.GetUnderlyingType(x.PropertyType) != null) && x.GetValue(p) == null
-                     && x.IsDefined(typeof(System.ComponentModel.DataAnnotations.RequiredAttribute), true)))
-            prop.SetValue(p, prop.PropertyType == typeof(string) ? "" : Activator.CreateInstance(Nullable.GetUnderlyingType(prop.PropertyType)));
+        var p = new Project { Name = name };
+        p.Description = p.Comment = p.Customer = p.Keywords = p.SpecificGoals = string.Empty;
+        p.ShiftModelName = p.ConceptPath = p.DFAFile = p.BD_MeetingTitle = string.Empty;
+        p.CreationDate = p.SOP = DateTime.Today;
+        p.ProjectCurrency = p.HourlyRateCur = p.HourlyRateDevCur = UserToken.Client.DefaultCurrencyID;
+        p.ProjectWeightUnit = UserToken.Client.DefaultWeightUnit;
+        p.ProjectLengthUnit = UserToken.Client.DefaultLengthUnit;
+        p.YearlyInterestRate = 0;
+        p.SOP = new DateTime(2025, 1, 1);
         return p;
     }
 }

@@ -49,7 +49,7 @@ public class MasterDataTests
         t.Db.AIModel.Add(new AIModel { ID = 1, Name = "m", Description = "" });
         t.Db.Set<AIModelLang>().Add(new AIModelLang { ID = 1, LanguageID = "de" });
         var project = Login.NewProject("P");
-        t.Db.Project.Add(project);
+        new ProjectController(t.Db).Add(project);
         // an idea without a status that uses the risk
         t.Db.Idea.Add(new Idea { Number = "1", ClientID = project.ClientID, Project = project, RiskCost = t.Db.IdeaRisk.Local.Single() });
         t.Db.SaveChanges("u");
@@ -125,11 +125,14 @@ public class MasterDataTests
         using var t = new TestDb();
         var client = Login.As(t.Db, "me");
         var ctrl = new LoginJournalController(t.Db);
-        LoginJournal Entry(string user, string pc, int hours) =>
-            new() { ClientID = client.ID, WindowsUser = user, ComputerName = pc, Culture = "en", LogInDate = DateTime.UtcNow.AddHours(-hours) };
-        ctrl.Add(Entry("me", Environment.MachineName, 1));
-        ctrl.Add(Entry("old", "pc2", 9));
-        ctrl.Add(Entry("bob", "pc3", 2));
+        // as winLogin writes them: the login date is not set
+        LoginJournal Entry(string user, string pc) =>
+            new() { ClientID = client.ID, WindowsUser = user, ComputerName = pc, Culture = "en" };
+        ctrl.Add(Entry("me", Environment.MachineName));
+        var old = Entry("old", "pc2");
+        old.LogInDate = DateTime.UtcNow.AddHours(-9);
+        ctrl.Add(old);
+        ctrl.Add(Entry("bob", "pc3"));
         ctrl.Save();
 
         ctrl.ClearActiveLogins();
@@ -141,12 +144,27 @@ public class MasterDataTests
     }
 
     [Fact]
+    public void ErrorIsLoggedAsTheErrorHandlerLogsIt()
+    {
+        using var t = new TestDb();
+        Login.As(t.Db);
+        Exception ex;
+        try { throw new InvalidOperationException("failed"); } catch (Exception e) { ex = e; }
+
+        // the members QualeMex.Common.ShowException sets
+        var ctrl = new ErrorLogController(t.Db);
+        ctrl.Add(new ErrorLog { Message = ex.Message, Source = ex.Source, StackTrace = string.Empty, WindowsUser = UserToken.UserName, Culture = "en", AppVersion = "" });
+        ctrl.Save();
+        Assert.Equal(Environment.MachineName, Assert.Single(t.NewContext().ErrorLog.ToList()).ComputerName);
+    }
+
+    [Fact]
     public void RecordLockIsRequestedRefusedToAnotherUserAndReleased()
     {
         using var t = new TestDb();
         var client = Login.As(t.Db, "anna");
         var project = Login.NewProject("P");
-        t.Db.Project.Add(project);
+        new ProjectController(t.Db).Add(project);
         t.Db.SaveChanges("anna");
 
         var lockAnna = new LockController(t.Db).RequestLock(project);

@@ -18,7 +18,7 @@ public class ProductTests
         t.Db.ProcurementType.AddRange(new ProcurementType { ID = 2 }, new ProcurementType { ID = 3 });
         t.Db.TimeType.Add(new TimeType { ID = 4, ShortName = "A" });
         var p = Login.NewProject("P");
-        t.Db.Project.Add(p);
+        new ProjectController(t.Db).Add(p);
         t.Db.SaveChanges("u");
         return p;
     }

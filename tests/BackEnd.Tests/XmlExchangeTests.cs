@@ -99,7 +99,7 @@ public class XmlExchangeTests
         dst.Db.ProjectState.Add(new ProjectState { ID = 1, Name = "A" });
         var target = Login.NewProject("Target");
         target.ProjectState = dst.Db.ProjectState.Local.Single();
-        dst.Db.Project.Add(target);
+        new ProjectController(dst.Db).Add(target);
         dst.Db.SaveChanges("importer");
 
         var xml = new XMLController();

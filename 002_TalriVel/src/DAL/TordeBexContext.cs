@@ -162,24 +162,27 @@ public class TordeBexContext : DbContext
                 modelBuilder.Entity(entityType.ClrType).HasQueryFilter(Expression.Lambda(body, x));
             }
 
-            // Removing a row never removes its dependents; the controllers delete those first.
+            // A row removed from its parent's list, or whose parent is deleted, is deleted with it
+            // when its key is required; an optional key is cleared.
             foreach (var fk in entityType.GetForeignKeys())
             {
-                fk.DeleteBehavior = DeleteBehavior.ClientSetNull;
+                fk.DeleteBehavior = fk.IsRequired ? DeleteBehavior.ClientCascade : DeleteBehavior.ClientSetNull;
             }
         }
     }
 
     /// <summary>
     /// Saves with the history of ModelHistory rows: an added row gets InsertDate and InsertUser;
-    /// a changed row first leaves its previous values as a copy with a new ID whose OriginalID is
-    /// the row's ID, and is stamped anew; a removed row stays, marked with DeleteDate and
-    /// DeleteUser.
+    /// a changed row first leaves its previous values (shadow keys included) as a copy with a new
+    /// ID whose OriginalID is the row's ID, and is stamped anew; a removed row stays, marked with
+    /// DeleteDate and DeleteUser. The copies are no longer tracked after the save, so they appear
+    /// in no loaded list.
     /// </summary>
     public int SaveChanges(string userId)
     {
         ChangeTracker.DetectChanges();
         DateTime now = DateTime.UtcNow;
+        var copies = new List<ModelHistory>();
 
         foreach (var entry in ChangeTracker.Entries<ModelHistory>().ToList())
         {
@@ -194,7 +197,12 @@ public class TordeBexContext : DbContext
                     var copy = (ModelHistory)entry.OriginalValues.ToObject();
                     copy.ID = Guid.NewGuid();
                     copy.OriginalID = entry.Entity.ID;
-                    Add(copy);
+                    var copyEntry = Add(copy);
+                    foreach (var property in entry.Metadata.GetProperties().Where(p => p.IsShadowProperty()))
+                    {
+                        copyEntry.Property(property.Name).CurrentValue = entry.OriginalValues[property];
+                    }
+                    copies.Add(copy);
                     entry.Entity.InsertDate = now;
                     entry.Entity.InsertUser = userId;
                     break;
@@ -207,6 +215,13 @@ public class TordeBexContext : DbContext
             }
         }
 
-        return base.SaveChanges();
+        int count = base.SaveChanges();
+        foreach (var copy in copies)
+        {
+            // Leaving as deleted takes the copy out of its parents' loaded lists.
+            Entry(copy).State = EntityState.Deleted;
+            Entry(copy).State = EntityState.Detached;
+        }
+        return count;
     }
 }

@@ -95,7 +95,7 @@ public class CurrencyRate : ModelBase
     [Required]
     [Column(TypeName = "decimal(10,4)")]
     public decimal Rate { get; set; }
-    [Required]
+    [Required, Column("DateFrom")]
     public DateTime Date { get; set; }
 }
 
@@ -126,7 +126,7 @@ public class ErrorLog : ModelBase
     [Required, StringLength(250)]
     public string WindowsUser { get; set; }
     [Required, StringLength(100)]
-    public string ComputerName { get; set; }
+    public string ComputerName { get; set; } = Environment.MachineName;
     [Required, StringLength(50)]
     public string AppVersion { get; set; }
     [Required, StringLength(10)]
@@ -152,6 +152,6 @@ public class LoginJournal : ModelBase
     [Required, StringLength(10)]
     public string Culture { get; set; }
     [Required]
-    public DateTime LogInDate { get; set; }
+    public DateTime LogInDate { get; set; } = DateTime.UtcNow;
     public DateTime? LogOutDate { get; set; }
 }

@@ -54,6 +54,8 @@ public class Employee : ModelHistory
     {
         return Firstname + " " + Lastname;
     }
+
+    public override string ToString() => FullName();
 }
 
 /// <summary>

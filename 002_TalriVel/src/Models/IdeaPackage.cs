@@ -87,6 +87,8 @@ public class IdeaPackage : ModelHistory
         }
         ROIMonths = Idea.YearToMonthsFromStart(Idea.FindZeroCrossingYear(points), timeline[0].Year);
     }
+
+    public override string ToString() => Name;
 }
 
 /// <summary>

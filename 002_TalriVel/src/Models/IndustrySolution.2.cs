@@ -94,6 +94,7 @@ public class IndustrySolutionAttachment : ModelHistory
     /// </summary>
     [Required(AllowEmptyStrings = true)]
     [StringLength(200)]
+    [Column("FileName")]
     public string OriginalFilename { get; set; } = string.Empty;
 
     public virtual BinaryData? AttachedFile { get; set; }

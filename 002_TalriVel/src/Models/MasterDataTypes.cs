@@ -14,6 +14,8 @@ public class ActionPriority : MasterDataBase
     public string Short { get; set; } = string.Empty;
     [NotMapped]
     public string Name { get; set; }
+
+    public override string ToString() => Name;
 }
 
 public class ActionPriorityLang : MasterDataLangBase
@@ -28,6 +30,8 @@ public class ActionStatus : MasterDataBase
 {
     [NotMapped]
     public string Name { get; set; }
+
+    public override string ToString() => Name;
 }
 
 public class ActionStatusLang : MasterDataLangBase
@@ -119,6 +123,8 @@ public class IdeaStatus : MasterDataBase
     public string Foreground { get; set; } = string.Empty;
     [NotMapped]
     public string FullName => Short + " - " + Name;
+
+    public override string ToString() => Name;
 }
 
 public class IdeaStatusLang : MasterDataLangBase

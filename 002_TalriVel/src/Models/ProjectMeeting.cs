@@ -38,6 +38,8 @@ public class ProjectMeeting : ModelHistory
 
     [XmlIgnore]
     public virtual List<Action> Actions { get; set; } = new();
+
+    public override string ToString() => Name;
 }
 
 public class MeetingExpectation : ModelHistory

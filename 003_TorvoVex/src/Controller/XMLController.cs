@@ -633,6 +633,7 @@ namespace TorvoVex.Controller
                 if (oa.Action.Responsible != null && i.Project.ProjectEmployees.FirstOrDefault(e => e.EmployeeID == oa.Action.Responsible.ID) == null)
                 {
                     oa.Action.Responsible = null;
+                    oa.Action.ResponsibleID = null;
                 }
 
                 db.Add(oa.Action);

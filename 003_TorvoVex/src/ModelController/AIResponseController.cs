@@ -14,12 +14,12 @@ namespace TorvoVex.ModelController
         }
 
         /// <summary>
-        /// Matches on the runtime class name of m, so a derived type's answers stay apart from its
-        /// base type's. Newest answers come first.
+        /// Matches on the entity type name of m (also for a lazy-loading proxy), so a derived
+        /// type's answers stay apart from its base type's. Newest answers come first.
         /// </summary>
         public ObservableCollection<AIResponse> GetList(ModelBase m, Guid id)
         {
-            var stName = m?.GetType()?.Name;
+            var stName = m?.ModelName();
             return new ObservableCollection<AIResponse>(GetList(a => a.EntityType == stName && a.EntityId== id).OrderByDescending(a=>a.CreatedAt));
         }
     }
