@@ -213,8 +213,9 @@ public partial class ctrProductTree : UserControl
         // Drag starten
         this._isDragging = true;
         // DoDragDrop blocks until the drop ends; _isDragging ignores moves raised during that
-        // loop.
-        DragDrop.DoDragDrop(source, product, DragDropEffects.Move);
+        // loop. The row is stored under typeof(Product): loaded rows are lazy-loading proxies, and
+        // under their runtime type the drop handlers' GetData(typeof(Product)) would find nothing.
+        DragDrop.DoDragDrop(source, new DataObject(typeof(Product), product), DragDropEffects.Move);
         this._isDragging = false;
     }
 

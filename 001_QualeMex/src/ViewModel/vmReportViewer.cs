@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using DevExpress.XtraReports.UI;
@@ -6,7 +7,8 @@ namespace QualeMex.ViewModel
 {
     /// <summary>
     /// The report of winReportViewer: either a standard report by file name (ReportName), whose
-    /// first parameter takes Param1, or a print form (ReportFileInfo) with the parameter values set
+    /// ID parameter (matched by name as Reports.SetParameterValue matches, e.g. pIdeaID but not
+    /// pLanguageID) takes Param1, or a print form (ReportFileInfo) with the parameter values set
     /// on it. Initialize loads it; ExportToPdf loads it and writes it as PDF.
     /// </summary>
     public class vmReportViewer
@@ -28,8 +30,13 @@ namespace QualeMex.ViewModel
             else
             {
                 Report.LoadLayoutFromXml(Path.Combine(Reports.StandardReportDir, ReportName));
-                if (Report.Parameters.Count > 0)
-                    Report.Parameters[0].Value = Param1;
+                // Param1 is the ID of an idea, meeting or project; it goes into each parameter whose
+                // name ends in an alias of a ReportParam, wherever the layout lists it.
+                var info = new ReportFileInfo { Parameters = Report.Parameters.Select(p => new ReportParameterInfo { Name = p.Name }).ToList() };
+                foreach (var param in Enum.GetValues<Reports.ReportParam>())
+                    Reports.SetParameterValue(info, param, Param1);
+                for (int i = 0; i < Report.Parameters.Count; i++)
+                    Report.Parameters[i].Value = info.Parameters[i].Value ?? Report.Parameters[i].Value;
             }
         }
 
