@@ -5,6 +5,7 @@ using TordeBexLocal;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Graph;
 using Microsoft.Graph.Models;
+using Microsoft.Graph.Models.ODataErrors;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -322,8 +323,15 @@ public class PlannerAPI : TMSystem
 		var lstPriorities = new ActionPriorityController(ctrlTask).GetList(false);
 
 		GetGraphClient();
-		plTask = Task.Run(async () => await GetGraphClient().Planner.Tasks[action.ExtTaskKey]
-			.GetAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
+		try
+		{
+			plTask = Task.Run(async () => await GetGraphClient().Planner.Tasks[action.ExtTaskKey]
+				.GetAsync().ConfigureAwait(false)).GetAwaiter().GetResult();
+		}
+		catch (ODataError ex) when (ex.ResponseStatusCode == (int)HttpStatusCode.NotFound)
+		{
+			// Graph answers a task deleted in Planner with 404 instead of null; it stays null here.
+		}
 
 		if (plTask == null)
 		{

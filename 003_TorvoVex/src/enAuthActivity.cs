@@ -9,7 +9,7 @@ public enum enAuthActivity
     All=1,
     Display=2,
     Edit=3,
-    Warning=4,
+    Warning=Display,
     Read=Display,
     ReadOnly=Display,
     Anzeigen=Display,

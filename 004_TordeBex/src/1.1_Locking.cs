@@ -97,7 +97,7 @@ namespace TordeBex
                 // loop.
                 foreach (ModelBase model in _lockModels.ToList())
                 {
-                    if (objLock.ObjectName == model.ModelName() && objLock.ID == model.ID)
+                    if (objLock.ObjectName == model.ModelName() && objLock.RowID == model.ID)
                     {
                         _lockModels.Remove(model);
                     }

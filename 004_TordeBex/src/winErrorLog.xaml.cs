@@ -12,7 +12,7 @@ namespace TordeBex
 {
     /// <summary>
     /// The error log of all users, newest first. Like the active users window it asks no
-    /// permission to read; removing entries is left to administrators.
+    /// permission to read.
     /// </summary>
     public partial class winErrorLog : Window, INotifyPropertyChanged
     {
@@ -41,8 +41,6 @@ namespace TordeBex
             _ctrlErrorLog = new ErrorLogController(_db);
             LoadErrorLogs();
 
-            cmdDelete.IsEnabled = UserToken.IsAdmin();
-
             CommandBindings.Add(Common.NewCommandBinding(Key.F1, ModifierKeys.None, cmdManual_Click));
             CommandBindings.Add(Common.NewCommandBinding(Key.P, ModifierKeys.Control, Common.PrintGrid));
         }
@@ -57,29 +55,6 @@ namespace TordeBex
         {
             // A new list is assigned, so the grid is refreshed through the setter.
             ErrorLogs = _ctrlErrorLog.GetList().OrderByDescending(l => l.InsertDate).ToList();
-        }
-
-        private void cmdDelete_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                if (dgErrorLog.SelectedItems.Count == 0 || CommonMsg.DeleteQuery() != MessageBoxResult.Yes)
-                {
-                    return;
-                }
-                foreach (ErrorLog errorLog in dgErrorLog.SelectedItems.OfType<ErrorLog>().ToList())
-                {
-                    _ctrlErrorLog.Delete(errorLog);
-                }
-                if (Common.SaveChanges(_ctrlErrorLog.Save))
-                {
-                    LoadErrorLogs();
-                }
-            }
-            catch (Exception ex)
-            {
-                Common.ShowException(ex, Dispatcher, true, true);
-            }
         }
 
         private void cmdManual_Click(object sender, RoutedEventArgs e)

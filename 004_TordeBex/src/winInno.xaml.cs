@@ -64,7 +64,7 @@ namespace TordeBex
             catch (Exception)
             {
                 CommonMsg.TrizLoadError();
-                tabTechContra.IsEnabled = tabPhysContra.IsEnabled = false;
+                tabTechContra.IsEnabled = tabPhysContra.IsEnabled = cmdSearchPrinciples.IsEnabled = false;
             }
 
             CommandBindings.Add(Common.NewCommandBinding(Key.P, ModifierKeys.Control, Common.PrintGrid));

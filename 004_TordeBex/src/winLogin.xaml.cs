@@ -72,11 +72,11 @@ namespace TordeBex
         {
             InitializeComponent();
             CommandBindings.Add(Common.NewCommandBinding(Key.G, ModifierKeys.Control | ModifierKeys.Alt | ModifierKeys.Shift, cmdEmergencyAdmin_Click));
-            this.cmdOK.IsEnabled = false;
             InitApplication();
         }
         private void InitApplication()
         {
+            this.cmdOK.IsEnabled = false;
             string stConnectionString;
             string stLicenseFile;
             string stLicenseKey;

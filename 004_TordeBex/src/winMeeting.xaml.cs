@@ -13,9 +13,9 @@ using QualeMex;
 namespace TordeBex
 {
     /// <summary>
-    /// One meeting of a project: its head data and agenda, participants, expectations, feedback
-    /// and, read-only, the tasks assigned to it. The meeting is read again into this window's own
-    /// context; the result is true once something was saved.
+    /// One meeting of a project: its head data and agenda, participants, expectations and
+    /// feedback. The meeting is read again into this window's own context and saved through the
+    /// project controller, as winProject saves it; the result is true once something was saved.
     /// </summary>
     public partial class winMeeting : Window, INotifyPropertyChanged
     {
@@ -23,6 +23,7 @@ namespace TordeBex
 
         private TordeBexContext _db;
         private MeetingController _ctrlMeeting;
+        private ProjectController _ctrlProject;
         private MeetingParticipantController _ctrlParticipant;
         private MeetingExpectationController _ctrlExpectation;
         private EmployeeController _ctrlEmployee;
@@ -46,16 +47,8 @@ namespace TordeBex
             {
                 _projectMeeting = _ctrlMeeting.Get(value.ID);
                 _ctrlMeeting.LoadAllReferences(_projectMeeting);
-                Tasks = _ctrlMeeting.GetAssignedTasks(_projectMeeting);
                 OnPropertyChanged();
             }
-        }
-
-        private List<TalriVel.Models.Action> _tasks;
-        public List<TalriVel.Models.Action> Tasks
-        {
-            get { return _tasks; }
-            set { if (_tasks != value) { _tasks = value; OnPropertyChanged(); } }
         }
 
         private bool _editMode;
@@ -89,6 +82,7 @@ namespace TordeBex
 
             _db = new TordeBexContext(UserToken.ConnectionString);
             _ctrlMeeting = new MeetingController(_db);
+            _ctrlProject = new ProjectController(_db);
             _ctrlParticipant = new MeetingParticipantController(_db);
             _ctrlExpectation = new MeetingExpectationController(_db);
             _ctrlEmployee = new EmployeeController(_db);
@@ -149,7 +143,7 @@ namespace TordeBex
         {
             try
             {
-                bool? result = Common.CheckAndSaveChanges(_db, _ctrlMeeting.Save);
+                bool? result = Common.CheckAndSaveChanges(_db, _ctrlProject.Save);
                 if (result == false)
                 {
                     e.Cancel = true;
@@ -173,7 +167,7 @@ namespace TordeBex
             {
                 if (EditMode)
                 {
-                    bool? result = Common.CheckAndSaveChanges(_db, _ctrlMeeting.Save);
+                    bool? result = Common.CheckAndSaveChanges(_db, _ctrlProject.Save);
                     if (result == false)
                     {
                         return;
@@ -210,7 +204,7 @@ namespace TordeBex
         {
             try
             {
-                if (EditMode && Common.SaveChanges(_ctrlMeeting.Save))
+                if (EditMode && Common.SaveChanges(_ctrlProject.Save))
                 {
                     SaveButton = Brushes.Black;
                     _saved = true;

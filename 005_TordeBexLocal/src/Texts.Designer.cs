@@ -8259,5 +8259,14 @@ namespace TordeBexLocal {
                 return ResourceManager.GetString("LBL_TIMELINE", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to URL.
+        /// </summary>
+        public static string LBL_AI_URL {
+            get {
+                return ResourceManager.GetString("LBL_AI_URL", resourceCulture);
+            }
+        }
     }
 }

@@ -109,6 +109,7 @@ public class MasterDataTests
         Assert.Equal(2, UserToken.UserRoles.Count);
         Assert.True(UserToken.CheckAuth(enAuthObject.Idea, enAuthActivity.Edit));
         Assert.True(UserToken.CheckAuth(enAuthObject.Idea, enAuthActivity.Display));
+        Assert.True(UserToken.CheckAuth(enAuthObject.EffectRule, enAuthActivity.Warning)); // as winIdea asks
         Assert.True(UserToken.CheckAuth(enAuthObject.Task, enAuthActivity.Edit));
         Assert.False(UserToken.CheckAuth(enAuthObject.Project, enAuthActivity.Display));
         Assert.False(UserToken.IsAdmin());

@@ -131,6 +131,10 @@ public class TaskSyncTests
         Assert.Equal((new DateTimeOffset(2030, 1, 2, 9, 0, 0, TimeSpan.Zero).LocalDateTime, "Ann Lee"), (a.FeedbackDate, a.FeedbackUser));
         Assert.True(a.FeedbackText.IndexOf("second & last") < a.FeedbackText.IndexOf("first"));
         Assert.DoesNotContain("not this task", a.FeedbackText);
+
+        // A task deleted in Planner reads as not found, as on Jira.
+        a.ExtTaskKey = "deleted";
+        Assert.Equal((false, null), Api().UpdateAction(a, new ActionController(t.Db), new MeetingController(t.Db).GetProject(a)));
     }
 
     [Fact]

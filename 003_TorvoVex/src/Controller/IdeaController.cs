@@ -191,7 +191,7 @@ namespace TorvoVex.Controller
         }
         /// <summary>
         /// Returns false if any assigned action has no responsible person. If several lack one, the
-        /// out values describe the last of them.
+        /// ref strings describe the last of them.
         /// </summary>
         public bool CheckTaskResponsible(Idea i, ref string stIdea, ref string stAction)
         {
