@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Controls.DataVisualization.Charting;
+using TordeBexLocal;
 
 namespace TordeBex
 {
@@ -210,9 +211,9 @@ namespace TordeBex
         /// Tabs appear in the order this is called, and each one gets the shared GotFocus handler.
         /// tabMain must already exist before the first call.
         /// </summary>
-        private TabItem NewTab(object content = null)
+        private TabItem NewTab(string header, object content = null)
         {
-            TabItem tab = new TabItem { Content = content };
+            TabItem tab = new TabItem { Header = header, Content = content };
             tab.GotFocus += tab_GotFocus;
             tabMain.Items.Add(tab);
             return tab;
@@ -240,6 +241,16 @@ namespace TordeBex
             Style style = new Style(typeof(ComboBox));
             style.Setters.Add(new EventSetter(Selector.SelectionChangedEvent, handler));
             return style;
+        }
+
+        /// <summary>
+        /// One element of a cell or item template, its property bound to a member of the row's item.
+        /// </summary>
+        private static FrameworkElementFactory BoundElement(Type type, DependencyProperty property, string path)
+        {
+            FrameworkElementFactory element = new FrameworkElementFactory(type);
+            element.SetBinding(property, new Binding(path));
+            return element;
         }
 
         /// <summary>
@@ -272,6 +283,8 @@ namespace TordeBex
         {
             Closing += Window_Closing;
             Loaded += Window_Loaded;
+            // The bindings below read the window's own properties (Project, Ideas, IdeaTotals, ...).
+            DataContext = this;
 
             grMain = new Grid();
             grMain.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
@@ -284,14 +297,16 @@ namespace TordeBex
 
             // header
             txtHints = new TextBlock();
-            cmdReset = new Button();
+            cmdReset = new Button { Content = Texts.CMD_RESET };
             cmdReset.Click += cmdReset_Click;
-            cmdPrint = new Button();
+            cmdPrint = new Button { Content = Texts.CMD_PREVIEW };
             cmdPrint.Click += cmdPrint_Click;
-            cmdEditMode = new Button();
+            cmdEditMode = new Button { Content = Texts.CMD_EDITMODE };
             cmdEditMode.Click += cmdEditMode_Click;
-            cmdSave = new Button();
+            cmdEditMode.SetBinding(Control.ForegroundProperty, "EditButton");
+            cmdSave = new Button { Content = Texts.CMD_SAVE };
             cmdSave.Click += cmdSave_Click;
+            cmdSave.SetBinding(Control.ForegroundProperty, "SaveButton");
             StackPanel pnlHeader = Stack(txtHints, cmdReset, cmdPrint, cmdEditMode, cmdSave);
             pnlHeader.Orientation = Orientation.Horizontal;
             Grid.SetRow(pnlHeader, 0);
@@ -304,76 +319,107 @@ namespace TordeBex
             #region industry data
             txtDFAFile = new TextBox();
             txtDFAFile.MouseDoubleClick += txtDFAFile_MouseDoubleClick;
-            cmdDFAFile = new Button();
+            txtDFAFile.SetBinding(TextBox.TextProperty, "Project.DFAFile");
+            cmdDFAFile = new Button { Content = Texts.CMD_SELECTFILE };
             cmdDFAFile.Click += cmdDFAFile_Click;
-            cboStakeholder = new ComboBox();
-            cboState = new ComboBox();
+            cboStakeholder = new ComboBox { DisplayMemberPath = "Description" };
+            cboStakeholder.SetBinding(Selector.SelectedItemProperty, "Project.StakeHolder_OrgUnit");
+            cboState = new ComboBox { DisplayMemberPath = "Name" };
             cboState.SelectionChanged += cboState_SelectionChanged;
-            lblJiraProject = new TextBlock();
-            cboJiraProject = new ComboBox();
-            cmdReadJiraProjects = new Button();
+            cboState.SetBinding(Selector.SelectedItemProperty, "Project.ProjectState");
+            lblJiraProject = new TextBlock { Text = Texts.LBL_JIRAPROJECT };
+            // JiraProject, PlannerTeam and PlannerPlan show their Name; the project keeps the key.
+            cboJiraProject = new ComboBox { SelectedValuePath = "Key" };
+            cboJiraProject.SetBinding(Selector.SelectedValueProperty, "Project.JiraProjektKey");
+            cmdReadJiraProjects = new Button { Content = Texts.CMD_REFRESH };
             cmdReadJiraProjects.Click += cmdReadJiraProjects_Click;
-            lblJiraLabel = new TextBlock();
+            lblJiraLabel = new TextBlock { Text = Texts.LBL_JIRALABEL };
             txtJiraLabel = new TextBox();
-            lblPlannerTeam = new TextBlock();
-            cboPlannerTeams = new ComboBox();
+            txtJiraLabel.SetBinding(TextBox.TextProperty, "Project.JiraTaskLabel");
+            lblPlannerTeam = new TextBlock { Text = Texts.LBL_PLANNER_TEAM };
+            cboPlannerTeams = new ComboBox { SelectedValuePath = "ID" };
             cboPlannerTeams.SelectionChanged += cboPlannerTeams_SelectionChanged;
-            cmdReadPlannerTeams = new Button();
+            cboPlannerTeams.SetBinding(Selector.SelectedValueProperty, "Project.PlannerTeam");
+            cmdReadPlannerTeams = new Button { Content = Texts.CMD_REFRESH };
             cmdReadPlannerTeams.Click += cmdReadPlannerTeams_Click;
-            lblPlannerPlan = new TextBlock();
-            cboPlannerPlans = new ComboBox();
-            cmdReadPlannerPlans = new Button();
+            lblPlannerPlan = new TextBlock { Text = Texts.LBL_PLANNER_PLAN };
+            cboPlannerPlans = new ComboBox { SelectedValuePath = "ID" };
+            // Bound after the team, whose selection handler reloads the plans and clears the plan.
+            cboPlannerPlans.SetBinding(Selector.SelectedValueProperty, "Project.PlannerPlan");
+            cmdReadPlannerPlans = new Button { Content = Texts.CMD_REFRESH };
             cmdReadPlannerPlans.Click += cmdReadPlannerPlans_Click;
-            cmdChangeIdeaInfluences = new Button();
+            cmdChangeIdeaInfluences = new Button { Content = Texts.CMD_CHANGEIDEAINFLUENCES };
             cmdChangeIdeaInfluences.Click += cmdChangeIdeaInfluences_Click;
             txtManuQuantYears = new TextBox();
             txtManuQuantYears.TextChanged += txtManuQuantYears_TextChanged;
+            txtManuQuantYears.SetBinding(TextBox.TextProperty, "Project.ManuQuantYears");
             txtAmortYears = new TextBox();
             txtAmortYears.TextChanged += txtAmortYears_TextChanged;
+            txtAmortYears.SetBinding(TextBox.TextProperty, "Project.AmortYears");
             txtLifeCycleDuration = new TextBox();
             txtLifeCycleDuration.TextChanged += txtLifeCycleDuration_TextChanged;
+            txtLifeCycleDuration.SetBinding(TextBox.TextProperty, "Project.LifeCycleDuration");
             dpSOP = new DatePicker();
             dpSOP.SelectedDateChanged += dpSOP_SelectedDateChanged;
+            dpSOP.SetBinding(DatePicker.SelectedDateProperty, "Project.SOP");
             txtAmortManuQuant = new TextBox();
+            txtAmortManuQuant.SetBinding(TextBox.TextProperty, "Project.AmortManuQuant");
             txtLifeCycleManuQuant = new TextBox();
+            txtLifeCycleManuQuant.SetBinding(TextBox.TextProperty, "Project.LifeCycleManuQuant");
             txtHourlyRateDev = new TextBox();
             txtHourlyRateDev.TextChanged += txtHourlyRateDev_TextChanged;
-            lblFrameEfficiency = new TextBlock();
+            txtHourlyRateDev.SetBinding(TextBox.TextProperty, "Project.HourlyRateDev");
+            lblFrameEfficiency = new TextBlock { Text = Texts.LBL_EFFICIENCY };
             txtEfficiency = new TextBox();
             txtEfficiency.TextChanged += txtEfficiency_TextChanged;
+            txtEfficiency.SetBinding(TextBox.TextProperty, "Project.Efficiency");
             txtScrap = new TextBox();
             txtScrap.TextChanged += txtScrap_TextChanged;
+            txtScrap.SetBinding(TextBox.TextProperty, "Project.Scrap");
             dgProductVariant = new DataGrid();
             dgProductVariant.LoadingRow += dgProductVariant_LoadingRow;
             dgProductVariant.RowEditEnding += DataGrid_RowEditEnding;
             dgProductVariant.PreviewKeyDown += dgProductVariant_PreviewKeyDown;
-            cboShiftModel = new ComboBox();
+            dgProductVariant.SetBinding(ItemsControl.ItemsSourceProperty, "Project.ProductVariants");
+            cboShiftModel = new ComboBox { DisplayMemberPath = "Name" };
             cboShiftModel.SelectionChanged += cboShiftModel_SelectionChanged;
+            cboShiftModel.SetBinding(Selector.SelectedItemProperty, "Project.ShiftModel");
+            // In the order cboShiftModel_SelectionChanged copies the shift model's values.
             TextBox txtShift1 = NewShiftModelTextBox();
+            txtShift1.SetBinding(TextBox.TextProperty, "Project.NoOfShifts");
             TextBox txtShift2 = NewShiftModelTextBox();
+            txtShift2.SetBinding(TextBox.TextProperty, "Project.ShiftDurationMin");
             TextBox txtShift3 = NewShiftModelTextBox();
+            txtShift3.SetBinding(TextBox.TextProperty, "Project.WorkdaysPerYear");
             txtHourlyRate = new TextBox();
-            cmdUpdate = new Button();
+            txtHourlyRate.SetBinding(TextBox.TextProperty, "Project.HourlyRate");
+            cmdUpdate = new Button { Content = Texts.CMD_UPDATE };
             cmdUpdate.Click += cmdUpdate_Click;
-            cmdGraph = new Button();
+            cmdGraph = new Button { Content = Texts.CMD_GRAPH };
             cmdGraph.Click += cmdGraph_Click;
             fraQuality = new Border { Child = Stack(cmdUpdate, cmdGraph) };
             dgTimetable = new DataGrid();
             dgTimetable.RowEditEnding += DataGrid_RowEditEnding;
             dgTimetable.PreviewKeyDown += dgTimetable_PreviewKeyDown;
-            optTaktTimeMin = new RadioButton();
+            dgTimetable.SetBinding(ItemsControl.ItemsSourceProperty, "ProjectTimeline");
+            // The options show the Project flags that LoadTaktTime sets; SetTaktTimeSelection reads them.
+            optTaktTimeMin = new RadioButton { Content = Texts.LBL_TAKT_MIN };
             optTaktTimeMin.Checked += RadioButton_Changed;
             optTaktTimeMin.Unchecked += RadioButton_Changed;
-            optTaktTimeMax = new RadioButton();
+            optTaktTimeMin.SetBinding(ToggleButton.IsCheckedProperty, "Project.TaktTimeMin");
+            optTaktTimeMax = new RadioButton { Content = Texts.LBL_TAKT_MAX };
             optTaktTimeMax.Checked += RadioButton_Changed;
             optTaktTimeMax.Unchecked += RadioButton_Changed;
-            optTaktTimeMan = new RadioButton();
+            optTaktTimeMax.SetBinding(ToggleButton.IsCheckedProperty, "Project.TaktTimeMax");
+            optTaktTimeMan = new RadioButton { Content = Texts.LBL_TAKT_MAN };
             optTaktTimeMan.Checked += RadioButton_Changed;
             optTaktTimeMan.Unchecked += RadioButton_Changed;
+            optTaktTimeMan.SetBinding(ToggleButton.IsCheckedProperty, "Project.TaktTimeMan");
             txtTaktTime = new TextBox();
+            txtTaktTime.SetBinding(TextBox.TextProperty, "Project.TaktTime");
             fraCycleTime = new Border { Child = Stack(optTaktTimeMin, optTaktTimeMax, optTaktTimeMan, txtTaktTime) };
 
-            tabIndustryData = NewTab(new ScrollViewer
+            tabIndustryData = NewTab(Texts.TAB_INDUSTRYDATA, new ScrollViewer
             {
                 Content = Stack(
                     txtDFAFile, cmdDFAFile, cboStakeholder, cboState,
@@ -396,8 +442,15 @@ namespace TordeBex
             dgEmployees.LoadingRow += dgEmployees_LoadingRow;
             dgEmployees.PreviewKeyDown += dgEmployees_PreviewKeyDown;
             dgEmployees.RowEditEnding += DataGrid_RowEditEnding;
-            cboEmployee = new DataGridComboBoxColumn();
-            cboProjectRole = new DataGridComboBoxColumn();
+            dgEmployees.SetBinding(ItemsControl.ItemsSourceProperty, "Project.ProjectEmployees");
+            cboEmployee = new DataGridComboBoxColumn
+            {
+                Header = Texts.LBL_EMPLOYEE, DisplayMemberPath = "Lastname", SelectedItemBinding = new Binding("Employee")
+            };
+            cboProjectRole = new DataGridComboBoxColumn
+            {
+                Header = Texts.LBL_PROJECTROLE, DisplayMemberPath = "RoleName", SelectedItemBinding = new Binding("ProjectRole")
+            };
             cboEmployee.EditingElementStyle = ComboBoxStyle(Team_ComboBox_SelectionChanged);
             cboProjectRole.EditingElementStyle = ComboBoxStyle(Team_ComboBox_SelectionChanged);
             dgEmployees.Columns.Add(cboEmployee);
@@ -408,25 +461,28 @@ namespace TordeBex
             dgMeetings.PreviewKeyDown += dgMeetings_PreviewKeyDown;
             dgMeetings.RowEditEnding += DataGrid_RowEditEnding;
             dgMeetings.BeginningEdit += DataGrid_BeginningEdit;
-            cmdOrga = new Button();
+            // RefreshGrid updates this binding; the list is the project's own ProjectMeetings.
+            dgMeetings.SetBinding(ItemsControl.ItemsSourceProperty, "ProjectMeetings");
+            cmdOrga = new Button { Content = Texts.LBL_ORGANIZATION };
             cmdOrga.Click += cmdOrga_Click;
-            cmdWSReport = new Button();
+            cmdWSReport = new Button { Content = Texts.CMD_WSREPORT };
             cmdWSReport.Click += cmdWSReport_Click;
 
-            tabTeamGates = NewTab(Stack(dgEmployees, dgMeetings, cmdOrga, cmdWSReport));
+            tabTeamGates = NewTab(Texts.TAB_TEAMGATES, Stack(dgEmployees, dgMeetings, cmdOrga, cmdWSReport));
             #endregion team and gates
 
-            tabTrendAnalyse = NewTab();
-            tabConcept = NewTab();
+            tabTrendAnalyse = NewTab(Texts.TAB_TRENDANALYSE);
+            tabConcept = NewTab(Texts.TAB_CONCEPT);
 
             ctrProductTree = new QualeMex.Controls.ctrProductTree();
-            tabProduct = NewTab(ctrProductTree);
+            tabProduct = NewTab(Texts.TAB_PRODUCT, ctrProductTree);
 
-            tabPurchase = NewTab();
-            tabAssembly = NewTab();
+            tabPurchase = NewTab(Texts.TAB_PURCHASE);
+            tabAssembly = NewTab(Texts.TAB_ASSEMBLY);
 
             #region ideas
-            dgIdeas = new DataGrid();
+            // The name keys the grid's stored column layout.
+            dgIdeas = new DataGrid { Name = nameof(dgIdeas) };
             dgIdeas.LoadingRow += dgIdeas_LoadingRow;
             dgIdeas.MouseDoubleClick += dgIdeas_MouseDoubleClick;
             dgIdeas.CellEditEnding += dgIdeas_CellEditEnding;
@@ -437,23 +493,45 @@ namespace TordeBex
             dgIdeas.BeginningEdit += DataGrid_BeginningEdit;
             dgIdeas.PreviewMouseLeftButtonDown += dgIdeas_PreviewMouseLeftButtonDown;
             dgIdeas.Loaded += Grid_LoadedAsync;
-            dgcIdeaHint = new DataGridTemplateColumn();
-            cboCategory = new DataGridComboBoxColumn();
-            cboIdeaStatus = new DataGridComboBoxColumn();
+            dgIdeas.SetBinding(ItemsControl.ItemsSourceProperty, "Ideas");
+            // The stored column layout keys each column by its SortMemberPath or binding path.
+            dgcIdeaHint = new DataGridTemplateColumn
+            {
+                Header = Texts.LBL_PRODUCTELEMENTCONFLICT, SortMemberPath = "ProductElementConflict",
+                CellTemplate = new DataTemplate { VisualTree = BoundElement(typeof(TextBlock), TextBlock.TextProperty, "ProductElementConflict") }
+            };
+            cboCategory = new DataGridComboBoxColumn
+            {
+                Header = Texts.LBL_CATEGORY, SortMemberPath = "Category", SelectedItemBinding = new Binding("Category")
+            };
+            cboIdeaStatus = new DataGridComboBoxColumn
+            {
+                Header = Texts.LBL_STATUS, DisplayMemberPath = "Name", SortMemberPath = "Status.Name", SelectedItemBinding = new Binding("Status")
+            };
             dgIdeas.Columns.Add(dgcIdeaHint);
             dgIdeas.Columns.Add(cboCategory);
             dgIdeas.Columns.Add(cboIdeaStatus);
+            // SetUnits finds the weight column and dgIdeas_PreviewMouseLeftButtonDown the sketch
+            // column by these headers.
+            dgIdeas.Columns.Add(new DataGridTextColumn { Header = Texts.LBL_WEIGHT, Binding = new Binding("Weight") });
+            dgIdeas.Columns.Add(new DataGridTemplateColumn
+            {
+                Header = Texts.LBL_SKETCH, SortMemberPath = "Sketch_Post_Thumbnail", CanUserSort = false,
+                CellTemplate = new DataTemplate { VisualTree = BoundElement(typeof(Image), Image.SourceProperty, "Sketch_Post_Thumbnail") }
+            });
 
-            cmuCopyAsVariant = new MenuItem();
+            cmuCopyAsVariant = new MenuItem { Header = Texts.CM_COPYASVARIANT };
             cmuCopyAsVariant.Click += cmuCopyAsVariant_Click;
-            cmuCopyToProject = new MenuItem();
+            cmuCopyToProject = new MenuItem { Header = Texts.CM_COPY2PROJECT };
             cmuCopyToProject.Click += cmuCopyToProject_Click;
-            cmuExportToXML = new MenuItem();
+            cmuExportToXML = new MenuItem { Header = Texts.CM_EXPORT };
             cmuExportToXML.Click += cmuExportToXML_Click;
-            cmuImportFromXML = new MenuItem();
+            cmuImportFromXML = new MenuItem { Header = Texts.CM_IMPORT };
             cmuImportFromXML.Click += cmuImportFromXML_Click;
-            cmuGridColumns = new MenuItem();
+            cmuGridColumns = new MenuItem { Header = Texts.CM_COLUMNS };
             cmuGridColumns.SubmenuOpened += cmuGridColumns_SubmenuOpened;
+            // SubmenuOpened fires only on an item with a child; BuildColumnsMenu replaces it.
+            cmuGridColumns.Items.Add(new MenuItem());
             cmDGIdea = new ContextMenu();
             cmDGIdea.Items.Add(cmuCopyAsVariant);
             cmDGIdea.Items.Add(cmuCopyToProject);
@@ -462,14 +540,14 @@ namespace TordeBex
             cmDGIdea.Items.Add(cmuGridColumns);
             dgIdeas.ContextMenu = cmDGIdea;
 
-            cmdStateAll = new Button();
+            cmdStateAll = new Button { Content = Texts.CMD_SELECT_ALL };
             cmdStateAll.Click += cmdStateAll_Click;
-            cmdStateNone = new Button();
+            cmdStateNone = new Button { Content = Texts.CMD_SELECT_NONE };
             cmdStateNone.Click += cmdStateNone_Click;
             lvStateFilter = new ListBox { ItemTemplate = CheckBoxTemplate(nameof(IdeaStateItem.IdeaState), chkStateFilter_Checked) };
-            cmdCategoryAll = new Button();
+            cmdCategoryAll = new Button { Content = Texts.CMD_SELECT_ALL };
             cmdCategoryAll.Click += cmdCategoryAll_Click;
-            cmdCategoryNone = new Button();
+            cmdCategoryNone = new Button { Content = Texts.CMD_SELECT_NONE };
             cmdCategoryNone.Click += cmdCategoryNone_Click;
             lvCategory = new ListBox { ItemTemplate = CheckBoxTemplate(nameof(CategoryItem.Category), chkCategory_Checked) };
 
@@ -485,18 +563,31 @@ namespace TordeBex
             txtTotalCostsLifeCycleD = new TextBox();
             txtIdeasAll = new TextBox();
             txtTotalCostsAll = new TextBox();
+            // UpdateIdeaTotals raises IdeaTotals.
+            txtIdeasTotal.SetBinding(TextBox.TextProperty, "IdeaTotals.IdeasTotal");
+            txtIdeasRated.SetBinding(TextBox.TextProperty, "IdeaTotals.IdeasRated");
+            txtIdeasA.SetBinding(TextBox.TextProperty, "IdeaTotals.IdeasA");
+            txtTotalCostsLifeCycleA.SetBinding(TextBox.TextProperty, "IdeaTotals.TotalCostsLifeCycleA");
+            txtIdeasB.SetBinding(TextBox.TextProperty, "IdeaTotals.IdeasB");
+            txtTotalCostsLifeCycleB.SetBinding(TextBox.TextProperty, "IdeaTotals.TotalCostsLifeCycleB");
+            txtIdeasC.SetBinding(TextBox.TextProperty, "IdeaTotals.IdeasC");
+            txtTotalCostsLifeCycleC.SetBinding(TextBox.TextProperty, "IdeaTotals.TotalCostsLifeCycleC");
+            txtIdeasD.SetBinding(TextBox.TextProperty, "IdeaTotals.IdeasD");
+            txtTotalCostsLifeCycleD.SetBinding(TextBox.TextProperty, "IdeaTotals.TotalCostsLifeCycleD");
+            txtIdeasAll.SetBinding(TextBox.TextProperty, "IdeaTotals.IdeasAll");
+            txtTotalCostsAll.SetBinding(TextBox.TextProperty, "IdeaTotals.TotalCostsLifeCycleAll");
 
-            cmdIdeaList = new Button();
+            cmdIdeaList = new Button { Content = Texts.CMD_IDEALIST };
             cmdIdeaList.Click += cmdIdeaList_Click;
-            cmdIdeaDetails = new Button();
+            cmdIdeaDetails = new Button { Content = Texts.CMD_IDEADETAILS };
             cmdIdeaDetails.Click += cmdIdeaDetails_Click;
-            cmdIdeaDetailsAll = new Button();
+            cmdIdeaDetailsAll = new Button { Content = Texts.CMD_IDEADETAILSALL };
             cmdIdeaDetailsAll.Click += cmdIdeaDetailsAll_Click;
             txtIdea = new TextBox();
             txtIdea.TextChanged += txtIdea_TextChanged;
             pbIdeas = new ProgressBar();
 
-            tabIdea = NewTab(Stack(
+            tabIdea = NewTab(Texts.TAB_IDEA, Stack(
                 dgIdeas,
                 cmdStateAll, cmdStateNone, lvStateFilter,
                 cmdCategoryAll, cmdCategoryNone, lvCategory,
@@ -511,33 +602,34 @@ namespace TordeBex
             #endregion ideas
 
             ctrIdeaPackage = new QualeMex.Controls.ctrIdeaPackage();
-            tabIdeaPackage = NewTab(ctrIdeaPackage);
+            tabIdeaPackage = NewTab(Texts.TAB_IDEAPACKAGE, ctrIdeaPackage);
 
-            tabRisk = NewTab();
+            tabRisk = NewTab(Texts.TAB_RISK);
 
             #region state
-            chkIdeaD = new CheckBox();
+            // Idea_Checked tells chkIdeaD by its name; the contents are the idea status letters.
+            chkIdeaD = new CheckBox { Name = nameof(chkIdeaD), Content = "D" };
             chkIdeaD.Checked += Idea_Checked;
             chkIdeaD.Unchecked += Idea_Checked;
-            chkIdeaA = new CheckBox();
+            chkIdeaA = new CheckBox { Name = nameof(chkIdeaA), Content = "A" };
             chkIdeaA.Checked += Idea_Checked;
             chkIdeaA.Unchecked += Idea_Checked;
-            chkIdeaB = new CheckBox();
+            chkIdeaB = new CheckBox { Name = nameof(chkIdeaB), Content = "B" };
             chkIdeaB.Checked += Idea_Checked;
             chkIdeaB.Unchecked += Idea_Checked;
-            chkIdeaC = new CheckBox();
+            chkIdeaC = new CheckBox { Name = nameof(chkIdeaC), Content = "C" };
             chkIdeaC.Checked += Idea_Checked;
             chkIdeaC.Unchecked += Idea_Checked;
             chartCosts = new Chart();
-            cmdBurnDown = new Button();
+            cmdBurnDown = new Button { Content = Texts.CMD_BURNDOWN };
             cmdBurnDown.Click += cmdBurnDown_Click;
-            cmdBurnDownAuto = new Button();
+            cmdBurnDownAuto = new Button { Content = Texts.LBL_BURNDOWNJOB };
             cmdBurnDownAuto.Click += cmdBurnDownAuto_Click;
-            cmdBurnDownReset = new Button();
+            cmdBurnDownReset = new Button { Content = Texts.CMD_RESET };
             cmdBurnDownReset.Click += cmdBurnDownReset_Click;
             chartBurndown = new Chart();
 
-            tabState = NewTab(Stack(
+            tabState = NewTab(Texts.TAB_STATE, Stack(
                 chkIdeaD, chkIdeaA, chkIdeaB, chkIdeaC, chartCosts,
                 cmdBurnDown, cmdBurnDownAuto, cmdBurnDownReset, chartBurndown));
             #endregion state
@@ -545,37 +637,39 @@ namespace TordeBex
             #region product (old)
             txtSearch = new TextBox();
             txtSearch.TextChanged += txtSearch_TextChanged;
-            cmdPrevious = new Button();
+            cmdPrevious = new Button { Content = Texts.CMD_PREVIOUS };
             cmdPrevious.Click += cmdPrevious_Click;
-            cmdNext = new Button();
+            cmdNext = new Button { Content = Texts.CMD_NEXT };
             cmdNext.Click += cmdNext_Click;
 
-            tvProduct = new TreeView { AllowDrop = true };
-            tvProduct.AddHandler(TreeViewItem.ExpandedEvent, new RoutedEventHandler(tvProduct_Expanded));
-            tvProduct.DragOver += tvProduct_DragOver;
-            tvProduct.Drop += tvProduct_Drop;
-            tvProduct.MouseMove += tvProduct_MouseMove;
-            tvProduct.PreviewMouseDown += tvProduct_PreviewMouseDown;
+            tvProduct = new TreeView();
             tvProduct.ContextMenuOpening += tvProduct_ContextMenuOpening;
             tvProduct.SelectedItemChanged += tvProduct_SelectedItemChanged;
-            cmuInsertPart = new MenuItem();
+            // The nodes are the products, each with its Products below it.
+            tvProduct.SetBinding(ItemsControl.ItemsSourceProperty, "ProductList");
+            tvProduct.ItemTemplate = new HierarchicalDataTemplate
+            {
+                ItemsSource = new Binding("Products"),
+                VisualTree = BoundElement(typeof(TextBlock), TextBlock.TextProperty, "DisplayName")
+            };
+            cmuInsertPart = new MenuItem { Header = Texts.CM_CREATE_PART };
             cmuInsertPart.Click += cmuInsertPart_Click;
-            cmuInsertAssembly = new MenuItem();
+            cmuInsertAssembly = new MenuItem { Header = Texts.CM_CREATE_ASSEMBLY };
             cmuInsertAssembly.Click += cmuInsertAssembly_Click;
-            cmuInsertProcess = new MenuItem();
+            cmuInsertProcess = new MenuItem { Header = Texts.CM_CREATE_OPERATION };
             cmuInsertProcess.Click += cmuInsertProcess_Click;
-            cmuInsertCheck = new MenuItem();
+            cmuInsertCheck = new MenuItem { Header = Texts.CM_CREATE_CHECK };
             cmuInsertCheck.Click += cmuInsertCheck_Click;
-            cmuInsert = new MenuItem();
+            cmuInsert = new MenuItem { Header = Texts.CM_CREATE };
             cmuInsert.Items.Add(cmuInsertPart);
             cmuInsert.Items.Add(cmuInsertAssembly);
             cmuInsert.Items.Add(cmuInsertProcess);
             cmuInsert.Items.Add(cmuInsertCheck);
             cmuSeparator1 = new Separator();
-            cmuProdImport = new MenuItem();
+            cmuProdImport = new MenuItem { Header = Texts.CM_IMPORT_HERE };
             cmuProdImport.Click += cmuProdImport_Click;
             cmuSeparator2 = new Separator();
-            cmuProdDelete = new MenuItem();
+            cmuProdDelete = new MenuItem { Header = Texts.CM_DELETE };
             cmuProdDelete.Click += cmuProdDelete_Click;
             cmTree = new ContextMenu();
             cmTree.Items.Add(cmuInsert);
@@ -585,36 +679,49 @@ namespace TordeBex
             cmTree.Items.Add(cmuProdDelete);
             tvProduct.ContextMenu = cmTree;
 
-            cmdImportDFA = new Button();
+            cmdImportDFA = new Button { Content = Texts.CMD_IMPORT_DFA };
             cmdImportDFA.Click += cmdImportDFA_Click;
 
-            cboProcurementType = new ComboBox();
+            // The details show the selected Product; UpdateProductData refreshes the computed ones
+            // (read-only members, so bound one way).
+            cboProcurementType = new ComboBox { DisplayMemberPath = "Name" };
             cboProcurementType.SelectionChanged += cboProcurementType_SelectionChanged;
+            cboProcurementType.SetBinding(Selector.SelectedItemProperty, "Product.ProcurementType");
             TextBox txtProductData1 = NewProductDataTextBox();
             txtPartsProduct = new TextBox();
+            txtPartsProduct.SetBinding(TextBox.TextProperty, new Binding("Product.PartsProduct") { Mode = BindingMode.OneWay });
             TextBox txtProductData2 = NewProductDataTextBox();
             TextBox txtProductData3 = NewProductDataTextBox();
             txtTotalCostsWithTool = new TextBox();
-            lblWeightPart = new TextBlock();
-            lblItemCO2 = new TextBlock();
-            lblEstimationLevel = new TextBlock();
-            cboEstimationLevel = new ComboBox();
-            cboFunctionGroup = new ComboBox();
+            txtTotalCostsWithTool.SetBinding(TextBox.TextProperty, new Binding("Product.TotalCostsWithToolsTotal") { Mode = BindingMode.OneWay });
+            lblWeightPart = new TextBlock { Text = Texts.LBL_WEIGHTPART };
+            lblItemCO2 = new TextBlock { Text = Texts.LBL_ITEMCO2 };
+            lblEstimationLevel = new TextBlock { Text = Texts.LBL_ESTIMATIONLEVEL };
+            cboEstimationLevel = new ComboBox { DisplayMemberPath = "Name", SelectedValuePath = "ID" };
+            cboEstimationLevel.SetBinding(Selector.SelectedValueProperty, "Product.EstimationLevel");
+            // Editable, so that a new function group can be typed in.
+            cboFunctionGroup = new ComboBox { IsEditable = true };
             cboFunctionGroup.LostFocus += cboFunctionGroup_LostFocus;
-            lblManualWorkTime = new TextBlock();
+            cboFunctionGroup.SetBinding(ComboBox.TextProperty, "Product.FunctionGroup");
+            lblManualWorkTime = new TextBlock { Text = Texts.LBL_MANUALWORKTIME };
             TextBox txtProductData4 = NewProductDataTextBox();
-            lblProcessTimePart = new TextBlock();
+            lblProcessTimePart = new TextBlock { Text = Texts.LBL_PROCESSTIMEPART };
             txtProcessTimePart = new TextBox();
-            lblProcessTimeProduct = new TextBlock();
+            txtProcessTimePart.SetBinding(TextBox.TextProperty, new Binding("Product.ProcessTimePart") { Mode = BindingMode.OneWay });
+            lblProcessTimeProduct = new TextBlock { Text = Texts.LBL_PROCESSTIMEPRODUCT };
             txtProcessTimeProduct = new TextBox();
+            txtProcessTimeProduct.SetBinding(TextBox.TextProperty, new Binding("Product.ProcessTimeProduct") { Mode = BindingMode.OneWay });
             txtProdHourlyRate = new TextBox();
             txtProdHourlyRate.SourceUpdated += HourlyRateEfficiency_Updated;
-            lblEfficiency = new TextBlock();
+            txtProdHourlyRate.SetBinding(TextBox.TextProperty, new Binding("Product.HourlyRate") { NotifyOnSourceUpdated = true });
+            lblEfficiency = new TextBlock { Text = Texts.LBL_EFFICIENCY };
             txtProdEfficiency = new TextBox();
             txtProdEfficiency.SourceUpdated += HourlyRateEfficiency_Updated;
+            txtProdEfficiency.SetBinding(TextBox.TextProperty, new Binding("Product.Efficiency") { NotifyOnSourceUpdated = true });
             txtProcessCostProd = new TextBox();
+            txtProcessCostProd.SetBinding(TextBox.TextProperty, new Binding("Product.ProcessCostProd") { Mode = BindingMode.OneWay });
             TextBox txtProductData5 = NewProductDataTextBox();
-            lblProcessCO2 = new TextBlock();
+            lblProcessCO2 = new TextBlock { Text = Texts.LBL_PROCESSCO2 };
 
             grProductDetails = new Grid();
             grProductDetails.Children.Add(Stack(
@@ -627,39 +734,41 @@ namespace TordeBex
                 txtProdHourlyRate, lblEfficiency, txtProdEfficiency,
                 txtProcessCostProd, txtProductData5, lblProcessCO2));
 
-            dgProductIdeas = new DataGrid();
+            dgProductIdeas = new DataGrid { Name = nameof(dgProductIdeas) };
             dgProductIdeas.MouseDoubleClick += dgProductIdeas_MouseDoubleClick;
             dgProductIdeas.Loaded += Grid_LoadedAsync;
-            cmuGridColumnsP = new MenuItem();
+            dgProductIdeas.SetBinding(ItemsControl.ItemsSourceProperty, "Product.LinkedIdeas");
+            cmuGridColumnsP = new MenuItem { Header = Texts.CM_COLUMNS };
             cmuGridColumnsP.SubmenuOpened += cmuGridColumns_SubmenuOpened;
+            cmuGridColumnsP.Items.Add(new MenuItem());
             cmDGProductIdeas = new ContextMenu();
             cmDGProductIdeas.Items.Add(cmuGridColumnsP);
             dgProductIdeas.ContextMenu = cmDGProductIdeas;
-            tabElementIdeas = new TabItem { Content = dgProductIdeas };
+            tabElementIdeas = new TabItem { Header = Texts.TAB_IDEA, Content = dgProductIdeas };
 
             ctrProductManu = new QualeMex.Controls.ctrProductManu();
-            tabElementManu = new TabItem { Content = ctrProductManu };
+            tabElementManu = new TabItem { Header = Texts.TAB_MANUFACTURING, Content = ctrProductManu };
 
             tabElement = new TabControl();
             tabElement.SelectionChanged += tabElement_SelectionChanged;
             tabElement.Items.Add(tabElementIdeas);
             tabElement.Items.Add(tabElementManu);
 
-            tabProductOld = NewTab(Stack(
+            tabProductOld = NewTab(Texts.LBL_PRODUCT_TREE, Stack(
                 txtSearch, cmdPrevious, cmdNext, tvProduct, cmdImportDFA,
                 grProductDetails, tabElement));
             #endregion product (old)
 
-            tabAdmin = NewTab();
+            tabAdmin = NewTab(Texts.TAB_ADMIN);
 
             // footer
-            cmdClose = new Button();
+            cmdClose = new Button { Content = Texts.LBL_CLOSE };
             cmdClose.Click += cmdClose_Click;
-            cmdNextTab = new Button();
+            cmdNextTab = new Button { Content = Texts.CMD_NEXT };
             cmdNextTab.Click += cmdNextTab_Click;
-            cmdPrevTab = new Button();
+            cmdPrevTab = new Button { Content = Texts.CMD_PREVIOUS };
             cmdPrevTab.Click += cmdPrevTab_Click;
-            cmdManual = new Button();
+            cmdManual = new Button { Content = Texts.LBL_MANUAL };
             cmdManual.Click += cmdManual_Click;
             StackPanel pnlFooter = Stack(cmdClose, cmdNextTab, cmdPrevTab, cmdManual);
             pnlFooter.Orientation = Orientation.Horizontal;

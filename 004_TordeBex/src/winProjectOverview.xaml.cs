@@ -205,6 +205,8 @@ namespace TordeBex
                 project.Description = project.Comment = project.Customer = project.Keywords = project.SpecificGoals = string.Empty;
                 project.ShiftModelName = project.ConceptPath = project.DFAFile = project.BD_MeetingTitle = string.Empty;
                 project.CreationDate = project.SOP = DateTime.Today;
+                // Required (NOT NULL); no setting or client field holds a default rate.
+                project.YearlyInterestRate = 0;
                 project.ProjectCurrency = project.HourlyRateCur = project.HourlyRateDevCur = UserToken.Client.DefaultCurrencyID;
                 project.ProjectWeightUnit = UserToken.Client.DefaultWeightUnit;
                 project.ProjectLengthUnit = UserToken.Client.DefaultLengthUnit;
