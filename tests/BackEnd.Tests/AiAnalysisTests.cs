@@ -43,8 +43,7 @@ public class AiAnalysisTests
         // stored as winIdea stores it, and found again when the idea is opened from the database
         using var t = new TestDb();
         Login.As(t.Db);
-        idea.Project = Login.NewProject("P");
-        new ProjectController(t.Db).Add(idea.Project);
+        idea.Project = Login.NewProject(t.Db, "P");
         new IdeaController(t.Db).Add(idea);
         var ctrl = new AIResponseController(t.Db);
         ctrl.Add(new AIResponse { EntityType = "Idea", EntityId = idea.ID, Model = "model", CreatedAt = DateTime.UtcNow, Content = r.PrettyJson });

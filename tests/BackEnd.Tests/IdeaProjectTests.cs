@@ -15,12 +15,10 @@ public class IdeaProjectTests
 {
     static Project AddProject(TestDb t, string name, int state = 1, bool released = true)
     {
-        var p = Login.NewProject(name);
+        var p = Login.NewProject(t.Db, name);
         p.Released = released;
         p.ProjectState = t.Db.ProjectState.Find(state) ?? new ProjectState { ID = state, Name = state < 4 ? "A" : "X" };
-        var ctrl = new ProjectController(t.Db);
-        ctrl.Add(p);
-        ctrl.Save();
+        new ProjectController(t.Db).Save();
         return p;
     }
 

@@ -3,6 +3,7 @@ using System.Globalization;
 using TalriVel.DAL;
 using TalriVel.Models;
 using TorvoVex;
+using TorvoVex.Controller;
 using Xunit;
 
 // UserToken is process-wide session state, so tests that set it must not run side by side.
@@ -43,9 +44,9 @@ static class Login
 
     /// <summary>
     /// A project as the project overview's new line leaves it (winProjectOverview.dgProject_LoadingRow),
-    /// with the name and the start of production typed in.
+    /// with the name and the start of production typed in, added through the project controller.
     /// </summary>
-    public static Project NewProject(string name)
+    public static Project NewProject(TordeBexContext db, string name)
     {
         var p = new Project { Name = name };
         p.Description = p.Comment = p.Customer = p.Keywords = p.SpecificGoals = string.Empty;
@@ -56,6 +57,7 @@ static class Login
         p.ProjectLengthUnit = UserToken.Client.DefaultLengthUnit;
         p.YearlyInterestRate = 0;
         p.SOP = new DateTime(2025, 1, 1);
+        new ProjectController(db).Add(p);
         return p;
     }
 }

@@ -48,8 +48,7 @@ public class MasterDataTests
         t.Db.ActionStatus.Add(new ActionStatus { ID = 3 });
         t.Db.AIModel.Add(new AIModel { ID = 1, Name = "m", Description = "" });
         t.Db.Set<AIModelLang>().Add(new AIModelLang { ID = 1, LanguageID = "de" });
-        var project = Login.NewProject("P");
-        new ProjectController(t.Db).Add(project);
+        var project = Login.NewProject(t.Db, "P");
         // an idea without a status that uses the risk
         t.Db.Idea.Add(new Idea { Number = "1", ClientID = project.ClientID, Project = project, RiskCost = t.Db.IdeaRisk.Local.Single() });
         t.Db.SaveChanges("u");
@@ -164,8 +163,7 @@ public class MasterDataTests
     {
         using var t = new TestDb();
         var client = Login.As(t.Db, "anna");
-        var project = Login.NewProject("P");
-        new ProjectController(t.Db).Add(project);
+        var project = Login.NewProject(t.Db, "P");
         t.Db.SaveChanges("anna");
 
         var lockAnna = new LockController(t.Db).RequestLock(project);

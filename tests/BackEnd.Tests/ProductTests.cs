@@ -17,8 +17,7 @@ public class ProductTests
         for (int i = 1; i <= 6; i++) t.Db.ProductEntryType.Add(new ProductEntryType { ID = i });
         t.Db.ProcurementType.AddRange(new ProcurementType { ID = 2 }, new ProcurementType { ID = 3 });
         t.Db.TimeType.Add(new TimeType { ID = 4, ShortName = "A" });
-        var p = Login.NewProject("P");
-        new ProjectController(t.Db).Add(p);
+        var p = Login.NewProject(t.Db, "P");
         t.Db.SaveChanges("u");
         return p;
     }

@@ -28,9 +28,8 @@ public class XmlExchangeTests
         using var src = new TestDb();
         Login.As(src.Db, "author");
         MasterData(src);
-        var project = Login.NewProject("Pump");
+        var project = Login.NewProject(src.Db, "Pump");
         project.ProjectState = src.Db.ProjectState.Find(1);
-        new ProjectController(src.Db).Add(project);
         var idea = new Idea { Number = "12", Description = "one screw less", Project = project, Status = src.Db.IdeaStatus.Find(1) };
         var ideas = new IdeaController(src.Db);
         ideas.Add(idea);
@@ -97,9 +96,8 @@ public class XmlExchangeTests
         using var dst = new TestDb();
         Login.As(dst.Db, "importer");
         dst.Db.ProjectState.Add(new ProjectState { ID = 1, Name = "A" });
-        var target = Login.NewProject("Target");
+        var target = Login.NewProject(dst.Db, "Target");
         target.ProjectState = dst.Db.ProjectState.Local.Single();
-        new ProjectController(dst.Db).Add(target);
         dst.Db.SaveChanges("importer");
 
         var xml = new XMLController();
