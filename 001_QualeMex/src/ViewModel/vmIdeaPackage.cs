@@ -348,6 +348,7 @@ namespace QualeMex.ViewModel
 
 				foreach (var pck in PackageList)
 				{
+					pck.IsEnabled = EditState.IsEditMode;
 					foreach (var link in pck.IdeaPackageIdea)
 					{
 						// Collection property gets loaded lazy by default
