@@ -860,9 +860,10 @@ namespace TordeBex
                     // means after filtering. Otherwise only the selected ideas are exported.
                     if (dgIdeas.SelectedItems.Count == 0)
                     {
-                        foreach (Idea i in dgIdeas.Items)
+                        // In edit mode the grid's new-row placeholder is among its items.
+                        foreach (object i in dgIdeas.Items)
                         {
-                            _lstIdeas.Add(i);
+                            if (!Common.IsNewItemPlaceholder(i)) _lstIdeas.Add((Idea)i);
                         }
                             
                     }

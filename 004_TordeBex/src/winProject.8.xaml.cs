@@ -774,6 +774,38 @@ namespace TordeBex
             pnlFooter.Orientation = Orientation.Horizontal;
             Grid.SetRow(pnlFooter, 2);
             grMain.Children.Add(pnlFooter);
+
+            // Out of edit mode nothing can be changed or saved. The fields whose edit recalculates
+            // the ideas or the timeline follow EditModeIdeaRel, which with ideas in the project
+            // opens only through cmdChangeIdeaInfluences.
+            foreach (FrameworkElement element in new FrameworkElement[] { cmdSave, cmdDFAFile, cboStakeholder, cboState,
+                cboJiraProject, cmdReadJiraProjects, cboPlannerTeams, cmdReadPlannerTeams, cboPlannerPlans,
+                cmdReadPlannerPlans, grProductDetails, cmdImportDFA })
+            {
+                element.SetBinding(IsEnabledProperty, "EditMode");
+            }
+            foreach (TextBox textBox in new[] { txtDFAFile, txtJiraLabel, txtHourlyRate })
+            {
+                textBox.SetBinding(TextBoxBase.IsReadOnlyProperty, "ReadOnly");
+            }
+            foreach (DataGrid dataGrid in new[] { dgEmployees, dgMeetings, dgIdeas })
+            {
+                dataGrid.SetBinding(DataGrid.IsReadOnlyProperty, "ReadOnly");
+            }
+            foreach (FrameworkElement element in new FrameworkElement[] { dpSOP, cboShiftModel, optTaktTimeMin, optTaktTimeMax, optTaktTimeMan })
+            {
+                element.SetBinding(IsEnabledProperty, "EditModeIdeaRel");
+            }
+            // txtTaktTime's IsEnabled is set by SetTaktTimeSelection.
+            foreach (TextBox textBox in new[] { txtManuQuantYears, txtAmortYears, txtLifeCycleDuration, txtHourlyRateDev,
+                txtEfficiency, txtScrap, txtShift1, txtShift2, txtShift3, txtTaktTime })
+            {
+                textBox.SetBinding(TextBoxBase.IsReadOnlyProperty, "ReadOnlyIdeaRel");
+            }
+            foreach (DataGrid dataGrid in new[] { dgProductVariant, dgTimetable })
+            {
+                dataGrid.SetBinding(DataGrid.IsReadOnlyProperty, "ReadOnlyIdeaRel");
+            }
         }
         #endregion LAYOUT
     }
