@@ -254,6 +254,17 @@ namespace TordeBex
         }
 
         /// <summary>
+        /// Binds the same property of each element to one member of the window.
+        /// </summary>
+        private static void Bind(DependencyProperty property, string path, params FrameworkElement[] elements)
+        {
+            foreach (FrameworkElement element in elements)
+            {
+                element.SetBinding(property, path);
+            }
+        }
+
+        /// <summary>
         /// SourceUpdated only fires for bindings that set NotifyOnSourceUpdated. These boxes are
         /// not kept in fields, so the handler can only reach them through its sender.
         /// </summary>
@@ -778,34 +789,16 @@ namespace TordeBex
             // Out of edit mode nothing can be changed or saved. The fields whose edit recalculates
             // the ideas or the timeline follow EditModeIdeaRel, which with ideas in the project
             // opens only through cmdChangeIdeaInfluences.
-            foreach (FrameworkElement element in new FrameworkElement[] { cmdSave, cmdDFAFile, cboStakeholder, cboState,
-                cboJiraProject, cmdReadJiraProjects, cboPlannerTeams, cmdReadPlannerTeams, cboPlannerPlans,
-                cmdReadPlannerPlans, grProductDetails, cmdImportDFA })
-            {
-                element.SetBinding(IsEnabledProperty, "EditMode");
-            }
-            foreach (TextBox textBox in new[] { txtDFAFile, txtJiraLabel, txtHourlyRate })
-            {
-                textBox.SetBinding(TextBoxBase.IsReadOnlyProperty, "ReadOnly");
-            }
-            foreach (DataGrid dataGrid in new[] { dgEmployees, dgMeetings, dgIdeas })
-            {
-                dataGrid.SetBinding(DataGrid.IsReadOnlyProperty, "ReadOnly");
-            }
-            foreach (FrameworkElement element in new FrameworkElement[] { dpSOP, cboShiftModel, optTaktTimeMin, optTaktTimeMax, optTaktTimeMan })
-            {
-                element.SetBinding(IsEnabledProperty, "EditModeIdeaRel");
-            }
+            Bind(IsEnabledProperty, "EditMode", cmdSave, cmdDFAFile, cboStakeholder, cboState, cboJiraProject,
+                cmdReadJiraProjects, cboPlannerTeams, cmdReadPlannerTeams, cboPlannerPlans, cmdReadPlannerPlans,
+                grProductDetails, cmdImportDFA);
+            Bind(TextBoxBase.IsReadOnlyProperty, "ReadOnly", txtDFAFile, txtJiraLabel, txtHourlyRate);
+            Bind(DataGrid.IsReadOnlyProperty, "ReadOnly", dgEmployees, dgMeetings, dgIdeas);
+            Bind(IsEnabledProperty, "EditModeIdeaRel", dpSOP, cboShiftModel, optTaktTimeMin, optTaktTimeMax, optTaktTimeMan);
             // txtTaktTime's IsEnabled is set by SetTaktTimeSelection.
-            foreach (TextBox textBox in new[] { txtManuQuantYears, txtAmortYears, txtLifeCycleDuration, txtHourlyRateDev,
-                txtEfficiency, txtScrap, txtShift1, txtShift2, txtShift3, txtTaktTime })
-            {
-                textBox.SetBinding(TextBoxBase.IsReadOnlyProperty, "ReadOnlyIdeaRel");
-            }
-            foreach (DataGrid dataGrid in new[] { dgProductVariant, dgTimetable })
-            {
-                dataGrid.SetBinding(DataGrid.IsReadOnlyProperty, "ReadOnlyIdeaRel");
-            }
+            Bind(TextBoxBase.IsReadOnlyProperty, "ReadOnlyIdeaRel", txtManuQuantYears, txtAmortYears, txtLifeCycleDuration,
+                txtHourlyRateDev, txtEfficiency, txtScrap, txtShift1, txtShift2, txtShift3, txtTaktTime);
+            Bind(DataGrid.IsReadOnlyProperty, "ReadOnlyIdeaRel", dgProductVariant, dgTimetable);
         }
         #endregion LAYOUT
     }
