@@ -208,8 +208,9 @@ namespace QualeMex
                 stFileVersion = UserToken.FileVersionInfo.FileVersion;
             }
 
-            string stStackTrace = string.Empty;
-            // Logging runs before the display is attempted and outside the try block below.
+            string stStackTrace = dbEx.StackTrace ?? string.Empty;
+            // Logging runs before the display is attempted. If saving fails, the message is still
+            // shown.
             if (bSaveLog)
             {
                 var errorLog = new ErrorLog()
@@ -221,8 +222,12 @@ namespace QualeMex
                     Culture = Thread.CurrentThread.CurrentCulture.Name,
                     AppVersion = stFileVersion
                 };
-                controllerError.Add(errorLog);
-                controllerError.Save();
+                try
+                {
+                    controllerError.Add(errorLog);
+                    controllerError.Save();
+                }
+                catch (Exception) { }
             }
 
             try
