@@ -29,6 +29,7 @@ public partial class ctrProductTree : UserControl
 
     private bool _layoutTrackerAttached;
     private Point? _dragStartPoint;
+    private Point? _dragStartInView;
     private bool _isDragging;
     private bool _dragBlocked; // Drag aus dieser Mouse-Down-Sequenz blockieren
 
@@ -120,6 +121,7 @@ public partial class ctrProductTree : UserControl
         // Taken relative to the window, matching the position read in the mouse-move handler, so
         // the two can be subtracted.
         this._dragStartPoint = e.GetPosition(null);
+        this._dragStartInView = e.GetPosition(sender as IInputElement);
         // Each mouse-down starts a fresh sequence; a block from an earlier press must not carry
         // over.
         this._dragBlocked = false;
@@ -194,8 +196,8 @@ public partial class ctrProductTree : UserControl
             return;
         }
 
-        // The dragged row is read at the current pointer position, not at the press point.
-        var hitInfo = source.CalcHitInfo(e.GetPosition(source));
+        // The dragged row is read at the press point, not at the current pointer position.
+        var hitInfo = source.CalcHitInfo(this._dragStartInView ?? e.GetPosition(source));
         if (hitInfo is null || !hitInfo.InRow)
         {
             return;
