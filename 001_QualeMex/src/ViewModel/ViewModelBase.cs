@@ -165,6 +165,7 @@ namespace QualeMex.ViewModel
             // Every IsEditMode change runs SwitchEditMode, including changes made through an
             // EditState passed in by the caller.
             EditState.PropertyChanged += OnEditStateChanged;
+            _itemList.CollectionChanged += OnItemListChanged;
         }
 
 
