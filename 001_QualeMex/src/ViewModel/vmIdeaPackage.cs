@@ -459,6 +459,7 @@ namespace QualeMex.ViewModel
 				_cntrPackage.Delete(pck);
 				Project.IdeaPackages.Remove(pck);
 				PackageList.Remove(pck);
+				if (SelectedPackage == pck) { SelectedPackage = null; }
 
 				// The deleted package may have been the selected one, so every selection and
 				// highlight flag on ideas and packages is cleared.
