@@ -36,10 +36,9 @@ namespace TalriVel.Migrations
 
             // AmortManuQuant and LifeCycleManuQuant fall back to yearly quantity times years when
             // the stored timeline total is 0. For example, with ManuQuantYears 1000, AmortYears 3
-            // and AmortManuQuant_Timeline 0, AmortManuQuant is 3000. The view exposes three
-            // columns under other columns' names: AmortManuQuant_Timeline as ProjectImage,
-            // LifeCycleManuQuant_Timeline as AmortManuQuant_Timeline, and Project_ImageID as
-            // LifeCycleManuQuant_Timeline. Readers bind to these names. A meeting row appears only
+            // and AmortManuQuant_Timeline 0, AmortManuQuant is 3000. The view exposes
+            // Project_ImageID as ProjectImage and both timeline totals under their own names.
+            // Readers bind to these names. A meeting row appears only
             // when both it and its project are neither deleted nor superseded.
             migrationBuilder.Sql(@"
                 ALTER VIEW [dbo].[vProject4Meeting]
@@ -48,7 +47,7 @@ namespace TalriVel.Migrations
                                     P.RampUpSkale2, P.ProdMaturity, P.NewProduct, P.NewTechnology, P.CostPriorityID, P.NoOfPartsConstr, P.NoOfPartsProcure, P.NoOfPartsOther, P.SpecificGoals, P.PriorityID, P.MainAssemblyLine, P.TaktTime, P.YieldFirstTime, 
                                     P.YieldRolledThrough, P.Rework, P.Scrap, P.ShiftModelName, P.NoOfShifts, P.ShiftDurationMin, P.WorkdaysPerYear, P.LogoPathCustomer, P.LogoPathClient, P.Efficiency, P.HourlyRate, P.HourlyRateDev, P.TargetRTY, P.TargetScrap, 
                                     P.TargetRework, P.ConceptPath, P.ClientID, P.ProjectStateID, P.ProjectStateLanguageID, P.CurrencyID, P.ShiftModelID, P.ShiftModelLanguageID, P.InsertUser, P.InsertDate, P.DeleteUser, P.DeleteDate, P.OriginalID, 
-                                    P.CostPriorityLanguageID, P.PriorityLanguageID, P.Released, P.AmortManuQuant_Timeline AS ProjectImage, P.LifeCycleManuQuant_Timeline AS AmortManuQuant_Timeline, P.Project_ImageID AS LifeCycleManuQuant_Timeline, 
+                                    P.CostPriorityLanguageID, P.PriorityLanguageID, P.Released, P.Project_ImageID AS ProjectImage, P.AmortManuQuant_Timeline AS AmortManuQuant_Timeline, P.LifeCycleManuQuant_Timeline AS LifeCycleManuQuant_Timeline, 
                                     M.ID AS ProjectMeetingID, CASE WHEN P.AmortManuQuant_Timeline = 0 THEN P.ManuQuantYears * P.AmortYears ELSE P.AmortManuQuant_Timeline END AS AmortManuQuant, 
                                     CASE WHEN P.LifeCycleManuQuant_Timeline = 0 THEN P.ManuQuantYears * P.LifeCycleDuration ELSE P.LifeCycleManuQuant_Timeline END AS LifeCycleManuQuant, M.Agenda
                 FROM     dbo.Project AS P INNER JOIN
@@ -163,13 +162,14 @@ namespace TalriVel.Migrations
         }
 
         /// <summary>
-        /// Down does not undo the view changes. The views created in Up, the vProject4Meeting
-        /// change and the rename are all left in place.
+        /// Down undoes only vExt_Client among the view changes. The other views created in Up,
+        /// the vProject4Meeting change and the rename are all left in place.
         /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            // vExt_Client references Demo, so once this column is dropped that view can no longer
-            // be queried.
+            // vExt_Client references Demo, so the view Up created is dropped before the column.
+            migrationBuilder.Sql("DROP VIEW [dbo].[vExt_Client]");
+
             migrationBuilder.DropColumn(
                 name: "Demo",
                 table: "Client");
