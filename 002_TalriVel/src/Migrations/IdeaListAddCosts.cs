@@ -19,8 +19,8 @@ namespace TalriVel.Migrations
                     """
                     ALTER view [dbo].[vIdeaList] as
                                     select *,
-                                    cast( I.DirectCosts + (I.InvestmentCosts / I.AmortManuQuant) as decimal(18,2)) as TotalCostsAmort,
-                                    cast( I.DirectCosts + (I.InvestmentCosts / I.LifeCycleManuQuant ) as decimal(18,2)) as TotalCostsLifeCycle,
+                                    cast( I.DirectCosts + (I.InvestmentCosts / NullIf(I.AmortManuQuant, 0)) as decimal(18,2)) as TotalCostsAmort,
+                                    cast( I.DirectCosts + (I.InvestmentCosts / NullIf(I.LifeCycleManuQuant, 0) ) as decimal(18,2)) as TotalCostsLifeCycle,
                                     cast( I.DirectCosts * I.LifeCycleManuQuant as decimal(18,2)) as DirectCostsLC,
                                     cast( I.DirectCosts * I.AmortManuQuant as decimal(18,2)) as DirectCostsAmort,
                                     cast( I.InvestmentCosts + I.DevCostsEst as decimal(18,2)) as InvestCostsTotal

@@ -90,12 +90,12 @@ namespace TalriVel.Migrations
 
             // Only ROIMonths is added to the inner select; the outer "select *" then exposes it,
             // so it must stay in the derived table for vIdeaList to return it. A zero
-            // AmortManuQuant or LifeCycleManuQuant in the outer division makes the query fail for
-            // that row, since nothing here guards the divisor.
+            // AmortManuQuant or LifeCycleManuQuant in the outer division gives a null total for
+            // that row, since NullIf turns the zero divisor into null.
             migrationBuilder.Sql(@"ALTER view [dbo].[vIdeaList] as
                 select *,
-                cast( I.DirectCosts + (I.InvestmentCosts / I.AmortManuQuant) as decimal(18,2)) as TotalCostsAmort,
-                cast( I.DirectCosts + (I.InvestmentCosts / I.LifeCycleManuQuant ) as decimal(18,2)) as TotalCostsLifeCycle,
+                cast( I.DirectCosts + (I.InvestmentCosts / NullIf(I.AmortManuQuant, 0)) as decimal(18,2)) as TotalCostsAmort,
+                cast( I.DirectCosts + (I.InvestmentCosts / NullIf(I.LifeCycleManuQuant, 0) ) as decimal(18,2)) as TotalCostsLifeCycle,
                 cast( I.DirectCosts * I.LifeCycleManuQuant as decimal(18,2)) as DirectCostsLC,
                 cast( I.DirectCosts * I.AmortManuQuant as decimal(18,2)) as DirectCostsAmort,
                 cast( I.InvestmentCosts + I.DevCostsEst as decimal(18,2)) as InvestCostsTotal
