@@ -24,7 +24,7 @@ namespace TalriVel.Migrations
 					@IdeaID as uniqueidentifier,
 					@ProjectID as uniqueidentifier = null,
 					@InsertUser as nvarchar(50),
-					@IdeaPostFix as nvarchar(50) = ''''
+					@IdeaPostFix as nvarchar(50) = ''
 				AS
 				BEGIN
 					-- SET NOCOUNT ON added to prevent extra result sets from
