@@ -78,7 +78,7 @@ namespace TalriVel.Migrations
             migrationBuilder.AlterColumn<string>(
                 name: "ModifiedBy",
                 table: "CtrAccountTitle",
-                type: "NVARCHAR",
+                type: "NVARCHAR(15)",
                 maxLength: 15,
                 nullable: true,
                 oldClrType: typeof(string),
@@ -91,7 +91,7 @@ namespace TalriVel.Migrations
             migrationBuilder.AlterColumn<string>(
                 name: "DirectCreatedBy",
                 table: "CtrAccountTitle",
-                type: "NVARCHAR",
+                type: "NVARCHAR(15)",
                 maxLength: 15,
                 nullable: true,
                 oldClrType: typeof(string),
@@ -489,7 +489,7 @@ namespace TalriVel.Migrations
                 nullable: false,
                 defaultValue: "",
                 oldClrType: typeof(string),
-                oldType: "NVARCHAR",
+                oldType: "NVARCHAR(15)",
                 oldMaxLength: 15,
                 oldNullable: true);
 
@@ -512,7 +512,7 @@ namespace TalriVel.Migrations
                 nullable: false,
                 defaultValue: "",
                 oldClrType: typeof(string),
-                oldType: "NVARCHAR",
+                oldType: "NVARCHAR(15)",
                 oldMaxLength: 15,
                 oldNullable: true);
         }
