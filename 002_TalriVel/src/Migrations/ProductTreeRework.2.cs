@@ -79,7 +79,7 @@ namespace TalriVel.Migrations
                         column: x => x.RelationId,
                         principalTable: "ProductTree_Product",
                         principalColumn: "Id",
-                        onDelete: ReferentialAction.Cascade);
+                        onDelete: ReferentialAction.Restrict);
                 });
 
             // ElementKind and ElementId point at a product or tree without any foreign key. The
@@ -123,7 +123,7 @@ namespace TalriVel.Migrations
                         column: x => x.RelatedProductTreeId,
                         principalTable: "ProductTree_ProductTree",
                         principalColumn: "ProductTreeId",
-                        onDelete: ReferentialAction.Cascade);
+                        onDelete: ReferentialAction.Restrict);
                 });
 
             migrationBuilder.CreateIndex(
