@@ -22,10 +22,10 @@ namespace TalriVel.Migrations
                 nullable: true);
 
             // Nullable, so existing packages keep a null Code.
-            migrationBuilder.AddColumn<int>(
+            migrationBuilder.AddColumn<string>(
                 name: "Code",
                 table: "Package",
-                type: "int",
+                type: "nvarchar(200)",
                 maxLength: 200,
                 nullable: true);
 
