@@ -216,15 +216,15 @@ namespace TalriVel.Migrations
             migrationBuilder.Sql(@"if not exists(select * from ReportText where TextID = 'IDEA-PROT' and LanguageID = 'it') insert ReportText(TextID,LanguageID,Text) values('IDEA-PROT','it','Proteggere l''idea')");
             migrationBuilder.Sql(@"if not exists(select * from ReportText where TextID = 'IMPL-YEAR' and LanguageID = 'it') insert ReportText(TextID,LanguageID,Text) values('IMPL-YEAR','it','Anno di introduzione')");
             // This inserts a short Italian row for COM_RISKEVAL before the longer multi-line
-            // Italian version near the end of the method. Once this row exists, the later guarded
-            // insert for the same key finds it and adds nothing. Which of the two texts ends up
-            // stored therefore depends on the order of these statements.
+            // Italian version near the end of the method. Near the end, this exact short row is
+            // removed first, so the later guarded insert for the same key stores the multi-line
+            // text.
             migrationBuilder.Sql(@"if not exists(select * from ReportText where TextID = 'COM_RISKEVAL' and LanguageID = 'it') insert ReportText(TextID,LanguageID,Text) values('COM_RISKEVAL','it','Valutazione del rischio:')");
-            // Same order effect as COM_RISKEVAL: the later multi-line Italian COM_STATUS_1 insert
-            // is skipped once this row is present.
+            // Same as COM_RISKEVAL: this exact row is removed before the later multi-line Italian
+            // COM_STATUS_1 insert.
             migrationBuilder.Sql(@"if not exists(select * from ReportText where TextID = 'COM_STATUS_1' and LanguageID = 'it') insert ReportText(TextID,LanguageID,Text) values('COM_STATUS_1','it','Stato dell''idea:')");
-            // Same order effect: the later Italian COM_STATUS_2 insert, which has three lines, is
-            // skipped once this single-line row is present.
+            // Same as above: this exact single-line row is removed before the later Italian
+            // COM_STATUS_2 insert, which has three lines.
             migrationBuilder.Sql(@"if not exists(select * from ReportText where TextID = 'COM_STATUS_2' and LanguageID = 'it') insert ReportText(TextID,LanguageID,Text) values('COM_STATUS_2','it','R = Rifiutato / Scartato')");
             migrationBuilder.Sql(@"if not exists(select * from ReportText where TextID = 'VOL_PA' and LanguageID = 'it') insert ReportText(TextID,LanguageID,Text) values('VOL_PA','it','Quantità p.a.')");
             migrationBuilder.Sql(@"if not exists(select * from ReportText where TextID = 'START' and LanguageID = 'it') insert ReportText(TextID,LanguageID,Text) values('START','it','Inizio')");
@@ -327,9 +327,10 @@ namespace TalriVel.Migrations
 	                                values('COM_STATUS_2','en','R = Rejected / Discarded' + char(13) + char(10) +
                                             'V = Variant' + char(13) + char(10) +
                                             'M = Additional function')");
-            // The guard matches the Italian COM_RISKEVAL row inserted earlier in this method. On a
-            // run where that earlier insert went through, this multi-line text is not stored.
+            // The short Italian COM_RISKEVAL row inserted earlier in this method is removed first,
+            // so the guard only skips a text that differs from it.
             // Doubled apostrophes such as L''azienda store a single apostrophe.
+            migrationBuilder.Sql(@"delete from ReportText where TextID = 'COM_RISKEVAL' and LanguageID = 'it' and cast(Text as nvarchar(max)) = 'Valutazione del rischio:'");
             migrationBuilder.Sql(@"if not exists(select * from ReportText where TextID = 'COM_RISKEVAL' and LanguageID = 'it') 
 	                                insert ReportText(TextID,LanguageID,Text) 
 	                                values('COM_RISKEVAL','it','Valutazione del rischio:' + char(13) + char(10) +
@@ -337,8 +338,9 @@ namespace TalriVel.Migrations
                                             'Costo: 1 - Sicuro/offerta; 2 - Valutazione qualificata; 3 - Stima approssimativa;' + char(13) + char(10) +
                                             'Tempo: 1 - Insignificante; 2 - Milestone a rischio; 3 - SOP a rischio.' + char(13) + char(10) +
                                             'Funzione: 1 - L''azienda conosce la tecnologia; 2 - Concorrenza conosce la tecnologia; 3 - Nuovo (brevetto?)')");
-            // The guard matches the earlier single-line Italian COM_STATUS_1 row, so this
-            // five-line text is only stored if that key was absent when this statement runs.
+            // The earlier single-line Italian COM_STATUS_1 row is removed first, so this
+            // five-line text is stored unless a different text already holds that key.
+            migrationBuilder.Sql(@"delete from ReportText where TextID = 'COM_STATUS_1' and LanguageID = 'it' and cast(Text as nvarchar(max)) = 'Stato dell''idea:'");
             migrationBuilder.Sql(@"if not exists(select * from ReportText where TextID = 'COM_STATUS_1' and LanguageID = 'it')
 	                                insert ReportText(TextID,LanguageID,Text) 
 	                                values('COM_STATUS_1','it','Stato dell''idea:' + char(13) + char(10) +
@@ -346,8 +348,9 @@ namespace TalriVel.Migrations
                                             'B = Idea da implementare dopo la revisione.' + char(13) + char(10) +
                                             'C = Idea da implementare nel prossimo progetto.' + char(13) + char(10) +
                                             'D = L''idea è stata implementata.')");
-            // The guard matches the earlier single-line Italian COM_STATUS_2 row, so this
-            // three-line text is only stored if that key was absent when this statement runs.
+            // The earlier single-line Italian COM_STATUS_2 row is removed first, so this
+            // three-line text is stored unless a different text already holds that key.
+            migrationBuilder.Sql(@"delete from ReportText where TextID = 'COM_STATUS_2' and LanguageID = 'it' and cast(Text as nvarchar(max)) = 'R = Rifiutato / Scartato'");
             migrationBuilder.Sql(@"if not exists(select * from ReportText where TextID = 'COM_STATUS_2' and LanguageID = 'it')
 	                                insert ReportText(TextID,LanguageID,Text) 
 	                                values('COM_STATUS_2','it','R = Rifiutato / Scartato' + char(13) + char(10) +
