@@ -21,7 +21,7 @@ namespace TalriVel.Migrations
             // vExt_Task is empty, the subquery yields NULL and those rows stay NULL. This must run
             // before ResponsibleID is made non-nullable further down.
             migrationBuilder.Sql(@"update Action
-            set ResponsibleID = (select top 1 ResponsibleID from ( select ResponsibleID, count(*) as Anzahl from vExt_Task group by ResponsibleID) as R order by R.Anzahl desc)
+            set ResponsibleID = (select top 1 ResponsibleID from ( select ResponsibleID, count(*) as Anzahl from vExt_Task where ResponsibleID is not null group by ResponsibleID) as R order by R.Anzahl desc)
             where ResponsibleID is null");
 
             // The foreign keys are dropped first so the tables can change schema and their columns
