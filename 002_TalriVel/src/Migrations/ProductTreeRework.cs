@@ -316,9 +316,9 @@ namespace TalriVel.Migrations
                        CostAssy AS vCostAssy,
                        CASE WHEN PR = 0 THEN 0 ELSE CostAssy / PR END AS vCostPart,
                        CASE WHEN PR = 0 THEN 0 ELSE CostAssy / PR * PP END AS vCostProd,
-                       CASE WHEN LCQ = 0 THEN 0 ELSE PartCosts * PR + ToolCosts / LCQ * PP END AS vTotalMfg,
-                       CASE WHEN LCQ = 0 THEN 0 ELSE PartCosts * PR + AssyToolCosts / LCQ * PP END AS vTotalAssy,
-                       CASE WHEN LCQ = 0 THEN 0 ELSE PartCosts * PR + (ToolCosts + AssyToolCosts) / LCQ * PP END AS vTotalTools
+                       CASE WHEN LCQ = 0 THEN 0 ELSE PartCosts * PP + ToolCosts / LCQ * PP END AS vTotalMfg,
+                       CASE WHEN LCQ = 0 THEN 0 ELSE PartCosts * PP + AssyToolCosts / LCQ * PP END AS vTotalAssy,
+                       CASE WHEN LCQ = 0 THEN 0 ELSE PartCosts * PP + (ToolCosts + AssyToolCosts) / LCQ * PP END AS vTotalTools
                 FROM calc
             )
             -- values outside the decimal(28,6) range (only possible with corrupt data) are set to 0 instead of aborting the migration

@@ -256,10 +256,10 @@ namespace TalriVel.Models
         public decimal TotalCostsWithMfgTool
         {
             // Tool investment is spread over the project's lifecycle quantity and charged per unit
-            // in the product, while part costs scale only by PartsRequired. With no project, or
+            // in the product, and part costs scale by PartsProduct as well. With no project, or
             // with a lifecycle quantity of 0, the result is 0. Example: PartCosts 2, PartsRequired
-            // 3, ToolInvestCosts 10000, quantity 5000 and PartsProduct 6 give 6 + 2 × 6 = 18.
-            get { return ((this.Project?.LifeCycleManuQuant ?? 0) != 0) ? (PartCosts * PartsRequired + (ToolInvestCosts / this.Project.LifeCycleManuQuant) * PartsProduct) : 0; }
+            // 3, ToolInvestCosts 10000, quantity 5000 and PartsProduct 6 give 12 + 2 × 6 = 24.
+            get { return ((this.Project?.LifeCycleManuQuant ?? 0) != 0) ? (PartCosts * PartsProduct + (ToolInvestCosts / this.Project.LifeCycleManuQuant) * PartsProduct) : 0; }
             private set { }
         }
 
@@ -269,7 +269,7 @@ namespace TalriVel.Models
         {
             // This follows the same rule as TotalCostsWithMfgTool, with AssemblyToolCosts
             // amortized instead.
-            get { return ((this.Project?.LifeCycleManuQuant ?? 0) != 0) ? (PartCosts * PartsRequired + (AssemblyToolCosts / this.Project.LifeCycleManuQuant) * PartsProduct) : 0; }
+            get { return ((this.Project?.LifeCycleManuQuant ?? 0) != 0) ? (PartCosts * PartsProduct + (AssemblyToolCosts / this.Project.LifeCycleManuQuant) * PartsProduct) : 0; }
             private set { }
         }
 
@@ -279,7 +279,7 @@ namespace TalriVel.Models
         {
             // This follows the same rule, with both tool investments summed before they are spread
             // over the lifecycle quantity.
-            get { return ((this.Project?.LifeCycleManuQuant ?? 0) != 0) ? (PartCosts * PartsRequired + ((ToolInvestCosts + AssemblyToolCosts) / this.Project.LifeCycleManuQuant) * PartsProduct) : 0; }
+            get { return ((this.Project?.LifeCycleManuQuant ?? 0) != 0) ? (PartCosts * PartsProduct + ((ToolInvestCosts + AssemblyToolCosts) / this.Project.LifeCycleManuQuant) * PartsProduct) : 0; }
             private set { }
         }
 
