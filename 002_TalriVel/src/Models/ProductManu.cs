@@ -302,9 +302,9 @@ namespace TalriVel.Models
                     SubItems.Add(item);
                 }
 
-                // Matching is by name, not by reference. Any later row with the same name starts
+                // Matching is by reference, so a later row with the same name does not start
                 // collecting again.
-                if (item.Name == Name)
+                if (ReferenceEquals(item, this))
                 {
                     isSubItem = true;
                 }
