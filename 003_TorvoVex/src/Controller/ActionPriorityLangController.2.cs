@@ -91,7 +91,7 @@ namespace TorvoVex.Controller
 
             // A tracked translation without a base record of the same ID gets a new base built
             // from its ID and Short.
-            foreach (var change in _db.ChangeTracker.Entries())
+            foreach (var change in _db.ChangeTracker.Entries().ToList())
             {
                 if (change.Entity is ActionPriorityLang)
                 {
@@ -108,6 +108,7 @@ namespace TorvoVex.Controller
                         };
 
                         _db.Add(entBase);
+                        iEntBase.Add(entBase);
                     }
                 }
             }
