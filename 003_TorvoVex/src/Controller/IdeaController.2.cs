@@ -92,22 +92,28 @@ namespace TorvoVex.Controller
                 Thumbnail = i.Sketch_Post_Thumbnail
             }).OrderBy(i=>i.Number).ToList();
 
-            // Inner joins on both item tables: an idea with no pre items or no post items gets no
-            // rows here, and one with 2 pre and 3 post items gets 2 x 3 = 6 rows, each pairing one
-            // pre item with one post item.
+            // Pre and post items are read separately and paired by position per idea, so an idea
+            // with items of only one kind still gets rows and no cross pairs are produced.
             var special_queryItem = from idea in _db.Idea.Where(i => i.ClientID == UserToken.Client.ID)
                                 join item in _db.IdeaItemPre on idea.ID equals item.IdeaID
+                                select new
+                                {
+                                    ID = idea.ID,
+                                    Description = item.Description,
+                                    Comment = item.Comment
+                                };
+
+            var special_queryItemPost = from idea in _db.Idea.Where(i => i.ClientID == UserToken.Client.ID)
                                 join itemPost in _db.IdeaItemPost on idea.ID equals itemPost.IdeaID
                                 select new
                                 {
                                     ID = idea.ID,
-                                    PreDescription = item.Description,
-                                    PreComment = item.Comment,
-                                    PostDescription = itemPost.Description,
-                                    PostComment = itemPost.Comment
+                                    Description = itemPost.Description,
+                                    Comment = itemPost.Comment
                                 };
 
             var ddlItems = special_queryItem.ToList();
+            var ddlItemsPost = special_queryItemPost.ToList();
 
             foreach (var item in ddlIdeas)
             {
@@ -127,16 +133,18 @@ namespace TorvoVex.Controller
                     Thumbnail = item.Thumbnail,
                 };
 
-                // Linear scan of all joined rows for every idea, so the cost grows with ideas
-                // times item rows; rows keep the order the query returned them in.
-                foreach (var ddlItem in ddlItems.Where(p=>p.ID == item.ID))
+                // Linear scan of all item rows for every idea, so the cost grows with ideas
+                // times item rows; rows keep the order the queries returned them in.
+                var preRows = ddlItems.Where(p => p.ID == item.ID).ToList();
+                var postRows = ddlItemsPost.Where(p => p.ID == item.ID).ToList();
+                for (int n = 0; n < Math.Max(preRows.Count, postRows.Count); n++)
                 {
                     viewItem.Items.Add(new vIdeaItem()
                     {
-                        PreDescription = ddlItem.PreDescription,
-                        PreComment = ddlItem.PreComment,
-                        PostDescription = ddlItem.PostDescription,
-                        PostComment = ddlItem.PostComment
+                        PreDescription = n < preRows.Count ? preRows[n].Description : string.Empty,
+                        PreComment = n < preRows.Count ? preRows[n].Comment : string.Empty,
+                        PostDescription = n < postRows.Count ? postRows[n].Description : string.Empty,
+                        PostComment = n < postRows.Count ? postRows[n].Comment : string.Empty
                     });
                 }
                 list.Add(viewItem);
