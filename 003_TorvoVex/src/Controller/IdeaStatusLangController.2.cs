@@ -95,7 +95,7 @@ namespace TorvoVex.Controller
 
             // Every tracked translation without a base record of the same ID gets a new base
             // record built from its own fields before the first save.
-            foreach (var change in _db.ChangeTracker.Entries())
+            foreach (var change in _db.ChangeTracker.Entries().ToList())
             {
                 if (change.Entity is IdeaStatusLang)
                 {
@@ -114,6 +114,7 @@ namespace TorvoVex.Controller
                                       };
 
                         _db.Add(entBase);
+                        iEntBase.Add(entBase);
                     }
                 }
             }
