@@ -30,7 +30,7 @@ namespace TorvoVex.Controller
                 // fetched again.
                 if( p.Products.Count() == 0)
                     _db.Entry( p).Collection( p => p.Products).Load();
-                LoadTree( p.Products);
+                LoadTree( p.Products.ToList());
             }
 
             // Returned in query order, unlike the organization tree which is sorted.
