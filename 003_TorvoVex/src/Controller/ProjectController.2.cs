@@ -129,8 +129,8 @@ namespace TorvoVex.Controller
 				quantityTotal += timeline.ManuQuant;
 
 				timeline.TotalQuant = quantityTotal;
-				// Quantity inflated by scrap; e.g. 1000 parts at 5 percent scrap gives 1000 / 95.
-				float iQuantityMax = timeline.ManuQuant / (100.0f - project.Scrap);
+				// Quantity inflated by scrap; e.g. 1000 parts at 5 percent scrap gives 1000 * 100 / 95.
+				float iQuantityMax = timeline.ManuQuant * 100.0f / (100.0f - project.Scrap);
 				// Available production seconds per year scaled by efficiency percent; e.g. 220
 				// days, 2 shifts, 480 min, 85 percent gives 10,771,200 s.
 				float iCycleTime_s = (project.WorkdaysPerYear * project.NoOfShifts * project.ShiftDurationMin * 60 * project.Efficiency) / 100.0f;
