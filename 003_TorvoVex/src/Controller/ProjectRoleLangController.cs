@@ -57,6 +57,7 @@ namespace TorvoVex.Controller
                         // with its ID; later languages for the same ID don't change it.
                         typeBase = new ProjectRole() { ID = typeL.ID, IsProjectLead = typeL.IsProjectLead };
                         _db.Add( typeBase );
+                        lstBase.Add( typeBase );
                     }
                 }
             }
@@ -66,8 +67,8 @@ namespace TorvoVex.Controller
             if( base.Save() == false ) return false;
 
             var lstLang = GetList( true );
-            // Base rows created earlier in this call aren't in lstBase, so they are never checked
-            // for removal here.
+            // Base rows created earlier in this call are in lstBase too; their translations keep
+            // them from removal here.
             foreach( var entBase in lstBase ) {
                 var entL = lstLang.FirstOrDefault( t => t.ID == entBase.ID );
                 if( entL == null ) _db.Remove( entBase );
