@@ -41,7 +41,7 @@ namespace TorvoVex.Controller
 
         public bool Save()
         {
-            // This list is built before the save, so it doesn't include base rows created below.
+            // This list is built before the save; base rows created below are added to it.
             var lstBase = _ctrlProjectState.GetList();        
 
             foreach( var entL in _db.ChangeTracker.Entries().ToList() ) {
@@ -55,6 +55,7 @@ namespace TorvoVex.Controller
                         // first; the other languages don't change it.
                         typeBase = new ProjectState() { ID = typeL.ID, Name = typeL.Name }; 
                         _db.Add( typeBase );
+                        lstBase.Add( typeBase );
                     } 
                 }
             }
