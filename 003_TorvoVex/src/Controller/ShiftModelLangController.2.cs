@@ -48,12 +48,13 @@ namespace TorvoVex.Controller
         {
             // Read before saving, so base rows created in this call aren't checked for removal.
             var lstBase = _ctrlShiftModel.GetList();        
+            var lstNew = new List< ShiftModel >();
 
-            foreach( var entL in _db.ChangeTracker.Entries() ) {
+            foreach( var entL in _db.ChangeTracker.Entries().ToList() ) {
                 if( entL.Entity is ShiftModelLang ) {
                 
                     ShiftModelLang typeL = (ShiftModelLang)entL.Entity;
-                    var typeBase = lstBase.FirstOrDefault( t => t.ID == typeL.ID );
+                    var typeBase = lstBase.FirstOrDefault( t => t.ID == typeL.ID ) ?? lstNew.FirstOrDefault( t => t.ID == typeL.ID );
 
                     if( typeBase == null ){ 
                         // Numeric fields come from the first tracked translation with this ID;
@@ -65,6 +66,7 @@ namespace TorvoVex.Controller
                             WorkdaysPerYear = typeL.WorkdaysPerYear
                         }; 
                         _db.Add( typeBase );
+                        lstNew.Add( typeBase );
                     } 
                 }
             }
