@@ -71,6 +71,7 @@ public class ShiftModelLangController : MasterDataLangController<ShiftModelLang>
                     };
 
                     _db.Add(_base);
+                    baseShifts.Add(_base);
                 }
             }
         }
