@@ -668,6 +668,10 @@ namespace TorvoVex.Controller
                     ivr.ID = MapGuid(ivr.ID);
                 }
                 ivr.ProductVariant = GetProductVariant(ivr.ProductVariant);
+                // The navigation is not in the file; a variant of this import is linked by its
+                // possibly remapped ID.
+                if (ivr.ProductVariant == null && ivr.ProductVariantID != null && _lstProductVariant.Contains((Guid)ivr.ProductVariantID))
+                    ivr.ProductVariantID = GetMappedID((Guid)ivr.ProductVariantID);
             }
             if (oModel is ActionAssign)
             {
@@ -787,7 +791,8 @@ namespace TorvoVex.Controller
             }
             if (b != null)
             {
-                BinaryData? b1 = _lstBinary.FirstOrDefault(bin => bin.ID == b.ID);
+                Guid mappedID = GetMappedID(b.ID);
+                BinaryData? b1 = _lstBinary.FirstOrDefault(bin => bin.ID == mappedID);
                 if (b1 == null)
                 {
                     _lstBinary.Add(b);
