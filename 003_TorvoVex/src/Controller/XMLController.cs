@@ -317,8 +317,8 @@ namespace TorvoVex.Controller
                                 oItem = new ModelListItem()
                                 {
                                     Model = oSolution,
-                                    ObjectName = oSolution.IndustrySolutions_Lang.FirstOrDefault(l => l.LanguageID == "en").Name,
-                                    ObjectDescription = oSolution.IndustrySolutions_Lang.FirstOrDefault(l => l.LanguageID == "en").Description
+                                    ObjectName = oSolution.IndustrySolutions_Lang.FirstOrDefault(l => l.LanguageID == "en")?.Name,
+                                    ObjectDescription = oSolution.IndustrySolutions_Lang.FirstOrDefault(l => l.LanguageID == "en")?.Description
                                 };
                                 lstItems.Add(oItem);
                                 break;
@@ -616,6 +616,7 @@ namespace TorvoVex.Controller
                 foreach (ActionFile af in oa.Action.Files)
                 {
                     AdaptReferences(af);
+                    af.Attached_File = GetBinaryData(af.Attached_File);
                     AdaptReferences(af.Attached_File);
                 }
                 AdaptReferences(oa);
@@ -889,11 +890,10 @@ namespace TorvoVex.Controller
                 {
                     p.ID = MapGuid(p.ID);
                 }
-                // ProductID is kept only when it is a key in the ID map, that is, when the product
-                // was given a new ID earlier in this import. Any other ProductID is cleared. In a
-                // project import, products are adapted before ideas, so the map already holds
-                // them.
-                if(p.ProductID!=null && _lstIDs.ContainsKey((Guid)p.ProductID))
+                // ProductID is kept when the product was given a new ID earlier in this import or
+                // is among the imported products. Any other ProductID is cleared. In a project
+                // import, products are adapted before ideas, so the map already holds them.
+                if(p.ProductID!=null && (_lstIDs.ContainsKey((Guid)p.ProductID) || IsImportedProduct((_RootModel as Project)?.Products, (Guid)p.ProductID)))
                     p.ProductID = GetMappedID((Guid)p.ProductID);
                 else
                     p.ProductID = null;
@@ -940,11 +940,13 @@ namespace TorvoVex.Controller
                 }
 
                 p.ProductVariant = GetProductVariant(p.ProductVariant);
-                // Navigation and foreign key are cleared together, so a dropped variant does not
-                // leave its ID behind.
+                // The navigation is not in the file, so a variant of this import is linked by its
+                // possibly remapped ID. Otherwise navigation and foreign key are cleared together,
+                // so a dropped variant does not leave its ID behind.
                 if (p.ProductVariant == null)
                 {
-                    p.ProductVariantID = null;
+                    p.ProductVariantID = (p.ProductVariantID != null && _lstProductVariant.Contains((Guid)p.ProductVariantID))
+                        ? GetMappedID((Guid)p.ProductVariantID) : null;
                 }
             }
 
@@ -1133,6 +1135,11 @@ namespace TorvoVex.Controller
                 return oPre.ID;
             }
             return null;
+        }
+
+        private bool IsImportedProduct(IEnumerable<TalriVel.Models.Product> products, Guid id)
+        {
+            return products != null && products.Any(pr => pr.ID == id || IsImportedProduct(pr.Products, id));
         }
 
         private ProductVariant GetProductVariant(ProductVariant v)
