@@ -35,11 +35,13 @@ namespace TorvoVex
             var run = await assistantClient.CreateRunAsync(thread.Value.Id, _assistantId);
 
             ThreadRun threadRun = run.Value;
-            // Polls every 500 ms with no upper limit; only Failed or Cancelled leave the loop
-            // early, so any other state keeps waiting.
+            // Polls every 500 ms with no upper limit; any state that cannot reach Completed
+            // (failed, cancelled, expired, incomplete or awaiting tool output) leaves the loop early.
             while (threadRun.Status != RunStatus.Completed)
             {
-                if (threadRun.Status == RunStatus.Failed || threadRun.Status == RunStatus.Cancelled)
+                if (threadRun.Status == RunStatus.Failed || threadRun.Status == RunStatus.Cancelled
+                    || threadRun.Status == RunStatus.Expired || threadRun.Status == RunStatus.Incomplete
+                    || threadRun.Status == RunStatus.RequiresAction)
                 {
                     throw new Exception("Agent fehlgeschlagen: " + threadRun.LastError?.Message);
                 }
