@@ -67,7 +67,10 @@ static class Serializer
 	}
 	public static T Load<T>(string data)
 	{
-		// ASCII turns every non-ASCII character into '?' before parsing.
-		return Load<T>(Encoding.ASCII.GetBytes(data));
+		// The text is read as characters, so no byte encoding is applied before parsing.
+		using (var reader = new StringReader(data.TrimStart('\uFEFF')))
+		{
+			return (T)getSerializer<T>().Deserialize(reader);
+		}
 	}
 }
