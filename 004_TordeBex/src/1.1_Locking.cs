@@ -118,11 +118,14 @@ namespace TordeBex
         //////////////////////////////////////////////////////////////////////////
         public void ClearLocks (string stUserName)
         {
-            // Deletes in the database only; the local list is left as is and failures are not
-            // reported.
+            // Deletes in the database and drops matching entries from the local list; failures are
+            // not reported.
             foreach (Lock objLock in _controller.GetLocks(stUserName))
             {
-                _controller.DeleteLock(objLock);
+                if (_controller.DeleteLock(objLock))
+                {
+                    _lockModels.RemoveAll(model => objLock.ObjectName == model.ModelName() && objLock.RowID == model.ID);
+                }
             }
         }
 
