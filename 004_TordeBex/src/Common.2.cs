@@ -134,10 +134,14 @@ namespace TordeBex
 					Culture = Thread.CurrentThread.CurrentCulture.Name,
 					AppVersion = stAppVersion // kein Lokalisierungsproblem beim Parsen --> ideale Lösung
 				};
-				// The log is saved before anything is shown. If saving fails, the exception leaves
-				// this method, because this part is outside the try.
-				errorLogController.Add(oErrorLog);
-				errorLogController.Save();
+				// The log is saved before anything is shown. If saving fails, the message is
+				// still shown.
+				try
+				{
+					errorLogController.Add(oErrorLog);
+					errorLogController.Save();
+				}
+				catch (Exception) { }
 			}
 
 			try
@@ -860,10 +864,11 @@ namespace TordeBex
 		{
 			if (bImage == null)
 				return null;
-			Image image = GetImageFromBinary(bImage);
+			using Image image = GetImageFromBinary(bImage);
 			Image.GetThumbnailImageAbort myCallback = Common.ThumbnailCallback;
 			// newWidth and newHeight are used as they are, so the aspect ratio is not kept.
-			return GetBinaryFromImage(image.GetThumbnailImage(newWidth, newHeight, myCallback, IntPtr.Zero));
+			using Image thumbnail = image.GetThumbnailImage(newWidth, newHeight, myCallback, IntPtr.Zero);
+			return GetBinaryFromImage(thumbnail);
 		}
 
 		/// <summary>
@@ -882,14 +887,16 @@ namespace TordeBex
 				return bImage;
 			int iWidth, iHeight;
 
-			Image image = GetImageFromBinary(bImage);
+			using Image image = GetImageFromBinary(bImage);
 			Image.GetThumbnailImageAbort myCallback = Common.ThumbnailCallback;
 
 			// ich schätze zuerst die Größe grob ab
 			double dResizeRatio = Math.Sqrt((double)bImage.Length / (double)(maxSize * 4));
 			iWidth = System.Convert.ToInt32(image.Width / dResizeRatio);
 			iHeight = System.Convert.ToInt32(image.Height / dResizeRatio);
-			var bNewData = GetBinaryFromImage(image.GetThumbnailImage(iWidth, iHeight, myCallback, IntPtr.Zero));
+			byte[] bNewData;
+			using (Image thumbnail = image.GetThumbnailImage(iWidth, iHeight, myCallback, IntPtr.Zero))
+				bNewData = GetBinaryFromImage(thumbnail);
 
 			// und dann reduziere noch bis alles passt
 			while (bNewData.Length > maxSize)
@@ -897,7 +904,8 @@ namespace TordeBex
 				dResizeRatio *= 1.1;
 				iWidth = System.Convert.ToInt32(image.Width / dResizeRatio);
 				iHeight = System.Convert.ToInt32(image.Height / dResizeRatio);
-				bNewData = GetBinaryFromImage(image.GetThumbnailImage(iWidth, iHeight, myCallback, IntPtr.Zero));
+				using (Image thumbnail = image.GetThumbnailImage(iWidth, iHeight, myCallback, IntPtr.Zero))
+					bNewData = GetBinaryFromImage(thumbnail);
 			}
 			return bNewData;
 		}
