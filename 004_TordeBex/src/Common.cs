@@ -600,11 +600,12 @@ public static class Common
             return null;
         }
 
-        System.Drawing.Image image = GetImageFromBinary(bImage);
+        using System.Drawing.Image image = GetImageFromBinary(bImage);
 
         System.Drawing.Image.GetThumbnailImageAbort myCallback = ThumbnailCallback;
 
-        return GetBinaryFromImage(image.GetThumbnailImage(newWidth, newHeight, myCallback, IntPtr.Zero));
+        using System.Drawing.Image thumbnail = image.GetThumbnailImage(newWidth, newHeight, myCallback, IntPtr.Zero);
+        return GetBinaryFromImage(thumbnail);
     }
 
     /// <summary>
@@ -625,7 +626,7 @@ public static class Common
         int newWidth;
         int newHeight;
 
-        var image = GetImageFromBinary(bImage);
+        using var image = GetImageFromBinary(bImage);
         System.Drawing.Image.GetThumbnailImageAbort callBack = ThumbnailCallback;
 
         // The first guess shrinks both sides by the square root of size over maxSize*4. Example:
@@ -635,7 +636,11 @@ public static class Common
         newWidth = Convert.ToInt32(image.Width / factor);
         newHeight = Convert.ToInt32(image.Height / factor);
 
-        var newBinary = GetBinaryFromImage(image.GetThumbnailImage(newWidth, newHeight, callBack, IntPtr.Zero));
+        byte[] newBinary;
+        using (var thumbnail = image.GetThumbnailImage(newWidth, newHeight, callBack, IntPtr.Zero))
+        {
+            newBinary = GetBinaryFromImage(thumbnail);
+        }
 
         // Each pass scales the original image again with a factor 10% larger (1.414 to 1.556),
         // until the JPEG fits.
@@ -644,7 +649,10 @@ public static class Common
             factor *= 1.1;
             newWidth = Convert.ToInt32(image.Width / factor);
             newHeight = Convert.ToInt32(image.Height / factor);
-            newBinary = GetBinaryFromImage(image.GetThumbnailImage(newWidth, newHeight, callBack, IntPtr.Zero));
+            using (var thumbnail = image.GetThumbnailImage(newWidth, newHeight, callBack, IntPtr.Zero))
+            {
+                newBinary = GetBinaryFromImage(thumbnail);
+            }
         }
 
         return newBinary;
