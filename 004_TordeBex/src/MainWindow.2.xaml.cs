@@ -418,7 +418,7 @@ namespace TordeBex
                 var ctrlProject = new ProjectController(db);
                 ctrlCurRate = new CurrencyRateController(db);
 
-                foreach (Project prj in ctrlProject.GetReleased().FindAll(p => (p.ProjectState.ID <= 4))) //only active or idle projects
+                foreach (Project prj in ctrlProject.GetReleased().FindAll(p => (p.ProjectState != null && p.ProjectState.ID <= 4))) //only active or idle projects
                 {
                     // A missing rate comes back as 0. The user is told, and the amounts are then
                     // drawn unconverted at rate 1.
