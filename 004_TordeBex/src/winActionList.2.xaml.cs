@@ -75,6 +75,10 @@ namespace TordeBex
                             tviAction.IsSelected = true;
                         }
                     }
+                    else
+                    {
+                        _action = null;
+                    }
                     OnPropertyChanged("Action");
                 }
             }
