@@ -445,7 +445,7 @@ namespace TordeBex
                 else if (save == false) e.Cancel = true;
                 else this.DialogResult = _saved ? _saved : false;
 
-                if (EditMode) Locking.Instance.Unlock(this.Action);   //Lock immer aufheben
+                if (EditMode && !e.Cancel) Locking.Instance.Unlock(this.Action);   //Lock immer aufheben
             }
             catch (Exception ex)
             {
@@ -1005,6 +1005,7 @@ namespace TordeBex
                     this.Visibility = Visibility.Hidden;
                     CommonMsg.NoPermission();
                     this.Close();
+                    return;
                 }
 
                 //Record-Lock wenn im Editmode gestartet
@@ -1540,7 +1541,9 @@ namespace TordeBex
             if (bSuccess)
             {
                 //prüfen, ob der Mitarbeiter in der Liste noch nicht enthalten ist (gelöscht ist)
-                if (em != null && this.cboEmployeeD != null && this.cboEmployeeD.ItemsSource != null)
+                if (em != null) Application.Current.Dispatcher.Invoke(() =>
+                {
+                if (this.cboEmployeeD != null && this.cboEmployeeD.ItemsSource != null)
                 {
                     // The cast requires ItemsSource to be a List<Employee>. Reassigning the same
                     // list below forces the combo to re-read it after the Add.
@@ -1557,6 +1560,7 @@ namespace TordeBex
                     });
                 }
                     }
+                });
 
                     CommonMsg.TMTaskUpdated(a.Description);
 
