@@ -587,7 +587,7 @@ namespace TordeBex
                     }
                 }
                 // Releases the lock that was taken when edit mode began.
-                if (EditMode) Locking.Instance.Unlock(Idea);
+                if (EditMode && !e.Cancel) Locking.Instance.Unlock(Idea);
             }
             catch (Exception ex)
             {
@@ -2231,6 +2231,7 @@ namespace TordeBex
                     Visibility = Visibility.Hidden;
                     CommonMsg.NoPermission();
                     Close();
+                    return;
                 }
 
                 // Component Browser
