@@ -1316,7 +1316,7 @@ namespace TordeBex
                 // language row. Their edited value is copied to the base entity taken from
                 // BaseController.GetList(false). The editor's text is compared with the row's
                 // current value, which the binding has not yet updated when this event runs.
-                if (e.EditingElement is not null)
+                if (e.EditingElement is not null && e.EditAction == DataGridEditAction.Commit)
                 {
                     FrameworkElement editedElement = e.EditingElement;
                     // The editing element sits directly in its DataGridCell. The column is
