@@ -644,7 +644,7 @@ namespace TordeBex
                 }
 
                 //unlock
-                if (EditMode) Locking.Instance.Unlock(_masterData);
+                if (EditMode && !e.Cancel) Locking.Instance.Unlock(_masterData);
             }
             catch (Exception ex)
             {
@@ -1162,7 +1162,7 @@ namespace TordeBex
         {
             try
             {
-                if (e.EditingElement != null)
+                if (e.EditingElement != null && e.EditAction == DataGridEditAction.Commit)
                 {
                     FrameworkElement val = e.EditingElement;
                     // The editing element sits directly in its DataGridCell, whose Column names
