@@ -195,6 +195,7 @@ namespace TordeBex
 
                 if (product.Products != null)
                 {
+                    if (product.Products.Remove(pRemove)) return true;
                     if (RemoveFromTree(product.Products.ToList(), pRemove)) return true;
                 }
             }
@@ -216,7 +217,7 @@ namespace TordeBex
                 {
                     TreeViewItem treeViewItem = GetNearestContainer(e.OriginalSource as UIElement);
 
-                    if (CheckDropTarget(_draggedItem, treeViewItem))
+                    if ((treeViewItem != null) && CheckDropTarget(_draggedItem, treeViewItem))
                     {
                         e.Effects = DragDropEffects.Move;
                     }
