@@ -49,7 +49,10 @@ public partial class winRepProjectReport
 				{
 					// UseShellExecute hands the URL to the default browser; Window_Loaded then
 					// closes this window.
-					Process.Start(new ProcessStartInfo(tIDUrl) { UseShellExecute = true });
+					if (UserToken.CheckAuth(_AUTH_OBJECT, enAuthActivity.ReadOnly))
+					{
+						Process.Start(new ProcessStartInfo(tIDUrl) { UseShellExecute = true });
+					}
 				}
 				else
 				{
