@@ -264,7 +264,7 @@ namespace TordeBex
                     this.DialogResult = _saved == true ? _saved : false;
                 }
                                 
-                if (EditMode == true)
+                if (EditMode == true && !e.Cancel)
                 {
                     Locking.Instance.Unlock(Employee);
                 }
@@ -386,6 +386,7 @@ namespace TordeBex
                     Visibility = Visibility.Hidden;
                     CommonMsg.NoPermission();
                     Close();
+                    return;
                 }
 
                 // The lock for the edit mode the caller asked for is taken here; if it is refused,
