@@ -164,6 +164,7 @@ namespace TordeBex
                     Visibility = Visibility.Collapsed;
                     CommonMsg.NoPermission();
                     Close();
+                    return;
                 }
 
                 // If the project lock cannot be taken, the window drops to display mode.
