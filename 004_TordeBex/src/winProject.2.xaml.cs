@@ -769,9 +769,9 @@ namespace TordeBex
                     }
                 }
 
-                // A project locked for editing is released on close, whichever save branch ran
-                // above.
-                if (EditMode)
+                // A project locked for editing is released when the close goes ahead, whichever save
+                // branch ran above.
+                if (EditMode && !e.Cancel)
                 {
                     Locking.Instance.Unlock(Project);
                 }
