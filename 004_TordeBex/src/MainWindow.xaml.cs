@@ -607,7 +607,7 @@ namespace TordeBex
 
 						ctrlCurRate = new CurrencyRateController(ctx);
 						// Projects in state 9 are left out of the effects chart.
-						foreach (Project prj in ctrlPrj.GetReleased().FindAll(p => p.ProjectState.ID != 9))
+						foreach (Project prj in ctrlPrj.GetReleased().FindAll(p => p.ProjectState != null && p.ProjectState.ID != 9))
 						{
 							// Get potential amortisation for project currency
 							decimal rateFromPrj2Def = ctrlCurRate.GetLatestRate(prj.ProjectCurrency, prj.Client.DefaultCurrencyID);
