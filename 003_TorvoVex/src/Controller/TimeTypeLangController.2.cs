@@ -94,7 +94,7 @@ namespace TorvoVex.Controller
 
             // A tracked translation without a matching base record gets a new base built from its
             // ID and ShortName.
-            foreach (var change in _db.ChangeTracker.Entries())
+            foreach (var change in _db.ChangeTracker.Entries().ToList())
             {
                 if (change.Entity is TimeTypeLang)
                 {
@@ -111,6 +111,7 @@ namespace TorvoVex.Controller
                         };
 
                         _db.Add(entBase);
+                        iEntBase.Add(entBase);
                     }
                 }
             }
