@@ -67,6 +67,7 @@ public class IdeaStatusLangController : MasterDataLangController<IdeaStatusLang>
                     };
 
                     _db.Add(_base);
+                    baseStatus.Add(_base);
                 }
             }
         }
