@@ -46,8 +46,8 @@ namespace TorvoVex.Controller
         //--------------------------------------------------------------------------------------
         public new bool Save()
         {
-            // This list is read before the loop adds records, so base records created below are
-            // not in it and the removal pass never deletes them.
+            // Base records created below are added to this list, so a second translation of the
+            // same new ID finds them; their translations keep them from the removal pass.
             List<ActionPriority> t = _ctrlActionPriority.GetList(false);
 
             foreach (var e in _db.ChangeTracker.Entries().ToList())
@@ -62,6 +62,7 @@ namespace TorvoVex.Controller
                         // share one key.
                         entBase = new ActionPriority { ID = entL.ID, Short = entL.Short };
                         _db.Add<ActionPriority>(entBase);
+                        t.Add(entBase);
                     }
                 }
             }
