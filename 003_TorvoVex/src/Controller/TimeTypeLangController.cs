@@ -49,8 +49,8 @@ namespace TorvoVex.Controller
         //--------------------------------------------------------------------------------------
         public new bool Save()
         {
-            // This list is read before new base records are added, so the removal pass below only
-            // sees records that already existed.
+            // New base records are added to this list, so a second translation of the same new ID
+            // finds them; their translations keep them from the removal pass below.
             List<TimeType> t = _ctrlTimeType.GetList(false);
 
             foreach (var e in _db.ChangeTracker.Entries().ToList())
@@ -64,6 +64,7 @@ namespace TorvoVex.Controller
                         // A new base record takes the translation's ID and ShortName.
                         entBase = new TimeType { ID = entL.ID, ShortName = entL.ShortName };
                         _db.Add<TimeType>(entBase);
+                        t.Add(entBase);
                     }
                 }
             }
