@@ -83,10 +83,11 @@ namespace TorvoVex.Controller
         /// </summary>
         public bool Save( IEnumerable< MasterDataBase > lstEntities, Type tModel )
         {
+            var lstNew = new List< MasterDataBase >();
             foreach( var entLang in _db.ChangeTracker.Entries().ToList() ) {
                 if( entLang.Entity is TEntity ) {                    
                     TEntity entityLang = (TEntity)entLang.Entity;
-                    var entityBase = lstEntities.FirstOrDefault( t => t.ID == entityLang.ID );
+                    var entityBase = lstEntities.FirstOrDefault( t => t.ID == entityLang.ID ) ?? lstNew.FirstOrDefault( t => t.ID == entityLang.ID );
 
                     if( entityBase == null ) {
                         // tModel needs a public parameterless constructor and must derive from
@@ -94,6 +95,7 @@ namespace TorvoVex.Controller
                         entityBase = (MasterDataBase)Activator.CreateInstance(tModel);
                         entityBase.ID = entityLang.ID;
                         _db.Add( entityBase );
+                        lstNew.Add( entityBase );
                     }                    
                 }
             }
