@@ -82,15 +82,14 @@ namespace TorvoVex.Controller
                                      InnoPrincipleID3 = i.InnoPrincipleID3, FunctionCarrier = i.FunctionCarrier };
                 if (bIncludeItems)
                 {
-                    // Gives one entry for each pairing of a pre item with a post item of the same
-                    // idea. An idea that lacks either pre or post items gets no entries.
-                    var lstIdeaItems = _db.Idea.Where(i2 => i2.ClientID == UserToken.Client.ID)
-                                     .Join(_db.IdeaItemPre, i2 => i2.ID, v => v.IdeaID, (i2, v) => new { i2, v })
-                                     .Join(_db.IdeaItemPost, h => h.i2.ID, n => n.IdeaID, (h, n) => new { h.i2.ID, PreDescription = h.v.Description, PreComment = h.v.Comment, PostDescription = n.Description, 
-                                        PostComment = n.Comment }).ToList();
-                    foreach (var item in lstIdeaItems.Where(p => p.ID == i.ID))
+                    // Pre and post items of the idea are paired by position, so an idea with items of
+                    // only one kind still gets entries and no cross pairs are made.
+                    var lstPre = _db.IdeaItemPre.Where(v => v.IdeaID == i.ID).Select(v => new { v.Description, v.Comment }).ToList();
+                    var lstPost = _db.IdeaItemPost.Where(n => n.IdeaID == i.ID).Select(n => new { n.Description, n.Comment }).ToList();
+                    for (int n = 0; n < Math.Max(lstPre.Count, lstPost.Count); n++)
                     {
-                        vI.Items.Add(new vIdeaItem { PreDescription = item.PreDescription, PreComment = item.PreComment, PostDescription = item.PostDescription, PostComment = item.PostComment });
+                        vI.Items.Add(new vIdeaItem { PreDescription = n < lstPre.Count ? lstPre[n].Description : string.Empty, PreComment = n < lstPre.Count ? lstPre[n].Comment : string.Empty,
+                                                     PostDescription = n < lstPost.Count ? lstPost[n].Description : string.Empty, PostComment = n < lstPost.Count ? lstPost[n].Comment : string.Empty });
                     }
                 }
                 lstReturn.Add(vI);
