@@ -82,6 +82,12 @@ public class IdeaProjectTests
         Assert.Empty(new ActionController(db).GetList());
         Assert.Empty(db.IdeaItemPre.ToList());
         Assert.Equal(idea.ID, Assert.Single(new IdeaController(db).GetDeleted()).ID);
+
+        // The idea list searches the item texts, also of an idea with pre items only.
+        var only = AddIdea(t, project, "8");
+        only.IdeaItemsPre.Add(new IdeaItemPre { Description = "cover" });
+        new IdeaController(t.Db).Save();
+        Assert.Equal("cover", Assert.Single(Assert.Single(new IdeaController(t.NewContext()).GetSimpleList()).Items).PreDescription);
     }
 
     [Fact]

@@ -37,6 +37,16 @@ public class MasterDataTests
         foreach (var l in ctrl2.GetList(true)) ctrl2.Delete(l);
         ctrl2.Save();
         Assert.Empty(t.NewContext().ActionStatus.ToList());
+
+        // Two languages of a new entry saved together make one base row.
+        ctrl2.Add(new ActionStatusLang { ID = 2, LanguageID = "en", Name = "done" });
+        ctrl2.Add(new ActionStatusLang { ID = 2, LanguageID = "de", Name = "erledigt" });
+        Assert.True(ctrl2.Save());
+        var roles = new ProjectRoleLangController(db);
+        roles.Add(new ProjectRoleLang { ID = 1, LanguageID = "en", RoleName = "lead" });
+        roles.Add(new ProjectRoleLang { ID = 1, LanguageID = "de", RoleName = "Leitung" });
+        Assert.True(roles.Save());
+        Assert.Equal((2, 1), (Assert.Single(t.NewContext().ActionStatus.ToList()).ID, Assert.Single(t.NewContext().ProjectRole.ToList()).ID));
     }
 
     [Fact]

@@ -39,6 +39,8 @@ public class ProductTests
         var root = New("pump", 1);
         var housing = New("housing", 3, root);
         var shaft = New("shaft", 2, root);
+        (root.PartsRequired, housing.PartsRequired, housing.PartCosts, housing.ToolInvestCosts) = (2, 3, 2, 10000);
+        project.LifeCycleManuQuant_Timeline = 5000;
         var ctrl = new ProductController(t.Db);
         foreach (var p in new[] { root, housing, shaft }) ctrl.Add(p);
         ctrl.Save();
@@ -67,6 +69,8 @@ public class ProductTests
         Assert.Equal(new[] { "shaft", "housing" }, tree.Products.Select(p => p.Name));
         Assert.Equal((true, false, true), (tree.HasDeltaIdeas, tree.Products[0].HasDeltaIdeas, tree.Products[1].HasDeltaIdeas));
         Assert.Equal(2, ctrl.GetListWithDeltaIdeas(project).Count(p => p.HasDeltaIdeas));
+        // 6 housings per pump: parts 6 x 2 plus the tool spread over 5000 pumps, 6 x 2
+        Assert.Equal(24m, tree.Products[1].TotalCostsWithMfgTool);
 
         var linked = ctrl.GetLinkedIdeas(housing.ID);
         Assert.Equal(new[] { "1", "2" }, linked.Select(i => i.Number));

@@ -19,11 +19,13 @@ public class XmlExchangeTests
     {
         t.Db.ProjectState.Add(new ProjectState { ID = 1, Name = "A" });
         t.Db.IdeaStatus.Add(new IdeaStatus { ID = 1, Short = "A" });
+        t.Db.ProductEntryType.Add(new ProductEntryType { ID = 2 });
+        t.Db.TimeType.Add(new TimeType { ID = 4, ShortName = "A" });
         t.Db.SaveChanges("u");
     }
 
-    /// <summary>A project with an idea (pre/post items and a task) in a database of its own, exported as the window does.</summary>
-    static string Export(bool wholeProject, out Guid projectID, out Guid ideaID)
+    /// <summary>A project with a product, a variant and an idea (pre/post items on the product, a variant restriction and a task) in a database of its own, exported as the window does.</summary>
+    static string Export(bool wholeProject, out Guid projectID, out Guid ideaID, out Guid productID, out Guid variantID)
     {
         using var src = new TestDb();
         Login.As(src.Db, "author");
@@ -31,9 +33,14 @@ public class XmlExchangeTests
         var project = Login.NewProject(src.Db, "Pump");
         project.ProjectState = src.Db.ProjectState.Find(1);
         var idea = new Idea { Number = "12", Description = "one screw less", Project = project, Status = src.Db.IdeaStatus.Find(1) };
+        var product = new Product { Name = "screw", SortKey = 1, ProjectID = project.ID, ProductEntryTypeID = 2, TimeTypeID = 4 };
+        new ProductController(src.Db).Add(product);
+        var variant = new ProductVariant { VariantName = "basic", VariantShare = 1, Project = project };
+        src.Db.Add(variant);
         var ideas = new IdeaController(src.Db);
         ideas.Add(idea);
-        var pre = new IdeaItemPre { Description = "screw", PartCost = 0.5m, NumberOfParts = 4 };
+        idea.IdeaRestrictions.Add(new IdeaVariantRestriction { ProductVariant = variant, VariantShare = 1 });
+        var pre = new IdeaItemPre { Description = "screw", PartCost = 0.5m, NumberOfParts = 4, ProductID = product.ID };
         idea.IdeaItemsPre.Add(pre);
         var post = pre.CloneAsPostItem();
         post.NumberOfParts = 3;
@@ -42,7 +49,7 @@ public class XmlExchangeTests
         new ActionController(src.Db).Add(task);
         idea.ActionAssignments.Add(new ActionAssign { Action = task, Idea = idea });
         ideas.Save();
-        (projectID, ideaID) = (project.ID, idea.ID);
+        (projectID, ideaID, productID, variantID) = (project.ID, idea.ID, product.ID, variant.ID);
 
         var db = src.NewContext();
         string file = Path.GetTempFileName();
@@ -66,7 +73,7 @@ public class XmlExchangeTests
     [Fact]
     public void ProjectIsExportedAndImportedIntoAnEmptyDatabase()
     {
-        string file = Export(true, out Guid projectID, out Guid ideaID);
+        string file = Export(true, out Guid projectID, out Guid ideaID, out Guid productID, out Guid variantID);
         using var dst = new TestDb();
         Login.As(dst.Db, "importer");
         MasterData(dst);
@@ -85,6 +92,8 @@ public class XmlExchangeTests
         var idea = Assert.Single(new IdeaController(db).GetByProject(project.ID, "importer"));
         Assert.Equal((ideaID, "12", "A", 4, 3), (idea.ID, idea.Number, idea.Status.Short, idea.IdeaItemsPre[0].NumberOfParts, idea.IdeaItemsPost[0].NumberOfParts));
         Assert.Equal(idea.IdeaItemsPre[0].ID, idea.IdeaItemsPost[0].SourceItemID);
+        // the links to the imported product and variant are kept
+        Assert.Equal((productID, variantID), (idea.IdeaItemsPre[0].ProductID, Assert.Single(idea.IdeaRestrictions).ProductVariantID));
         Assert.Equal("ask supplier", Assert.Single(new ActionController(db).GetByIdea(idea.ID)).Description);
         Assert.Equal(UserToken.Client.ID, idea.ClientID);
     }
@@ -92,7 +101,7 @@ public class XmlExchangeTests
     [Fact]
     public void IdeaIsImportedIntoAProjectWithMissingMasterDataReported()
     {
-        string file = Export(false, out _, out Guid ideaID);
+        string file = Export(false, out _, out Guid ideaID, out _, out _);
         using var dst = new TestDb();
         Login.As(dst.Db, "importer");
         dst.Db.ProjectState.Add(new ProjectState { ID = 1, Name = "A" });
