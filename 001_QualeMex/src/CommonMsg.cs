@@ -518,7 +518,7 @@ namespace QualeMex
 			MessageBoxCursor(Texts.MSG_DELETE_EMPLOYEE.Replace("%1", emp.FullName()), Texts.MSG_DELETE_TITLE, MessageBoxButton.OK, MessageBoxImage.Warning);
 		}
 
-		public static void OranizationInUse(Organization org)
+		public static void OrganizationInUse(Organization org)
 		{
 			MessageBoxCursor(Texts.MSG_DELETE_ORG.Replace("%1", org.Description), Texts.MSG_DELETE_TITLE, MessageBoxButton.OK, MessageBoxImage.Warning);
 		}

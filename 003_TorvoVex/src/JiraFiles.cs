@@ -28,7 +28,7 @@ namespace TorvoVex
         /// <summary>
         /// Status category keys as compared against the key read from statusCategory.
         /// </summary>
-        public const string categoryINDERTERMINATE = "indeterminate";
+        public const string categoryINDETERMINATE = "indeterminate";
         public const string categoryDONE = "done";
 
     public JiraTaskStatus(JObject status)

@@ -211,8 +211,8 @@ namespace TordeBex
                             var appliedLastMigration = migrationsApplied.OrderByDescending(x => x).First().ToString();
                             var applicationMigration = migrationsPending.First().ToString().Substring(0, 14);
                             var applicationNumber = long.Parse(applicationMigration);
-                            var databseNumber = long.Parse(appliedLastMigration.Substring(0, 14));
-                            if (applicationNumber < databseNumber)
+                            var databaseNumber = long.Parse(appliedLastMigration.Substring(0, 14));
+                            if (applicationNumber < databaseNumber)
                             {
                                 CommonMsg.GetClientOutdated();
                                 throw new Exception(Texts.MSG_APPLICATION_OUTDATED);

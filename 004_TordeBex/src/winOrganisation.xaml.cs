@@ -303,7 +303,7 @@ namespace TordeBex
                 }
                 if (org.Organizations.Count > 0 || org.Employees.Count > 0 || _db.Project.Any(p => p.StakeHolder_OrgUnitID == org.ID))
                 {
-                    CommonMsg.OranizationInUse(org);
+                    CommonMsg.OrganizationInUse(org);
                     return;
                 }
                 if (CommonMsg.DeleteQuery() != MessageBoxResult.Yes)

@@ -94,7 +94,7 @@ namespace TordeBex
         {
             // The list is rebuilt only after the combo box has lost focus, which may have added a
             // new entry.
-            if (_functioGroupChanged)
+            if (_functionGroupChanged)
             {
                 var the_carrier = _ctrlIdea.GetFunctionCarriers(_project);
                 // Function groups from the whole product tree are merged with the carriers used by
@@ -102,7 +102,7 @@ namespace TordeBex
                 var products = this.GetAllNodes(Project.Products).Select(n => n.FunctionGroup).Where(c => !string.IsNullOrWhiteSpace(c)).Distinct().Union(the_carrier).Select(c => c).ToList();
                 products.Sort();
                 cboFunctionGroup.ItemsSource = products;
-                _functioGroupChanged = false;
+                _functionGroupChanged = false;
             }
         }
 
@@ -124,7 +124,7 @@ namespace TordeBex
 
         private void cboFunctionGroup_LostFocus(object sender, RoutedEventArgs e)
         {
-            _functioGroupChanged = true;
+            _functionGroupChanged = true;
         }
 
         private void GetIdeasForProject()

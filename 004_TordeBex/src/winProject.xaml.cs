@@ -26,7 +26,7 @@ namespace TordeBex
         const TorvoVex.enAuthObject _AUTH_OBJECT = TorvoVex.enAuthObject.Project;
 
         int _lastTabIndex;
-        bool _functioGroupChanged;
+        bool _functionGroupChanged;
         private Point _lastMouseDown;
         private TreeViewItem _draggedItem, _target;
 

@@ -78,7 +78,7 @@ public partial class ctrProductTree : UserControl
     /// Prüft, ob das Event von interaktiven Chrom-Elementen (Scrollbar, Splitter, Spalten-Header,
     /// Editoren) kommt. Spaltenbreiten-/Sort-/Filter-Klicks dürfen NIE einen Drag starten.
     /// </summary>
-    private static bool IsInterativeChrome(DependencyObject? src)
+    private static bool IsInteractiveChrome(DependencyObject? src)
     {
         // VisualTreeHelper.GetParent accepts only Visual or Visual3D, so content elements are
         // walked via the logical tree instead.
@@ -113,7 +113,7 @@ public partial class ctrProductTree : UserControl
 
         // Klicks auf Scrollbar, Splitter, Spalten-Header, eingebettete Editoren etc.
         // nicht als potentiellen Drag-Start verwenden.
-        if (IsInterativeChrome(e.OriginalSource as DependencyObject))
+        if (IsInteractiveChrome(e.OriginalSource as DependencyObject))
         {
             return;
         }
@@ -154,7 +154,7 @@ public partial class ctrProductTree : UserControl
             return;
         }
 
-        if (IsInterativeChrome(e.OriginalSource as DependencyObject))
+        if (IsInteractiveChrome(e.OriginalSource as DependencyObject))
         {
             return;
         }

@@ -562,10 +562,10 @@ namespace QualeMex.ViewModel
 			var pck = PackageList.FirstOrDefault(p => p.IsSelected);
 			if (pck != null && i != null && !pck.IdeaPackageIdea.Any(x => x.Idea == i))
 			{
-				var liink = new IdeaPackageIdea() { IdeaPackage = pck, Idea = i };
+				var link = new IdeaPackageIdea() { IdeaPackage = pck, Idea = i };
 				// EF Core fixup adds the tracked link to pck.IdeaPackageIdea, so RefreshCalcValues
 				// already sees the new idea.
-				_db.Add(liink);
+				_db.Add(link);
 				i.IsAssignedToPackage = true;
 				pck.RefreshCalcValues();
 				RaiseDataChanged();
@@ -579,14 +579,14 @@ namespace QualeMex.ViewModel
 			{
 				if (CommonMsg.DeleteQuery() == MessageBoxResult.Yes)
 				{
-					var liink = SelectedPackage.IdeaPackageIdea.FirstOrDefault(x => x.Idea == i);
-					if (liink != null)
+					var link = SelectedPackage.IdeaPackageIdea.FirstOrDefault(x => x.Idea == i);
+					if (link != null)
 					{
 						i.IsAssignedToPackage = false;
 						// The link is deleted through the controller and also removed from the
 						// navigation collection, so the totals refresh without it.
-						_cntrIdeaPckIdea.Delete(liink);
-						SelectedPackage.IdeaPackageIdea.Remove(liink);
+						_cntrIdeaPckIdea.Delete(link);
+						SelectedPackage.IdeaPackageIdea.Remove(link);
 						SelectedPackage.RefreshCalcValues();
 						RaiseDataChanged();
 					}

@@ -141,8 +141,8 @@ public class ProjectController : HistoryController<Project>
     {
         int iTotal = 0;
         int iTotalBefore = 0;
-        int iCalcuationYearStart = project.SOP.Year;
-        int iCalcuationYearEnd = iCalcuationYearStart + (project.LifeCycleDuration - 1);
+        int iCalculationYearStart = project.SOP.Year;
+        int iCalculationYearEnd = iCalculationYearStart + (project.LifeCycleDuration - 1);
 
         // Remove none complying timelines
         List<ProjectTimeline> lstToBeDeleted = prjTimelines.ToList().FindAll(t => t.ID != Guid.Empty);
@@ -150,14 +150,14 @@ public class ProjectController : HistoryController<Project>
         // throw.
         foreach (ProjectTimeline timeline in lstToBeDeleted)
         {
-            if (timeline.Year < iCalcuationYearStart || timeline.Year > iCalcuationYearEnd)
+            if (timeline.Year < iCalculationYearStart || timeline.Year > iCalculationYearEnd)
             {
                 _ = prjTimelines.Remove(timeline);
                 _ = _db.Remove(timeline);
             }
         }
 
-        for (int iYear = iCalcuationYearStart; iYear <= iCalcuationYearEnd; iYear++)
+        for (int iYear = iCalculationYearStart; iYear <= iCalculationYearEnd; iYear++)
         {
             ProjectTimeline? timeline = prjTimelines.FirstOrDefault(t => t.Year == iYear);
             if (timeline == null)
@@ -171,7 +171,7 @@ public class ProjectController : HistoryController<Project>
             if (project.ManuRateCharacteristic_Linear)
             {
                 timeline.ManuQuant = project.ManuQuantYears;
-                if (iYear == iCalcuationYearStart)
+                if (iYear == iCalculationYearStart)
                 {
                     timeline.Increase = project.ManuQuantYears;
                 }
