@@ -675,12 +675,12 @@ namespace TordeBex
                                 lstProjects.Add(vprojgroup);
 
                                 //创建新Idea分组
-                                var vactiongroup = new vActionGroup() { Name = Texts.OBJ_IDEAACTION };
-                                vprojgroup.vActionGroup.Add(vactiongroup);
+                                var ideaGroup = new vActionGroup() { Name = Texts.OBJ_IDEAACTION };
+                                vprojgroup.vActionGroup.Add(ideaGroup);
 
                                 //create new project problem group
-                                vActionGroup vactiongroup2 = new vActionGroup() { Name = Texts.OBJ_PROJECTRISK };
-                                vprojgroup.vActionGroup.Add(vactiongroup2);
+                                vActionGroup riskGroup = new vActionGroup() { Name = Texts.OBJ_PROJECTRISK };
+                                vprojgroup.vActionGroup.Add(riskGroup);
 
                                 foreach (var idea in project.Ideas.OrderBy(i => i.Description))
                                 {
@@ -710,7 +710,7 @@ namespace TordeBex
                                         //Wenn Aktionen vorhanden die Idea übernehmen
                                         if (videa.vActions.Count > 0)
                                         {
-                                            vactiongroup.vIdeas.Add(videa);
+                                            ideaGroup.vIdeas.Add(videa);
                                         }
                                     }
                                 }
@@ -1309,9 +1309,9 @@ namespace TordeBex
                 {
                     foreach (var espg in pl.vActionGroup)
                     {
-                        foreach (var id in espg.vIdeas)
+                        foreach (var videa in espg.vIdeas)
                         {
-                            foreach (var a in id.vActions)
+                            foreach (var a in videa.vActions)
                             {
                                 lstActions.Add(a.Action);
                             }

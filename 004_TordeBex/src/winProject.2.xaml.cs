@@ -96,12 +96,12 @@ namespace TordeBex
             // new entry.
             if (_functionGroupChanged)
             {
-                var the_carrier = _ctrlIdea.GetFunctionCarriers(_project);
+                var carriers = _ctrlIdea.GetFunctionCarriers(_project);
                 // Function groups from the whole product tree are merged with the carriers used by
                 // ideas. Union also drops duplicates, so products A,B and carriers B,C give A,B,C.
-                var products = this.GetAllNodes(Project.Products).Select(n => n.FunctionGroup).Where(c => !string.IsNullOrWhiteSpace(c)).Distinct().Union(the_carrier).Select(c => c).ToList();
-                products.Sort();
-                cboFunctionGroup.ItemsSource = products;
+                var functionGroups = this.GetAllNodes(Project.Products).Select(n => n.FunctionGroup).Where(c => !string.IsNullOrWhiteSpace(c)).Distinct().Union(carriers).ToList();
+                functionGroups.Sort();
+                cboFunctionGroup.ItemsSource = functionGroups;
                 _functionGroupChanged = false;
             }
         }

@@ -59,16 +59,16 @@ namespace TorvoVex.ModelController
                 return new List<IndustrySolution>();
             }
             // see if IndustrySolution match
-            List<IndustrySolution> lstInnoPrinicples = _db.IndustrySolution.Where(s => s.CustComment.Contains(searchTerm)).ToList();
+            List<IndustrySolution> lstSolutions = _db.IndustrySolution.Where(s => s.CustComment.Contains(searchTerm)).ToList();
 
             // see if IndustrySolutionLang match and append the related IndustrySolution objects that aren't already in return list
             foreach (IndustrySolutionLang item in _db.IndustrySolutionLang.Include(s=>s.IndustrySolution).Where(s => s.LanguageID == System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName).Where(s=>s.Name.Contains(searchTerm) || s.Description.Contains(searchTerm) || s.Keywords.Contains(searchTerm) || s.CatProcess.Contains(searchTerm) || s.CatMaterial.Contains(searchTerm) || s.CatComponent.Contains(searchTerm) || s.CatSystem.Contains(searchTerm)).ToList())
             {
                 // Lang matches are added only when not already in the list, which stops a solution
                 // matching on both its comment and its text from appearing twice.
-                if (!lstInnoPrinicples.Contains(item.IndustrySolution)) { lstInnoPrinicples.Add(item.IndustrySolution); }
+                if (!lstSolutions.Contains(item.IndustrySolution)) { lstSolutions.Add(item.IndustrySolution); }
             }
-            return AppendCurrentLang(lstInnoPrinicples);
+            return AppendCurrentLang(lstSolutions);
         }
         private List<IndustrySolution> AppendCurrentLang(List<IndustrySolution> lstIS)
         {
