@@ -105,7 +105,7 @@ namespace TorvoVex
 
             // Aufgabe anlegen
             action.ExtTaskKey = CreateTask(action.JiraProjektKey, action.Description,
-                                           action.DetailedDescription, (int)action.Priority.ID, 
+                                           action.DetailedDescription, action.Priority.ID, 
                                            action.ResponsibleMail, 
                                            action.DueDate, action.JiraTaskLabel, stIdeaText);
 

@@ -203,7 +203,7 @@ public partial class ctrProductTree : UserControl
             return;
         }
 
-        var product = (source as TreeListView)?.DataControl?.GetRow(hitInfo.RowHandle) as Product;
+        var product = source.DataControl?.GetRow(hitInfo.RowHandle) as Product;
 
         // Klassen dürfen nicht gezogen werden
         if (product is null || product.ProductEntryTypeID == 1)
@@ -243,7 +243,7 @@ public partial class ctrProductTree : UserControl
 
         // These checks match the ones in the drop handler; the drop handler repeats them, and both
         // must be kept in step.
-        var target = (source as TreeListView)?.DataControl?.GetRow(hitInfo.RowHandle) as Product;
+        var target = source.DataControl?.GetRow(hitInfo.RowHandle) as Product;
         if (target is null)
         {
             return;
@@ -293,7 +293,7 @@ public partial class ctrProductTree : UserControl
             return;
         }
 
-        var target = (source as TreeListView)?.DataControl?.GetRow(hitInfo.RowHandle) as Product;
+        var target = source.DataControl?.GetRow(hitInfo.RowHandle) as Product;
         if (target is null)
         {
             return;

@@ -141,7 +141,7 @@ namespace QualeMex.ViewModel
         {
             SelectedItem.Product = Product;
             // A new step goes after the current last one: keys 1, 2 and 5 give 6.
-            SelectedItem.SortKey = (int)ItemList.Select(p => p.SortKey).Max() + 1;
+            SelectedItem.SortKey = ItemList.Select(p => p.SortKey).Max() + 1;
             _cntrProductManu.Add(SelectedItem);
         }
 

@@ -723,16 +723,16 @@ namespace TalriVel.Models
         /// </summary>
         [NotMapped]
         public decimal DirectCosts_Items =>
-            (decimal)this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.LaborCost + i.NumberOfParts * i.PartCost) -
-            (decimal)this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.LaborCost + i.NumberOfParts * i.PartCost);
+            this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.LaborCost + i.NumberOfParts * i.PartCost) -
+            this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.LaborCost + i.NumberOfParts * i.PartCost);
 
         [NotMapped]
         public decimal DirectCosts_Pre =>
-            (decimal)this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.LaborCost + i.NumberOfParts * i.PartCost);
+            this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.LaborCost + i.NumberOfParts * i.PartCost);
 
         [NotMapped]
         public decimal DirectCosts_Post =>
-            (decimal)this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.LaborCost + i.NumberOfParts * i.PartCost);
+            this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.LaborCost + i.NumberOfParts * i.PartCost);
 
         [NotMapped]
         public float TotalShare
@@ -790,16 +790,16 @@ namespace TalriVel.Models
 
         [NotMapped]
         public decimal InvestmentCosts_Items =>
-            (decimal)this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.InvestSum) -
-            (decimal)this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.InvestSum);
+            this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.InvestSum) -
+            this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.InvestSum);
 
         [NotMapped]
         public decimal InvestmentCosts_Pre =>
-            (decimal)this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.InvestSum);
+            this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.InvestSum);
 
         [NotMapped]
         public decimal InvestmentCosts_Post =>
-            (decimal)this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.InvestSum);
+            this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.InvestSum);
 
         [NotMapped]
         public decimal InvestmentCosts_Total => this.InvestmentCosts_Def + this.DevCostsEst;
@@ -820,8 +820,8 @@ namespace TalriVel.Models
 
         [NotMapped]
         public float Weight_Items =>
-            (float)this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.WeightSum) -
-            (float)this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.WeightSum);
+            this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.WeightSum) -
+            this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.WeightSum);
 
         [NotMapped]
         public float Weight_Def
@@ -839,10 +839,10 @@ namespace TalriVel.Models
 
         [NotMapped]
         public float CO2_Items =>
-            (float)this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.CO2Item) -
-            (float)this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.CO2Item) +
-            (float)this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.CO2Process) -
-            (float)this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.CO2Process);
+            this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.CO2Item) -
+            this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.CO2Item) +
+            this.IdeaItemsPost.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.CO2Process) -
+            this.IdeaItemsPre.Where(i => (i.OriginalID == null) && (i.DeleteDate == null)).Sum(i => i.CO2Process);
 
         [NotMapped]
         public float CO2_Def
@@ -939,7 +939,7 @@ namespace TalriVel.Models
         /// of the configured decimal places.
         /// </summary>
         [NotMapped]
-        public float DirectWeight_Variants => (float)Math.Round((float)(this.Weight_Def * this.TotalShare), 3, MidpointRounding.AwayFromZero);
+        public float DirectWeight_Variants => (float)Math.Round(this.Weight_Def * this.TotalShare, 3, MidpointRounding.AwayFromZero);
 
         [NotMapped]
         public float TotalCO2AmortPerProduct_Variants
@@ -980,7 +980,7 @@ namespace TalriVel.Models
         public float TotalCO2LifeCycleByTime_Variants => (this.DirectCO2_Variants * this.Project.LifeCycleManuQuant);
 
         [NotMapped]
-        public float DirectCO2_Variants => (float)Math.Round((float)(this.CO2_Def * this.TotalShare), 3, MidpointRounding.AwayFromZero);
+        public float DirectCO2_Variants => (float)Math.Round(this.CO2_Def * this.TotalShare, 3, MidpointRounding.AwayFromZero);
 
         public bool IsImplemented
         {
