@@ -182,8 +182,7 @@ public static class Common
     {
         try
         {
-            var val = controllerSave();
-            return val;
+            return controllerSave();
         }
 
         catch (Exception ex)

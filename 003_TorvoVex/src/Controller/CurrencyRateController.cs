@@ -22,11 +22,8 @@ namespace TorvoVex.Controller
         //#############################################################
         public List<CurrencyRate> GetList()
         {
-            List<CurrencyRate> enResult;
-
             // Rates are grouped by currency pair, with the newest date first within each pair.
-            enResult = _db.CurrencyRate.OrderBy(r => r.CurrencyIDFrom).ThenBy(r => r.CurrencyIDTo).ThenByDescending(r => r.Date).ToList();
-            return enResult;
+            return _db.CurrencyRate.OrderBy(r => r.CurrencyIDFrom).ThenBy(r => r.CurrencyIDTo).ThenByDescending(r => r.Date).ToList();
         }
         //#############################################################
         public decimal GetLatestRate(string stCurrencyFrom, string stCurrencyTo)

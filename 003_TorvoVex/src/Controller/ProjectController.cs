@@ -66,13 +66,12 @@ public class ProjectController : HistoryController<Project>
 
     public List<Project> GetList()
     {
-        List<Project> lstProjects = GetList(p => p.Client == UserToken.Client).OrderBy(p => p.Name).ToList();
-        return lstProjects;
+        return GetList(p => p.Client == UserToken.Client).OrderBy(p => p.Name).ToList();
     }
 
     public List<Project> GetReleased()
     {
-        List<Project> lstProjects = _db.Project
+        return _db.Project
              .IgnoreAutoIncludes()
              .Include(p => p.Client)
              .Include(p => p.ProjectState)
@@ -81,14 +80,11 @@ public class ProjectController : HistoryController<Project>
              .Where(p => p.Client == UserToken.Client)
              .OrderBy(p => p.Name)
              .ToList();
-
-        return lstProjects;
     }
 
     public List<Project> GetReleasedAndActive()
     {
-        List<Project> lstProjects = GetReleased().FindAll(p => p.IsActive == true);
-        return lstProjects;
+        return GetReleased().FindAll(p => p.IsActive == true);
     }
 
     /// <summary>

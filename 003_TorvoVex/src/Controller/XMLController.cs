@@ -1131,8 +1131,7 @@ namespace TorvoVex.Controller
         {
             if (preItemID != null)
             {
-                IdeaItemPre oPre = _ctrlIdeaItemPre.Get((Guid)preItemID);
-                return oPre.ID;
+                return _ctrlIdeaItemPre.Get((Guid)preItemID).ID;
             }
             return null;
         }
