@@ -79,9 +79,9 @@ namespace TorvoVex
                     {
                         return true;
                     }
-                    else if (role.AuthRole.AuthObjectID == (int)aObj || role.AuthRole.AuthObjectID == 1)
+                    else if (role.AuthRole.AuthObjectID == (int)aObj || role.AuthRole.AuthObjectID == (int)enAuthObject.All)
                     {
-                        if (role.AuthRole.AuthActivityID == (int)aAct || role.AuthRole.AuthActivityID == 1)
+                        if (role.AuthRole.AuthActivityID == (int)aAct || role.AuthRole.AuthActivityID == (int)enAuthActivity.All)
                         {
                             return true;
                         }

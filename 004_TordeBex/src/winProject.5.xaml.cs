@@ -473,31 +473,31 @@ namespace TordeBex
                 case "MainAssembly":
                     if (parent == null)
                     {
-                        Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == 1); // Output
+                        Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == (int)enProductEntryType.Head); // Output
                         Prod.ProcurementType = _ctrlProcType.GetList().Find(t => t.ID == UserToken.Defaults.Procurement_Type_ID);
                     }
                     else
                     {
-                        Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == 4); // Assembly
+                        Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == (int)enProductEntryType.Assembly);
                         Prod.ProcurementType = _ctrlProcType.GetList().Find(t => t.ID == UserToken.Defaults.Procurement_Type_ID);
                     }
                     break;
                 // Parts and excluded subassemblies carry no procurement type. All other entry
                 // types take the user's default.
                 case "Part":
-                    Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == 2); // Part
+                    Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == (int)enProductEntryType.Part);
                     Prod.ProcurementType = null;
                     break;
                 case "ExcludedSubassembly":
-                    Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == 6); // Purchased part
+                    Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == (int)enProductEntryType.AssemblyExcl); // Purchased part
                     Prod.ProcurementType = null;
                     break;
                 case "Operation":
-                    Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == 3); // Process
+                    Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == (int)enProductEntryType.Process);
                     Prod.ProcurementType = _ctrlProcType.GetList().Find(t => t.ID == UserToken.Defaults.Procurement_Type_ID);
                     break;
                 default:
-                    Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == 4); // Assembly
+                    Prod.ProductEntryType = _ctrlEntryType.GetList().Find(t => t.ID == (int)enProductEntryType.Assembly);
                     Prod.ProcurementType = _ctrlProcType.GetList().Find(t => t.ID == UserToken.Defaults.Procurement_Type_ID);
                     break;
             }
@@ -681,22 +681,22 @@ namespace TordeBex
 
         private void cmuInsertPart_Click(object sender, RoutedEventArgs e)
         {
-            InsertComponent(Texts.OBJ_NEW_PART, _ctrlEntryType.GetList().Find(t => t.ID == 2));
+            InsertComponent(Texts.OBJ_NEW_PART, _ctrlEntryType.GetList().Find(t => t.ID == (int)enProductEntryType.Part));
         }
 
         private void cmuInsertAssembly_Click(object sender, RoutedEventArgs e)
         {
-            InsertComponent(Texts.OBJ_NEW_ASSEMBLY, _ctrlEntryType.GetList().Find(t => t.ID == 4));
+            InsertComponent(Texts.OBJ_NEW_ASSEMBLY, _ctrlEntryType.GetList().Find(t => t.ID == (int)enProductEntryType.Assembly));
         }
 
         private void cmuInsertProcess_Click(object sender, RoutedEventArgs e)
         {
-            InsertComponent(Texts.OBJ_NEW_PROCESS, _ctrlEntryType.GetList().Find(t => t.ID == 3));
+            InsertComponent(Texts.OBJ_NEW_PROCESS, _ctrlEntryType.GetList().Find(t => t.ID == (int)enProductEntryType.Process));
         }
 
         private void cmuInsertCheck_Click(object sender, RoutedEventArgs e)
         {
-            InsertComponent(Texts.OBJ_NEW_CHECK, _ctrlEntryType.GetList().Find(t => t.ID == 5));
+            InsertComponent(Texts.OBJ_NEW_CHECK, _ctrlEntryType.GetList().Find(t => t.ID == (int)enProductEntryType.Check));
         }
         #endregion
     }

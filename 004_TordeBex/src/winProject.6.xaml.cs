@@ -82,9 +82,9 @@ namespace TordeBex
                 if (tvProduct.SelectedItem != null)
                 {
                     Product oSelProduct = (Product)tvProduct.SelectedItem;
-                    if (oSelProduct.ProductEntryTypeID == 2)
+                    if (oSelProduct.ProductEntryTypeID == (int)enProductEntryType.Part)
                     {
-                        ProductEntryType oEntryType = _ctrlEntryType.GetList().Find(t => t.ID == 4);
+                        ProductEntryType oEntryType = _ctrlEntryType.GetList().Find(t => t.ID == (int)enProductEntryType.Assembly);
                     }
 
                     ImportDFMAFile(oSelProduct);
@@ -360,9 +360,9 @@ namespace TordeBex
                     Product oSelProduct = (Product)tvProduct.SelectedItem;
                     switch (oSelProduct.ProductEntryTypeID)
                     {
-                        case 1:
-                        case 2:
-                        case 4:
+                        case (int)enProductEntryType.Head:
+                        case (int)enProductEntryType.Part:
+                        case (int)enProductEntryType.Assembly:
                             cmuProdImport.IsEnabled = true;
                             break;
                         default:

@@ -141,7 +141,7 @@ public partial class ctrProductTree : UserControl
         }
 
         var prodHit = view?.DataControl?.GetRow(hit.RowHandle) as Product;
-        if (prodHit is null || prodHit.ProductEntryTypeID == 1)
+        if (prodHit is null || prodHit.ProductEntryTypeID == (int)TorvoVex.enProductEntryType.Head)
         {
             this._dragBlocked = true;
         }
@@ -206,7 +206,7 @@ public partial class ctrProductTree : UserControl
         var product = source.DataControl?.GetRow(hitInfo.RowHandle) as Product;
 
         // Klassen dürfen nicht gezogen werden
-        if (product is null || product.ProductEntryTypeID == 1)
+        if (product is null || product.ProductEntryTypeID == (int)TorvoVex.enProductEntryType.Head)
         {
             e.Handled = true;
             return;
@@ -250,7 +250,7 @@ public partial class ctrProductTree : UserControl
         }
 
         // Klasse ist kein Verschiebungsziel
-        if (target.ProductEntryTypeID == 1)
+        if (target.ProductEntryTypeID == (int)TorvoVex.enProductEntryType.Head)
         {
             return;
         }
@@ -300,7 +300,7 @@ public partial class ctrProductTree : UserControl
         }
 
         // Klasse ist kein Verschiebungsziel
-        if (target.ProductEntryTypeID == 1)
+        if (target.ProductEntryTypeID == (int)TorvoVex.enProductEntryType.Head)
         {
             return;
         }

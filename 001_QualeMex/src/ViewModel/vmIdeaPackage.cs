@@ -402,12 +402,12 @@ namespace QualeMex.ViewModel
 				selStatusList != null && selStatusList.Count > 0 && selStatusList.Contains(i.Status) &&                      // Status
 				selCategoryList != null && selCategoryList.Count > 0 && selCategoryList.Contains(i.Category) &&              // Category
 				i.MatchesVariantFilter(selVariantList) &&                                                                     // Variant
-				(i.RiskFunction?.ID ?? 3) <= RiskFunction.ID &&                                                                 // Risks
-				(i.RiskCost?.ID ?? 3) <= RiskCost.ID &&
-				(i.RiskTime?.ID ?? 3) <= RiskTime.ID &&
-				(i.RiskWeight?.ID ?? 3) <= RiskWeight.ID &&
-				(i.RiskCO2?.ID ?? 3) <= RiskCO2.ID &&
-				(i.RiskRepair?.ID ?? 3) <= RiskRepair.ID &&
+				(i.RiskFunction?.ID ?? (int)EnumRisk.High) <= RiskFunction.ID &&                                                                 // Risks
+				(i.RiskCost?.ID ?? (int)EnumRisk.High) <= RiskCost.ID &&
+				(i.RiskTime?.ID ?? (int)EnumRisk.High) <= RiskTime.ID &&
+				(i.RiskWeight?.ID ?? (int)EnumRisk.High) <= RiskWeight.ID &&
+				(i.RiskCO2?.ID ?? (int)EnumRisk.High) <= RiskCO2.ID &&
+				(i.RiskRepair?.ID ?? (int)EnumRisk.High) <= RiskRepair.ID &&
 				i.InvestmentCosts <= InvestmentCosts &&                                                                     // Investments
 				i.DevSpendHours <= CapacityHours).ToList();                                                                 // Capacity
 
@@ -487,8 +487,8 @@ namespace QualeMex.ViewModel
 
 			// The risk with ID 3 is the default threshold; the filter in LoadList needs every risk
 			// property set.
-			RiskCost = RiskTime = RiskFunction = IdeaRisks.FirstOrDefault(r => r.ID == 3);
-			RiskCO2 = RiskRepair = RiskWeight = IdeaRisks.FirstOrDefault(r => r.ID == 3);
+			RiskCost = RiskTime = RiskFunction = IdeaRisks.FirstOrDefault(r => r.ID == (int)EnumRisk.High);
+			RiskCO2 = RiskRepair = RiskWeight = IdeaRisks.FirstOrDefault(r => r.ID == (int)EnumRisk.High);
 
 			InvestmentCosts = MaxInvestmentCosts;
 			CapacityHours = MaxCapacityHours;

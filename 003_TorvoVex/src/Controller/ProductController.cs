@@ -216,29 +216,29 @@ public class ProductController : HistoryController<Product>
                 // the default case.
                 if (parent == null)
                 {
-                    product.ProductEntryType = lstEntryTypes.Find(t => t.ID == 1);
+                    product.ProductEntryType = lstEntryTypes.Find(t => t.ID == (int)enProductEntryType.Head);
                     product.ProcurementType = lstProcTypes.Find(t => t.ID == UserToken.Defaults.Procurement_Type_ID);
                 }
                 else
                 {
-                    product.ProductEntryType = lstEntryTypes.Find(t => t.ID == 4);
+                    product.ProductEntryType = lstEntryTypes.Find(t => t.ID == (int)enProductEntryType.Assembly);
                     product.ProcurementType = lstProcTypes.Find(t => t.ID == UserToken.Defaults.Procurement_Type_ID);
                 }
                 break;
             case "Part":
-                product.ProductEntryType = lstEntryTypes.Find(t => t.ID == 2);
+                product.ProductEntryType = lstEntryTypes.Find(t => t.ID == (int)enProductEntryType.Part);
                 product.ProcurementType = null;
                 break;
             case "ExcludedSubassembly":
-                product.ProductEntryType = lstEntryTypes.Find(t => t.ID == 6);
+                product.ProductEntryType = lstEntryTypes.Find(t => t.ID == (int)enProductEntryType.AssemblyExcl);
                 product.ProcurementType = null;
                 break;
             case "Operation":
-                product.ProductEntryType = lstEntryTypes.Find(t => t.ID == 3);
+                product.ProductEntryType = lstEntryTypes.Find(t => t.ID == (int)enProductEntryType.Process);
                 product.ProcurementType = lstProcTypes.Find(t => t.ID == UserToken.Defaults.Procurement_Type_ID);
                 break;
             default:
-                product.ProductEntryType = lstEntryTypes.Find(t => t.ID == 4);
+                product.ProductEntryType = lstEntryTypes.Find(t => t.ID == (int)enProductEntryType.Assembly);
                 product.ProcurementType = lstProcTypes.Find(t => t.ID == UserToken.Defaults.Procurement_Type_ID);
                 break;
         }
