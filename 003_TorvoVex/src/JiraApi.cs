@@ -560,13 +560,13 @@ namespace TorvoVex
             // unchanged.
             switch (this.GetTaskStatus(jTask).Category)
             {
-                case "new":
+                case JiraTaskStatus.categoryNEW:
                     action.Status = lstStatus.FirstOrDefault(s => s.ID == 1);
                     break;
-                case "indeterminate":
+                case JiraTaskStatus.categoryINDETERMINATE:
                     action.Status = lstStatus.FirstOrDefault(s => s.ID == 2);
                     break;
-                case "done":
+                case JiraTaskStatus.categoryDONE:
                     action.Status = lstStatus.FirstOrDefault(s => s.ID == 3);
                     break;
             }
