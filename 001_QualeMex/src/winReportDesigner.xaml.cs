@@ -121,7 +121,7 @@ namespace QualeMex
         public string Open(IReportDesignerUI designer)
         {
             // Dialog: Report-Ordner wählen
-            Window Parent = Window.GetWindow(designer as DependencyObject);
+            Window owner = Window.GetWindow(designer as DependencyObject);
 
             var btnDefault = new DevExpress.Mvvm.UICommand
             {
@@ -149,7 +149,7 @@ namespace QualeMex
 
             var parameters = new ThemedMessageBoxParameters(MessageBoxImage.Question, enableSound: false)
             {
-                Owner = Parent
+                Owner = owner
             };
 
 

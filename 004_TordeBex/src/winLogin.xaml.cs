@@ -395,13 +395,13 @@ namespace TordeBex
                             TorvoVex.UserToken.UserRoles.Add(role);
                         }
 
-                        EmployeeController ee = new EmployeeController(_db);
-                        Employee employee = ee.GetByUserName(TorvoVex.UserToken.UserName);
+                        EmployeeController ctrlEmployee = new EmployeeController(_db);
+                        Employee employee = ctrlEmployee.GetByUserName(TorvoVex.UserToken.UserName);
                         if (employee != null)
                         {
                             TorvoVex.UserToken.EmployeeName = employee.FullName();
                         }
-                        employee = ee.GetAdmin();
+                        employee = ctrlEmployee.GetAdmin();
                         if (employee != null)
                         {
                             TorvoVex.UserToken.AdminName = employee.FullName();

@@ -457,12 +457,12 @@ namespace TordeBex
         {
             try
             {
-                ProductVariant hcb = e.Row.Item as ProductVariant;
+                ProductVariant variant = e.Row.Item as ProductVariant;
                 // _refresh suppresses this while the grid is being refreshed, so rows loaded at
                 // that time are not added as new entities.
-                if (!_refresh && hcb != null && hcb.Project == null)
+                if (!_refresh && variant != null && variant.Project == null)
                 {
-                    _db.Add(hcb);
+                    _db.Add(variant);
                 }
             }
             catch (Exception ex)
