@@ -1554,10 +1554,7 @@ namespace TordeBex
                         lstEmp.Add(em);
 
                         //neu binden
-                        Application.Current.Dispatcher.Invoke(() =>
-                        {
                         this.cboEmployeeD.ItemsSource = lstEmp;
-                    });
                 }
                     }
                 });
