@@ -189,7 +189,7 @@ public class PlannerAPI : TMSystem
 	{
 		var gClient = GetGraphClient();
 		// Of the plan's buckets, the one whose OrderHint sorts last by ordinal comparison gets the
-		// new task.
+		// new task; in a plan without buckets the task has none.
 		var bucket = Task.Run(async () => await GetGraphClient().Planner.Plans[stPlanID].Buckets
 			.GetAsync().ConfigureAwait(false)).GetAwaiter().GetResult()!.Value.OrderByDescending(b => b.OrderHint, StringComparer.Ordinal).FirstOrDefault();
 
@@ -198,7 +198,7 @@ public class PlannerAPI : TMSystem
 		{
 			Title = stSummary,
 			PlanId = stPlanID,
-			BucketId = bucket.Id,
+			BucketId = bucket?.Id,
 			PercentComplete = 0,
 			Details = new PlannerTaskDetails()
 			{

@@ -71,6 +71,11 @@ public class MasterDataTests
         Assert.True(new ActionStatusLangController(t.Db).IsUsed(new ActionStatusLang { ID = 3 }));
         // "de" is only used by a text of an AI model
         Assert.True(new LanguageController(t.Db).IsUsed(t.Db.Language.Find("de")));
+        // an AI model is used when the settings name it
+        t.Db.AIModel.Add(new AIModel { ID = 2, Name = "n", Description = "" });
+        UserToken.Settings.AI_Model = "n";
+        t.Db.SaveChanges("u");
+        Assert.Equal((false, true), (new AIModelLangController(t.Db).IsUsed(new AIModelLang { ID = 1 }), new AIModelLangController(t.Db).IsUsed(new AIModelLang { ID = 2 })));
     }
 
     [Fact]

@@ -95,14 +95,16 @@ public class TaskSyncTests
         Assert.Equal(new[] { "offer.pdf", Texts.LBL_SKETCH_PRE }, graph.Details[id]["references"].AsObject().Select(r => (string)r.Value["alias"]));
         Assert.Equal(new byte[] { 1, 2, 3 }, graph.Content[(string)graph.DriveItems[0]["id"]]);
 
-        // An action without a responsible person gets a task without assignee.
+        // An action without a responsible person gets a task without assignee, and a plan
+        // without buckets a task without bucket.
         UserToken.Settings.TMForceResponsible = false;
+        graph.Buckets.Clear();
         var b = new Action { Client = a.Client, Description = "Second", Status = a.Status, Priority = a.Priority, DueDate = Due };
         b.ActionAssignments.Add(new ActionAssign { Action = b, Idea = a.GetIdea() });
         t.Db.Add(b);
         t.Db.SaveChanges("test");
         CreateTMTask(t, b);
-        Assert.Null(graph.Tasks[1]["assignments"]);
+        Assert.Equal((null, null), (graph.Tasks[1]["assignments"], graph.Tasks[1]["bucketId"]));
     }
 
     [Fact]

@@ -25,7 +25,7 @@ namespace TorvoVex.Controller
         //--------------------------------------------------------------------------------------
         public bool IsUsed(AIModelLang entry)
         {
-            if (_db.Settings.Join(_db.AIModel, x => x.AI_Model, a => a.Name, (x, a) => new { x, a }).Where(h => h.x.AI_Model == h.a.Name).Select(h => h.x.AI_Model).FirstOrDefault() != null)
+            if (_db.Settings.Join(_db.AIModel, x => x.AI_Model, a => a.Name, (x, a) => new { x, a }).Where(h => h.a.ID == entry.ID).Select(h => h.x.AI_Model).FirstOrDefault() != null)
             { return true; }
             return false;
         }
