@@ -2379,7 +2379,7 @@ namespace TalriVel.Migrations
                             Name = "Einschicht  - 220 - 1 - 8",
                             NoOfShifts = 1,
                             ShiftDurationMin = 480,
-                            WorkdaysPerYear = 250
+                            WorkdaysPerYear = 220
                         },
                         new
                         {

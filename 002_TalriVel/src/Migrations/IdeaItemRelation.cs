@@ -2755,7 +2755,7 @@ public class IdeaItemRelation : Migration
                         Name = "Einschicht  - 220 - 1 - 8",
                         NoOfShifts = 1,
                         ShiftDurationMin = 480,
-                        WorkdaysPerYear = 250
+                        WorkdaysPerYear = 220
                     },
                     new
                     {

@@ -867,14 +867,14 @@ namespace TalriVel.Migrations
 
             // ShiftDurationMin is in minutes. 420 is 7 hours × 60 and 480 is 8 hours × 60. For
             // example, the three-shift row gives 3 × 420 = 1260 shift minutes per workday, over
-            // 250 workdays per year.
+            // 250 workdays per year; the one-shift row has 220, as its name says.
             migrationBuilder.InsertData(
                 table: "ShiftModel",
                 columns: new[] { "ID", "LanguageID", "Description", "Name", "NoOfShifts", "ShiftDurationMin", "WorkdaysPerYear" },
                 values: new object[,]
                 {
                     { 3, "de", "Dies ist das Standard -Drei-Schichtmodell mit 250AT im Jahr, im Drei -Schichtbetrieb mit jeweils 7 Arbeitsstunden pro Schicht.", "Dreischicht - 250 - 3 - 7", 3, 420, 250 },
-                    { 1, "de", "Dies ist das Standard - Ein-Schichtmodell mit 220AT im Jahr, im Ein-Schichtbetrieb mit jeweils 8 Arbeitsstunden pro Schicht.", "Einschicht  - 220 - 1 - 8", 1, 480, 250 },
+                    { 1, "de", "Dies ist das Standard - Ein-Schichtmodell mit 220AT im Jahr, im Ein-Schichtbetrieb mit jeweils 8 Arbeitsstunden pro Schicht.", "Einschicht  - 220 - 1 - 8", 1, 480, 220 },
                     { 2, "de", "Dies ist das Standard - Zwei-Schichtmodell mit 250AT im Jahr, im Zwei-Schichtbetrieb mit jeweils 7 Arbeitsstunden pro Schicht.", "Zweischicht - 250 - 2 - 7", 2, 420, 250 }
                 });
 
