@@ -1380,6 +1380,10 @@ namespace TordeBex
                     if (!this.bgWorkProgress.IsBusy)
                     {
                         Common.CursorWait();
+                        // The window and its change timer rest while the worker uses the context,
+                        // which is not thread-safe; the completion handler resumes them.
+                        this.IsEnabled = false;
+                        this.StopTimer();
                         this.bgWorkProgress.RunWorkerAsync();
                     }
                 }
@@ -1447,6 +1451,8 @@ namespace TordeBex
             {
                 this.pbTask.Visibility = Visibility.Hidden;
                 this.lblSyncAll.Visibility = Visibility.Visible;
+                this.IsEnabled = true;
+                if (EditMode) this.changesTimer.Start();
                 OnPropertyChanged("Action");    //refresh properties (Fallserie)
 
                 var dgr = this.dgAttachments.GetBindingExpression(DataGrid.ItemsSourceProperty);

@@ -183,10 +183,12 @@ namespace TordeBex
             {
                 var txt = txtSearch.Text.ToLower();
 
-                // Fewer than 3 characters clears the matches without searching.
+                // Fewer than 3 characters clears the matches without searching and forgets the last
+                // text, so typing the same text again searches anew.
                 if (string.IsNullOrEmpty(txt) || txt.Length < 3)
                 {
                     _productMatches.Clear();
+                    _lastSearchText = null;
                     return;
                 }
                 // The search reruns only for new text. Both sides are lowercased, so matching
